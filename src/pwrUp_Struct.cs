@@ -1,0 +1,27 @@
+using Microsoft.Xna.Framework;
+using Microsoft.Xna.Framework.Audio;
+using Microsoft.Xna.Framework.Content;
+using Microsoft.Xna.Framework.GamerServices;
+using Microsoft.Xna.Framework.Graphics;
+using Microsoft.Xna.Framework.Input;
+using Microsoft.Xna.Framework.Media;
+
+namespace Damaged
+{
+	/// <summary>
+	/// A floating power-up label: its text, position, fade and scale, plus a lifetime, type, state
+	/// and animation frame.
+	/// </summary>
+	public class pwrUp_Struct
+	{
+		public string				sz;
+		public Vector2				pos;
+		public float				alpha;
+		public float				scale;
+		public float				relativescale;
+		public float				life;
+		public ushort				type;
+		public ushort				state;
+		public ushort				frame;
+	}
+}
