@@ -26,4 +26,13 @@ namespace Damaged
 		ACHIEVEMENT_BringItOn3,
 		ACHIEVEMENT_COUNT
 	}
+
+	/// <summary>
+	/// Challenge achievements handed to GameStats.reportAchievement.
+	/// </summary>
+	public enum Achievement
+	{
+		completeAChallenge,
+		completeAllChallenges
+	}
 }

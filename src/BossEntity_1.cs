@@ -371,31 +371,31 @@ namespace Damaged
                     int powerup = m_Game.RandomNumber(100);
                     // Drop odds from a 0..99 roll: health 10%, damage up 30%, fire rate, defensive
                     // and offensive 10% each, small energy the remaining 30%.
-                    uint PUtype = CPowerupManager.PowerupType.POWERUP_TYPE_ENERGY_SMALL;
+                    uint PUtype = PoweUpManager.PowerupType.POWERUP_TYPE_ENERGY_SMALL;
                     if (powerup < 10)
                     {
-                        PUtype = CPowerupManager.PowerupType.POWERUP_TYPE_HEALTH;
+                        PUtype = PoweUpManager.PowerupType.POWERUP_TYPE_HEALTH;
                     }
                     else if (powerup < 40)
                     {
-                        PUtype = CPowerupManager.PowerupType.POWERUP_TYPE_EXP_DAMAGE_UP;
+                        PUtype = PoweUpManager.PowerupType.POWERUP_TYPE_EXP_DAMAGE_UP;
                     }
                     else if (powerup < 50)
                     {
-                        PUtype = CPowerupManager.PowerupType.POWERUP_TYPE_IMPROVED_FIRE_RATE;
+                        PUtype = PoweUpManager.PowerupType.POWERUP_TYPE_IMPROVED_FIRE_RATE;
                     }
                     else if (powerup < 60)
                     {
-                        PUtype = CPowerupManager.PowerupType.POWERUP_TYPE_DEFENSIVE;
+                        PUtype = PoweUpManager.PowerupType.POWERUP_TYPE_DEFENSIVE;
                     }
                     else if (powerup < 70)
                     {
-                        PUtype = CPowerupManager.PowerupType.POWERUP_TYPE_OFFENSIVE;
+                        PUtype = PoweUpManager.PowerupType.POWERUP_TYPE_OFFENSIVE;
                     }
                     // Turns the type flag into the index form SpawnPowerup takes.
-                    PUtype &= CPowerupManager.PowerupType.POWERUP_TYPE_MASK_ALL;
-                    PUtype -= CPowerupManager.PowerupType.POWERUP_TYPE_MASK_OFFSET;
-                    PUtype /= CPowerupManager.PowerupType.POWERUP_TYPE_MASK_OFFSET;
+                    PUtype &= PoweUpManager.PowerupType.POWERUP_TYPE_MASK_ALL;
+                    PUtype -= PoweUpManager.PowerupType.POWERUP_TYPE_MASK_OFFSET;
+                    PUtype /= PoweUpManager.PowerupType.POWERUP_TYPE_MASK_OFFSET;
                     m_Game.m_PowerUpManager.SpawnPowerup(PUtype, new Vector2(CannonRect.X, CannonRect.Y));
                 }
                 bGotHit = true;
@@ -582,12 +582,12 @@ namespace Damaged
                         shotRect.X += (int)(ux * 40);
                         shotRect.Y += (int)(uy * 40);
 
-                        int shotType = (int)CBulletManager.EBulletType.BULLET_TYPE_SIMPLE_001;
+                        int shotType = (int)EnemyShotsManager.GREENLASER_ENTITY_FRAME;
                         float shotDmg = BOSS_DYING_ALPHA_STEP;
                         // Cannons 0-1 fire the heavier bullet type with 0.075 damage.
                         if (idx < 2)
                         {
-                            shotType = (int)CBulletManager.EBulletType.BULLET_TYPE_SIMPLE_002;
+                            shotType = (int)EnemyShotsManager.BLUELASER_ENTITY_FRAME;
                             shotDmg = 0.075f;
                         }
 
@@ -608,7 +608,7 @@ namespace Damaged
                             rayParams.fDamageItDoes *= 0.7f;
                         }
 
-                        rayParams.ShotType = (int)CBulletManager.EBulletFlags.BULLET_FLAG_RIGHT_DIR;
+                        rayParams.ShotType = (int)ShotTypeEnum.ENEMYSHOTTYPE_STRAIGHT;
 
                         m_Game.m_EnemyShotsManager.ActivateEnemySimpleShot(shotRect, (uint)shotType, rayParams);
                         CannonTime[idx] = 0.0f;

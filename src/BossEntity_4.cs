@@ -27,6 +27,36 @@ namespace Damaged
 
         private const float CANNON_SHOOT_FREQUENCY = 3.0f;
 
+        private const int BOSS_STATE_NORMAL = BOSS_STATE_INTRO;
+        private const int BOSS_STATE_SHOW_BOSS = BOSS_STATE_GAMEOVER;
+        private const int EasyDifficulty = (int)GameStats.DIFFICULTY_EASY;
+        private const int MediumDifficulty = (int)GameStats.DIFFICULTY_MEDIUM;
+        private const uint BK_SHOT_TYPE = (uint)ShotTypeEnum.ENEMYSHOTTYPE_STRAIGHT;
+
+        // Collision codes (GlobalDefines.COLLISIONTYPE_*) as this boss names them.
+        private const int WPN_MACHINE_GUN_COL_PREFIX = (int)GlobalDefines.COLLISIONTYPE_MACHINEGUN;
+        private const int WPN_RIFLE_COL_PREFIX = (int)GlobalDefines.COLLISIONTYPE_MISSILE;
+        private const int WPN_SIMPLE_LASER_COL_PREFIX = (int)GlobalDefines.COLLISIONTYPE_SIMPLELASER;
+        private const int PICKUP_ELEMENT_COL_PREFIX = (int)GlobalDefines.COLLISIONTYPE_FUCKHAMMER;
+        private const int WPN_LASER_GUN_COL_PREFIX = (int)GlobalDefines.COLLISIONTYPE_FLAMETHROWER;
+        private const int WPN_BIG_ROUND_COL_PREFIX = (int)GlobalDefines.COLLISIONTYPE_BIGROUND;
+        private const int PISTOL_ANIM = WeaponSetup.MACHINEGUN;
+
+        private const uint POWERUP_TYPE_FLAGS = PoweUpManager.PowerupType.POWERUP_TYPE_MASK_ALL;
+        private const uint POWERUP_TYPE_OFFSET = PoweUpManager.PowerupType.POWERUP_TYPE_MASK_OFFSET;
+
+        /// <summary>
+        /// Drop flags in PoweUpManager's scheme.
+        /// </summary>
+        private enum PowerupType : uint
+        {
+            LaserAmmo = 0x00200000,
+            RifleAmmo = 0x00300000,
+            VitalEnergyRecharge = PoweUpManager.PowerupType.POWERUP_TYPE_HEALTH,
+            EnergyRecharge = 0x00800000,
+            PistolAmmo = 0x00A00000
+        }
+
         private float BOSS4_INITIAL_Y = -1.0f;
 
         private Vector2 m_BossCoord;

@@ -181,11 +181,11 @@ namespace Damaged
 
             // The modifier is applied later as multiplier × (2 − modifier). Easy 0.4 gives 1.6×
             // damage, Normal 0.7 gives 1.3× and any other difficulty gives 1.0×.
-            if (GameStatistics.DifficultyEnum.Easy == m_Game.m_GameStats.m_Difficulty)
+            if (GameStats.DIFFICULTY_EASY == m_Game.m_GameStats.m_Difficulty)
             {
                 m_EnergyDifficultyModifier = 0.4f;
             }
-            else if (GameStatistics.DifficultyEnum.Normal == m_Game.m_GameStats.m_Difficulty)
+            else if (GameStats.DIFFICULTY_MEDIUM == m_Game.m_GameStats.m_Difficulty)
             {
                 m_EnergyDifficultyModifier = 0.7f;
             }
@@ -426,15 +426,15 @@ namespace Damaged
 
                         // The delay to the next spawn is a base plus 0–0.9 s. The base is 8 s on
                         // Easy, 4 s on Normal and 2 s on Hard.
-                        if ((GameStatistics.DifficultyEnum.Easy == m_Game.m_GameStats.m_Difficulty))
+                        if ((GameStats.DIFFICULTY_EASY == m_Game.m_GameStats.m_Difficulty))
                         {
                             m_fSpawnTimer = 8f + ((float)m_Game.RandomNumber(10)) * 0.1f;
                         }
-                        else if ((GameStatistics.DifficultyEnum.Normal == m_Game.m_GameStats.m_Difficulty))
+                        else if ((GameStats.DIFFICULTY_MEDIUM == m_Game.m_GameStats.m_Difficulty))
                         {
                             m_fSpawnTimer = 4f + ((float)m_Game.RandomNumber(10)) * 0.1f;
                         }
-                        else if ((GameStatistics.DifficultyEnum.Hard == m_Game.m_GameStats.m_Difficulty))
+                        else if ((GameStats.DIFFICULTY_HARD == m_Game.m_GameStats.m_Difficulty))
                         {
                             m_fSpawnTimer = 2f + ((float)m_Game.RandomNumber(10)) * 0.1f;
                         }
@@ -661,15 +661,15 @@ namespace Damaged
                         }
            
                         // Set spawner
-                        if (GameStatistics.DifficultyEnum.Easy == m_Game.m_GameStats.m_Difficulty)
+                        if (GameStats.DIFFICULTY_EASY == m_Game.m_GameStats.m_Difficulty)
                         {
                             m_fSpawnTimer = 8f + ((float)m_Game.RandomNumber(10))*0.1f;
                         }
-                        else if (GameStatistics.DifficultyEnum.Normal == m_Game.m_GameStats.m_Difficulty)
+                        else if (GameStats.DIFFICULTY_MEDIUM == m_Game.m_GameStats.m_Difficulty)
                         {
                             m_fSpawnTimer = 4f + ((float)m_Game.RandomNumber(10))*0.1f;
                         }
-                        else if (GameStatistics.DifficultyEnum.Hard == m_Game.m_GameStats.m_Difficulty)
+                        else if (GameStats.DIFFICULTY_HARD == m_Game.m_GameStats.m_Difficulty)
                         {
                             m_fSpawnTimer = 2f + ((float)m_Game.RandomNumber(10))*0.1f;
                         }

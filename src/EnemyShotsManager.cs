@@ -8,6 +8,21 @@ namespace Damaged
     public class EnemyShotsManager
     {
         public const uint MAX_ENEMY_SHOTS_ACTIVE = 10;
+
+        /// <summary>
+        /// The robot's shots as collision codes (GlobalDefines.COLLISIONTYPE_*).
+        /// </summary>
+        public enum EEnemyShotType : uint
+        {
+            kEnemyShotType_MachineGun = GlobalDefines.COLLISIONTYPE_MACHINEGUN,
+            kEnemyShotType_NormalBom = GlobalDefines.COLLISIONTYPE_MISSILE,
+            kEnemyShotType_LaserOrange = GlobalDefines.COLLISIONTYPE_SIMPLELASER,
+            kEnemyShotType_LaserBlue = GlobalDefines.COLLISIONTYPE_DOUBLELASER,
+            kEnemyShotType_FuckHammer = GlobalDefines.COLLISIONTYPE_FUCKHAMMER,
+            kEnemyShotType_BigBomb = GlobalDefines.COLLISIONTYPE_AIRSTRIKE,
+            kEnemyShotType_Flame = GlobalDefines.COLLISIONTYPE_FLAMETHROWER,
+            kEnemyShotType_BigRoudn = GlobalDefines.COLLISIONTYPE_BIGROUND
+        }
         public const uint ENEMYSHOT_TYPE_MASK = 0x000000FF;
         public const uint ENEMYSHOT_VARIATION_MASK = 0x00FF0000;
         public const uint ENEMYSHOT_VARIATION_1 = 0x00000000;

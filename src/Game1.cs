@@ -54,6 +54,11 @@ namespace Damaged
         public SpriteBatch m_SpriteBatch = null;
 
         public static GraphicsDeviceManager Graphics { get; private set; }
+
+        /// <summary>
+        /// Seconds per update at the fixed 30 frames a second.
+        /// </summary>
+        public const float TIMESTEP = GlobalDefines.FIXEDFRAME_TIME;
         
         public int getWidth()
         {
@@ -103,6 +108,7 @@ namespace Damaged
             m_SpriteManager = new SpriteManager();
         }
         public bool m_bPressedBack;
+        private bool m_bEscapeWasDown;
  
         protected override void Initialize()
         {
@@ -186,7 +192,10 @@ namespace Damaged
         /// <param name="gameTime">Provides a snapshot of timing values.</param>
         protected override void Update(GameTime gameTime)
         {
-            m_bPressedBack = GamePad.GetState(PlayerIndex.One).Buttons.Back == ButtonState.Pressed;
+            // Escape stands for the phone's Back button; like it, a press counts once.
+            bool bEscapeDown = Keyboard.GetState().IsKeyDown(Keys.Escape);
+            m_bPressedBack = GamePad.GetState(PlayerIndex.One).Buttons.Back == ButtonState.Pressed || (bEscapeDown && !m_bEscapeWasDown);
+            m_bEscapeWasDown = bEscapeDown;
             m_GameStats.Update();
             // Once gameplay exists, the title and menu branches below are skipped; the game title
             // and menu objects are nulled or disposed when gameplay starts.
@@ -220,19 +229,19 @@ namespace Damaged
                     // the same frame while bFiring is set.
                     if (true == m_GameStats.bFiring)
                     {
-                        if (true == m_HudManager.CanFireWeapon((int)HudOb.kBigGun))
+                        if (true == m_HudManager.CanFireWeapon(HudManager.BTN_INDEX_BIGROUNDS))
                         {
                             m_Robot.LaunchBigRound();
                         }
-                        if (true == m_HudManager.CanFireWeapon((int)HudOb.kLaser))
+                        if (true == m_HudManager.CanFireWeapon(HudManager.BTN_INDEX_LASER))
                         {
                             m_Robot.LaunchSimpleLaser();
                         }
-                        if (true == m_HudManager.CanFireWeapon((int)HudOb.kFlame))
+                        if (true == m_HudManager.CanFireWeapon(HudManager.BTN_INDEX_FLAMETHROWER))
                         {
                             m_Robot.AddFlame();
                         }
-                        if (true == m_HudManager.CanFireWeapon((int)HudOb.kMachineGun))
+                        if (true == m_HudManager.CanFireWeapon(HudManager.BTN_INDEX_GATTLING))
                         {
                             m_Robot.AddMachineGunFire();
                         }
@@ -433,7 +442,7 @@ namespace Damaged
                 buttons, 0, MessageBoxIcon.None,
                 null, null);
         }
-        protected override void OnExiting(object sender, EventArgs args)
+        protected override void OnExiting(object sender, ExitingEventArgs args)
         {
             m_GameStats.GetFullVersionIfTrial();
         }

@@ -18,6 +18,26 @@ namespace Damaged
         public UInt32 ShotType;
         public float fExplosionSize;
         public UInt16 ExplosionType;
+
+        /// <summary>
+        /// Index of the machine gun in GameStats' ammo selection.
+        /// </summary>
+        public const int MACHINEGUN = 0;
+
+        // The robot's shots as collision codes (GlobalDefines.COLLISIONTYPE_*).
+        public const ushort SHOTTYPE_BULLET = (ushort)GlobalDefines.COLLISIONTYPE_MACHINEGUN;
+        public const ushort SHOTTYPE_NUKE = (ushort)GlobalDefines.COLLISIONTYPE_MISSILE;
+        public const ushort SHOTTYPE_SIMPLE_LASER_BLUE = (ushort)GlobalDefines.COLLISIONTYPE_SIMPLELASER;
+        public const ushort SHOTTYPE_SIMPLE_LASER_SCATTER = (ushort)GlobalDefines.COLLISIONTYPE_DOUBLELASER;
+        public const ushort SHOTTYPE_SIMPLE_LASER_GIANT = (ushort)GlobalDefines.COLLISIONTYPE_FUCKHAMMER;
+        public const ushort SHOTTYPE_NUKE_II = (ushort)GlobalDefines.COLLISIONTYPE_AIRSTRIKE;
+        public const ushort SHOTTYPE_LARGE_PLASMA_FAST = (ushort)GlobalDefines.COLLISIONTYPE_FLAMETHROWER;
+        public const ushort SHOTTYPE_LARGE_PLASMA = (ushort)GlobalDefines.COLLISIONTYPE_BIGROUND;
+
+        /// <summary>
+        /// The shot-type byte of a sequence's weapon code.
+        /// </summary>
+        public const uint SHOTTYPE_MASK = EnemyShotsManager.ENEMYSHOT_TYPE_MASK;
     }
 
 

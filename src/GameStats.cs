@@ -27,6 +27,10 @@ namespace Damaged
         public const uint DIFFICULTY_HARD = 2;
         public const float DIFFICULTY_EASY_MODIFIER = 0.4f;
         public const float DIFFICULTY_MEDIUM_MODIFIER = 0.7f;
+        /// <summary>
+        /// Milliseconds per update at the fixed 30 frames a second.
+        /// </summary>
+        public const float UPDATE_TIME = 1000.0f / GlobalDefines.kRenderingFPS;
 
         public const int CHALLENGE_WPNKILLS_NUMSTAGES = 4;
         public const int WEAPON_INDEX_MISSILE = 0;
@@ -289,7 +293,7 @@ namespace Damaged
                 m_Game.m_PowerUpManager.TimeoutAllActivePowerups();
 
                 // Bot goes off screen if level complete
-                m_Game.m_Robot.AddState((UInt32)RobotState.kRobotState_LeveLComplete);
+                m_Game.m_Robot.AddState(MainPlayerEntity.State_LevelComplete);
 
                 // turn off shields
                 if (m_Game.m_Robot.m_bShieldOn)
@@ -307,7 +311,7 @@ namespace Damaged
                 m_Game.m_PowerUpManager.TimeoutAllActivePowerups();
                 m_Game.m_GameStats.bFiring = false;
                 // Bot goes off screen if game over
-                m_Game.m_Robot.AddState((UInt32)RobotState.kRobotState_LeveLComplete);
+                m_Game.m_Robot.AddState(MainPlayerEntity.State_LevelComplete);
                 // The hit colour is set to full strength only on game over, not on level complete.
                 m_Game.m_Robot.m_fDoHitColor = 1f;
                 m_Game.m_HudManager.m_LevelComplete = new LevelComplete(m_Game);
@@ -316,7 +320,7 @@ namespace Damaged
                 if (m_Game.m_EnemyManager.m_pBoss != null)
                 {
                     // set color to yellow 
-                    m_Game.m_EnemyManager.m_pBoss.SetState((int)((uint)EnemyState.kEnemyState_Dying | (uint)EnemyState.kEnemyState_GameOver));
+                    m_Game.m_EnemyManager.m_pBoss.SetState((int)(BossEntity_Base.BOSS_STATE_DYING | BossEntity_Base.BOSS_STATE_GAMEOVER));
                 }
             }
         }
@@ -345,25 +349,25 @@ namespace Damaged
             int nAmmoVal = GetAmmoSelection(1);
             // The multiply runs in uint before the cast, so a negative selection value would wrap
             // to a very large ammo count.
-            SetAmmo((UInt32)(INCREMENT_AMMO_LASER * nAmmoVal), (int)WeaponState.kWeaponState_SimpleLaser);
+            SetAmmo((UInt32)(INCREMENT_AMMO_LASER * nAmmoVal), WEAPON_INDEX_SIMPLELASER);
 
             nAmmoVal = GetAmmoSelection(2);
-            SetAmmo((UInt32)(INCREMENT_AMMO_DOUBLELASER * nAmmoVal), (int)WeaponState.kWeaponState_XLaser);
+            SetAmmo((UInt32)(INCREMENT_AMMO_DOUBLELASER * nAmmoVal), WEAPON_INDEX_DOUBLELASER);
 
             nAmmoVal = GetAmmoSelection(3);
-            SetAmmo((UInt32)(INCREMENT_AMMO_FLAMETHROWER * nAmmoVal), (int)WeaponState.kWeaponState_FlameThrower);
+            SetAmmo((UInt32)(INCREMENT_AMMO_FLAMETHROWER * nAmmoVal), WEAPON_INDEX_FLAMETHROWER);
 
             nAmmoVal = GetAmmoSelection(4);
-            SetAmmo((UInt32)(INCREMENT_AMMO_BIGROUNDS * nAmmoVal), (int)WeaponState.kWeaponState_BigBullet);
+            SetAmmo((UInt32)(INCREMENT_AMMO_BIGROUNDS * nAmmoVal), WEAPON_INDEX_BIGROUNDS);
 
             nAmmoVal = GetAmmoSelection(5);
-            SetAmmo((UInt32)(INCREMENT_AMMO_MISSILE * nAmmoVal), (int)WeaponState.kWeaponState_Missile);
+            SetAmmo((UInt32)(INCREMENT_AMMO_MISSILE * nAmmoVal), WEAPON_INDEX_MISSILE);
 
             nAmmoVal = GetAmmoSelection(6);
-            SetAmmo((UInt32)(INCREMENT_AMMO_AIRSTRIKE * nAmmoVal), (int)WeaponState.kWeaponState_AirStrike);
+            SetAmmo((UInt32)(INCREMENT_AMMO_AIRSTRIKE * nAmmoVal), WEAPON_INDEX_AIRSTRIKE);
 
             nAmmoVal = GetAmmoSelection(7);
-            SetAmmo((UInt32)(INCREMENT_AMMO_HAMMER * nAmmoVal), (int)WeaponState.kWeaponState_HammerOfF);
+            SetAmmo((UInt32)(INCREMENT_AMMO_HAMMER * nAmmoVal), WEAPON_INDEX_HAMMEROFFUCK);
 
             nAmmoVal = GetAmmoSelection(8);
             // Any positive selection gives a full shield of 1, so the stored count only acts as on
@@ -425,25 +429,25 @@ namespace Damaged
 
             int nAmmoVal = GetAmmoSelection(1);
 
-            SetAmmo((UInt32)(INCREMENT_AMMO_LASER * nAmmoVal), (int)WeaponState.kWeaponState_SimpleLaser);
+            SetAmmo((UInt32)(INCREMENT_AMMO_LASER * nAmmoVal), WEAPON_INDEX_SIMPLELASER);
 
             nAmmoVal = GetAmmoSelection(2);
-            SetAmmo((UInt32)(INCREMENT_AMMO_DOUBLELASER * nAmmoVal), (int)WeaponState.kWeaponState_XLaser);
+            SetAmmo((UInt32)(INCREMENT_AMMO_DOUBLELASER * nAmmoVal), WEAPON_INDEX_DOUBLELASER);
 
             nAmmoVal = GetAmmoSelection(3);
-            SetAmmo((UInt32)(INCREMENT_AMMO_FLAMETHROWER * nAmmoVal), (int)WeaponState.kWeaponState_FlameThrower);
+            SetAmmo((UInt32)(INCREMENT_AMMO_FLAMETHROWER * nAmmoVal), WEAPON_INDEX_FLAMETHROWER);
 
             nAmmoVal = GetAmmoSelection(4);
-            SetAmmo((UInt32)(INCREMENT_AMMO_BIGROUNDS * nAmmoVal), (int)WeaponState.kWeaponState_BigBullet);
+            SetAmmo((UInt32)(INCREMENT_AMMO_BIGROUNDS * nAmmoVal), WEAPON_INDEX_BIGROUNDS);
 
             nAmmoVal = GetAmmoSelection(5);
-            SetAmmo((UInt32)(INCREMENT_AMMO_MISSILE * nAmmoVal), (int)WeaponState.kWeaponState_Missile);
+            SetAmmo((UInt32)(INCREMENT_AMMO_MISSILE * nAmmoVal), WEAPON_INDEX_MISSILE);
 
             nAmmoVal = GetAmmoSelection(6);
-            SetAmmo((UInt32)(INCREMENT_AMMO_AIRSTRIKE * nAmmoVal), (int)WeaponState.kWeaponState_AirStrike);
+            SetAmmo((UInt32)(INCREMENT_AMMO_AIRSTRIKE * nAmmoVal), WEAPON_INDEX_AIRSTRIKE);
 
             nAmmoVal = GetAmmoSelection(7);
-            SetAmmo((UInt32)(INCREMENT_AMMO_HAMMER * nAmmoVal), (int)WeaponState.kWeaponState_HammerOfF);
+            SetAmmo((UInt32)(INCREMENT_AMMO_HAMMER * nAmmoVal), WEAPON_INDEX_HAMMEROFFUCK);
 
             nAmmoVal = GetAmmoSelection(8);
             if (nAmmoVal > 0)
@@ -755,13 +759,13 @@ namespace Damaged
                 switch (weaponIdx)
                 {
                     case WEAPON_INDEX_MISSILE:
-                        m_Game.m_HudManager.SetInstructionBtnState((int)ButtonTag.kButtonTag_Shield, 0);
+                        m_Game.m_HudManager.SetInstructionBtnState(HudManager.BTN_STATE_SHOWINSTRUCTION_GOINGON, 0);
                         return;
                     case WEAPON_INDEX_AIRSTRIKE:
-                        m_Game.m_HudManager.SetInstructionBtnState((int)ButtonTag.kButtonTag_Shield, 1);
+                        m_Game.m_HudManager.SetInstructionBtnState(HudManager.BTN_STATE_SHOWINSTRUCTION_GOINGON, 1);
                         return;
                     case WEAPON_INDEX_HAMMEROFFUCK:
-                        m_Game.m_HudManager.SetInstructionBtnState((int)ButtonTag.kButtonTag_Shield, 2);
+                        m_Game.m_HudManager.SetInstructionBtnState(HudManager.BTN_STATE_SHOWINSTRUCTION_GOINGON, 2);
                         return;
                     default:
                         break;
@@ -776,14 +780,14 @@ namespace Damaged
                 switch (weaponIdx)
                 {
                     case WEAPON_INDEX_FLAMETHROWER:
-                        nButtonTag = (int)(ButtonTag.kButtonTag_Machinegun);                        
+                        nButtonTag = HudManager.BTN_INDEX_FLAMETHROWER;                        
                         break;
                     case WEAPON_INDEX_SIMPLELASER:
                     case WEAPON_INDEX_DOUBLELASER:  // Xbeam also has laser function(x2 laser)
-                        nButtonTag = (int)(ButtonTag.kButtonTag_Missile);                        
+                        nButtonTag = HudManager.BTN_INDEX_LASER;                        
                         break;
                     case WEAPON_INDEX_BIGROUNDS:
-                        nButtonTag = (int)(ButtonTag.kButtonTag_Laser);
+                        nButtonTag = HudManager.BTN_INDEX_BIGROUNDS;
                         
                         break;
                     case WEAPON_INDEX_AIRSTRIKE:
@@ -792,16 +796,16 @@ namespace Damaged
                     default:
                         return;
                 }
-                if (m_Game.m_HudManager.GetWeaponBtnState(nButtonTag) == (int)WeaponButtonState.kButtonState_Enabled)
+                if (m_Game.m_HudManager.GetWeaponBtnState(nButtonTag) == HudManager.BTN_STATE_ON)
                 {
-                    m_Game.m_HudManager.SetWeaponBtnState((int)(WeaponButtonState.kButtonState_Disabling), (int)weaponIdx);
+                    m_Game.m_HudManager.SetWeaponBtnState(HudManager.BTN_STATE_GOINGOFF, (int)weaponIdx);
                 }
             }
             else
             {
                 // When disabling on collect is off, every pickup, including air strike and hammer,
                 // puts this weapon's button into the fill state.
-                m_Game.m_HudManager.SetWeaponBtnState((int)(WeaponButtonState.kButtonState_Fill), (int)weaponIdx);
+                m_Game.m_HudManager.SetWeaponBtnState(HudManager.BTN_STATE_GOINGON, (int)weaponIdx);
             }
         }
         /// <summary>
@@ -1102,7 +1106,7 @@ namespace Damaged
                 {
                     m_Game.m_SoundManager.PlaySound(SoundEnum.kSound_Shield);
                     m_Game.m_Robot.m_bShieldOn = true;
-                    m_Game.m_Robot.AddState((UInt32)RobotState.kRobotState_Shield);
+                    m_Game.m_Robot.AddState(MainPlayerEntity.State_Shield);
                 }
             }
         }

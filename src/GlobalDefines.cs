@@ -78,6 +78,7 @@ namespace Damaged
         /// One frame at 30 fps, about 0.0333 seconds.
         /// </summary>
         public const float FIXEDFRAME_TIME = (1.0f/kRenderingFPS);
+        public const float CT_INV = FIXEDFRAME_TIME;
         // Collision Stuff
         public const uint   COLLISIONTYPE_MACHINEGUN      = 0;
         public const uint   COLLISIONTYPE_MISSILE         = 1;
@@ -241,5 +242,23 @@ namespace Damaged
             // --
             return action;
         }
+    }
+
+    /// <summary>
+    /// The collision codes as the weapon-kill challenges name them; each is a row of the
+    /// challenge tables and a slot of the stored kill counts.
+    /// </summary>
+    public enum CollisionTag : uint
+    {
+        kCollisionTag_Machinegun = GlobalDefines.COLLISIONTYPE_MACHINEGUN,
+        kCollisionTag_Missile = GlobalDefines.COLLISIONTYPE_MISSILE,
+        kCollisionTag_Laser = GlobalDefines.COLLISIONTYPE_SIMPLELASER,
+        kCollisionTag_Xlaser = GlobalDefines.COLLISIONTYPE_DOUBLELASER,
+        kCollisionTag_WreckingBall = GlobalDefines.COLLISIONTYPE_FUCKHAMMER,
+        kCollisionTag_Jet = GlobalDefines.COLLISIONTYPE_AIRSTRIKE,
+        kCollisionTag_Flame = GlobalDefines.COLLISIONTYPE_FLAMETHROWER,
+        kCollisionTag_BigBullet = GlobalDefines.COLLISIONTYPE_BIGROUND,
+        kCollisionTag_Shield = GlobalDefines.COLLISIONTYPE_SHIELD,
+        kNumCollisionWeaponTypes
     }
 }

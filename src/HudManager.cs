@@ -2045,4 +2045,13 @@ namespace Damaged
 			m_pDisplayChallengeWpnArray.Add(szWeapon);
 		}
 	}
+
+	/// <summary>
+	/// Instruction-button states as the robot's weapons set them.
+	/// </summary>
+	public enum EVisibility
+	{
+		kControl_FadeIn = HudManager.BTN_STATE_GOINGON,
+		kControl_Flash0 = HudManager.BTN_STATE_SHOWINSTRUCTION
+	}
 }

@@ -97,6 +97,30 @@ namespace Damaged
 		public const Int32 State_Respawn        = (1 << 7);
 		public const Int32 State_Shoot			= (1 << 8);
 		public const Int32 State_Shield			= (1 << 9);
+		public const Int32 State_LevelComplete	= (1 << 10);
+
+		/// <summary>
+		/// Updates per second; the weapon timers step by 1/FRAMERATE each update.
+		/// </summary>
+		const float FRAMERATE = GlobalDefines.kRenderingFPS;
+
+		/// <summary>
+		/// Weapons as the armory lists them; each value is the weapon's collision code, the row of
+		/// its kill challenge. WPN_MAX (weapon coolant) has no row.
+		/// </summary>
+		public enum WPN_ID : uint
+		{
+			WPN_MINIGUNS = GlobalDefines.COLLISIONTYPE_MACHINEGUN,
+			WPN_ROCKETLAUNCHER = GlobalDefines.COLLISIONTYPE_MISSILE,
+			WPN_LASER = GlobalDefines.COLLISIONTYPE_SIMPLELASER,
+			WPN_2XLASER = GlobalDefines.COLLISIONTYPE_DOUBLELASER,
+			WPN_IONSTORM = GlobalDefines.COLLISIONTYPE_FUCKHAMMER,
+			WPN_AIRSTRIKE = GlobalDefines.COLLISIONTYPE_AIRSTRIKE,
+			WPN_FLAMETHROWER = GlobalDefines.COLLISIONTYPE_FLAMETHROWER,
+			WPN_BIGROUNDS = GlobalDefines.COLLISIONTYPE_BIGROUND,
+			WPN_SHIELD = GlobalDefines.COLLISIONTYPE_SHIELD,
+			WPN_MAX = 0xFFFFFF
+		}
 
 		public const Int32 MISSILE_NUM_FRAMES = 3;
 		public const Int32 MISSILE_SMOKE_NUM_FRAMES = 8;
@@ -543,7 +567,7 @@ namespace Damaged
 				m_bAirStrikeActive = true;
 							
 				if(m_Game.m_HudManager.m_InstructionBtn[1].uState>=(uint)EVisibility.kControl_Flash0)
-					m_Game.m_HudManager.m_InstructionBtn[1].uState=(uint)EVisibility.kControl_FadeIn;
+					m_Game.m_HudManager.m_InstructionBtn[1].uState=(ushort)EVisibility.kControl_FadeIn;
 			}
 		}
 		
@@ -596,7 +620,7 @@ namespace Damaged
 							// explosions.
 							if( i == 1 )
 							{
-								m_Game.m_EnemyManager.AddCollisionCheck( new Vector2( m_AirStrikeBombs[i].posSize.X, m_AirStrikeBombs[i].posSize.Y ), (uint)EnemyShotManager.EEnemyShotType.kEnemyShotType_BigBomb, 0 );
+								m_Game.m_EnemyManager.AddCollisionCheck( new Vector2( m_AirStrikeBombs[i].posSize.X, m_AirStrikeBombs[i].posSize.Y ), (ushort)EnemyShotsManager.EEnemyShotType.kEnemyShotType_BigBomb, 0 );
 							}
 
 							m_Game.m_ExplosionManager.ActivateExplosion(ExpDstRect, (ushort)ExplosionManager.EExplosions.kExplosion_GranadeExplosion, false);
@@ -905,7 +929,7 @@ namespace Damaged
 					m_Game.m_SpriteBatch.Draw(m_Game.m_TextureWalker, headDstRect, m_HeadSrcRects[m_CurrentHeadFrame], new Color(1, 1, 1, DoHitColor), 0, new Vector2(0), 0, 0);	
 					// The shield hit flash decays by ALPHA_FREQUENCY per drawn frame. It only
 					// decays while the shield is drawn.
-					m_fDoShieldHit = MathHelper.Clamp(m_fDoShieldHit - GlobalDefines.ALPHA_FREQUENCY, 0, 1);
+					m_fDoShieldHit = MathHelper.Clamp(m_fDoShieldHit - ALPHA_FREQUENCY, 0, 1);
 				}
 				// At 0.04 per frame the shield takes 15 frames to reach the 0.6 cap.
 				const	float SHIELD_FADE_SPEED	= 0.04f;
@@ -1177,8 +1201,8 @@ namespace Damaged
 			{
 				if (!m_Game.m_GameStats.m_bUsingManualCursor)
 				{
-					float TempAcceleroMetering_X = m_Game.m_GameStats.GetAcceleroMeterValueCalibrated(1);
-					float TempAcceleroMetering_Y = m_Game.m_GameStats.GetAcceleroMeterValueCalibrated(0);
+					float TempAcceleroMetering_X = (float)m_Game.m_GameStats.GetAcceleroMeterValueCalibrated(1);
+					float TempAcceleroMetering_Y = (float)m_Game.m_GameStats.GetAcceleroMeterValueCalibrated(0);
 				}
 
 				Rectangle	srcRect0 = new Rectangle	( (Int32)m_RenderRectCursor.X, (Int32)m_RenderRectCursor.Y, 
@@ -1282,7 +1306,7 @@ namespace Damaged
 				}
 				else
 				{
-					m_TheMissile[index].fRotationSpeed -= GlobalDefines.ALPHA_FREQUENCY * (MainPlayerEntity.MISSILE_MAX_ROTATIONSPEED - (float)Math.Abs(m_TheMissile[index].fRotationSpeed)) * diffRate;
+					m_TheMissile[index].fRotationSpeed -= ALPHA_FREQUENCY * (MainPlayerEntity.MISSILE_MAX_ROTATIONSPEED - (float)Math.Abs(m_TheMissile[index].fRotationSpeed)) * diffRate;
 				}
 			}
 			else if (m_TheMissile[index].fRotation < desiredRotation)
@@ -1293,7 +1317,7 @@ namespace Damaged
 				}
 				else
 				{
-					m_TheMissile[index].fRotationSpeed += GlobalDefines.ALPHA_FREQUENCY * (MainPlayerEntity.MISSILE_MAX_ROTATIONSPEED - (float)Math.Abs(m_TheMissile[index].fRotationSpeed)) * diffRate;
+					m_TheMissile[index].fRotationSpeed += ALPHA_FREQUENCY * (MainPlayerEntity.MISSILE_MAX_ROTATIONSPEED - (float)Math.Abs(m_TheMissile[index].fRotationSpeed)) * diffRate;
 				}
 			}
 
@@ -1319,7 +1343,7 @@ namespace Damaged
 				Vector4	ExpDstRect = new Vector4(m_TheMissile[index].posSize.X + posOffsetX,
 													m_TheMissile[index].posSize.Y + posOffsetY,
 													128f, 128f);
-				m_Game.m_EnemyManager.AddCollisionCheck(new Vector2(ExpDstRect.X, ExpDstRect.Y), (uint)EnemyShotManager.EEnemyShotType.kEnemyShotType_NormalBom, 0);
+				m_Game.m_EnemyManager.AddCollisionCheck(new Vector2(ExpDstRect.X, ExpDstRect.Y), (ushort)EnemyShotsManager.EEnemyShotType.kEnemyShotType_NormalBom, 0);
 
 				m_Game.m_ExplosionManager.ActivateExplosion(ExpDstRect, (ushort)ExplosionManager.EExplosions.kExplosion_GranadeExplosion, false);
 			}
@@ -1460,7 +1484,7 @@ namespace Damaged
 			if ((index != -1) && (m_Game.m_GameStats.DecrementAmmo(0)))
 			{
 				if(m_Game.m_HudManager.m_InstructionBtn[0].uState>=(uint)EVisibility.kControl_Flash0)
-					m_Game.m_HudManager.m_InstructionBtn[0].uState=(uint)EVisibility.kControl_FadeIn;
+					m_Game.m_HudManager.m_InstructionBtn[0].uState=(ushort)EVisibility.kControl_FadeIn;
 				
 				m_TheMissile[index].bActive = true;
 				m_TheMissile[index].time = 0;
@@ -1568,11 +1592,11 @@ namespace Damaged
 					// index goes with the check so the hit can call DeactivateSimpleLaser.
 					if(m_SimpleLaser[i].frame == 1)
 					{
-						m_Game.m_EnemyManager.AddCollisionCheck(new Vector2(m_SimpleLaser[i].posSize.X, m_SimpleLaser[i].posSize.Y), (uint)EnemyShotManager.EEnemyShotType.kEnemyShotType_LaserOrange, (ushort)i);
+						m_Game.m_EnemyManager.AddCollisionCheck(new Vector2(m_SimpleLaser[i].posSize.X, m_SimpleLaser[i].posSize.Y), (ushort)EnemyShotsManager.EEnemyShotType.kEnemyShotType_LaserOrange, (ushort)i);
 					}
 					else
 					{
-						m_Game.m_EnemyManager.AddCollisionCheck(new Vector2(m_SimpleLaser[i].posSize.X, m_SimpleLaser[i].posSize.Y), (uint)EnemyShotManager.EEnemyShotType.kEnemyShotType_LaserBlue, (ushort)i);
+						m_Game.m_EnemyManager.AddCollisionCheck(new Vector2(m_SimpleLaser[i].posSize.X, m_SimpleLaser[i].posSize.Y), (ushort)EnemyShotsManager.EEnemyShotType.kEnemyShotType_LaserBlue, (ushort)i);
 					}
 					if (m_SimpleLaser[i].timeTotal > SIMPLELASER_DIE_TIME)
 					{
@@ -1704,7 +1728,7 @@ namespace Damaged
 					
 					// The shell's collision is checked before its lifetime and ground tests, so it
 					// can hit on its final frame.
-					m_Game.m_EnemyManager.AddCollisionCheck(new Vector2(m_BigRound[i].posSize.X, m_BigRound[i].posSize.Y), (uint)EnemyShotManager.EEnemyShotType.kEnemyShotType_BigRoudn, (ushort)i);
+					m_Game.m_EnemyManager.AddCollisionCheck(new Vector2(m_BigRound[i].posSize.X, m_BigRound[i].posSize.Y), (ushort)EnemyShotsManager.EEnemyShotType.kEnemyShotType_BigRoudn, (ushort)i);
 
 					srcRect0 =	new Rectangle	( (Int32)m_BigRound[i].posSize.X, (Int32)m_BigRound[i].posSize.Y, BIGROUND_WIDTH, BIGROUND_HEIGHT );
 					m_Game.m_SpriteBatch.Draw(m_Game.m_TextureWalker, srcRect0, m_BigRoundSrcRect, Color.White, -m_BigRound[i].fRotation, new Vector2(srcRect0.Width * 0.5f, srcRect0.Height * 0.5f), 0, 0);
@@ -1855,7 +1879,7 @@ namespace Damaged
 				return;
 			
 			if(m_Game.m_HudManager.m_InstructionBtn[2].uState>=(uint)EVisibility.kControl_Flash0)
-				m_Game.m_HudManager.m_InstructionBtn[2].uState=(uint)EVisibility.kControl_FadeIn;
+				m_Game.m_HudManager.m_InstructionBtn[2].uState=(ushort)EVisibility.kControl_FadeIn;
 			
 			
 			m_Game.m_SoundManager.PlayHammer();
@@ -1962,7 +1986,7 @@ namespace Damaged
 							
 							Vector2	CollisionPos = new Vector2( m_HammerOfFuckPosSize.X + (m_HammerOfFuckPosSize.Z * 0.5f), m_HammerOfFuckPosSize.W );
 							
-							m_Game.m_EnemyManager.AddCollisionCheck( CollisionPos, (uint)EnemyShotManager.EEnemyShotType.kEnemyShotType_FuckHammer, 0 );
+							m_Game.m_EnemyManager.AddCollisionCheck( CollisionPos, (ushort)EnemyShotsManager.EEnemyShotType.kEnemyShotType_FuckHammer, 0 );
 						}
 					}
 					break;
@@ -2144,7 +2168,7 @@ namespace Damaged
 
 						Vector2	CollisionPos	=	new Vector2( m_MachinegunParticle[i].posSize.X, m_MachinegunParticle[i].posSize.Y );
 
-						m_Game.m_EnemyManager.AddCollisionCheck(CollisionPos, (uint)EnemyShotManager.EEnemyShotType.kEnemyShotType_MachineGun, (ushort)i);
+						m_Game.m_EnemyManager.AddCollisionCheck(CollisionPos, (ushort)EnemyShotsManager.EEnemyShotType.kEnemyShotType_MachineGun, (ushort)i);
 					}
 				}
 			}
@@ -2199,7 +2223,7 @@ namespace Damaged
 					{
 						// The flame's current size is passed in the index field of the collision
 						// check.
-						m_Game.m_EnemyManager.AddCollisionCheck(new Vector2(m_FlameParticle[i].posSize.X, m_FlameParticle[i].posSize.Y), (uint)EnemyShotManager.EEnemyShotType.kEnemyShotType_Flame, (ushort)m_FlameParticle[i].posSize.Z);
+						m_Game.m_EnemyManager.AddCollisionCheck(new Vector2(m_FlameParticle[i].posSize.X, m_FlameParticle[i].posSize.Y), (ushort)EnemyShotsManager.EEnemyShotType.kEnemyShotType_Flame, (ushort)m_FlameParticle[i].posSize.Z);
 					}
 				}
 			}

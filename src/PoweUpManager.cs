@@ -350,6 +350,21 @@ namespace Damaged
 
         public const float POWERUP_LIFE = 6;
 
+        /// <summary>
+        /// Drop flags: type t is (t + 2) * POWERUP_TYPE_MASK_OFFSET, the scheme Collect reads.
+        /// </summary>
+        public static class PowerupType
+        {
+            public const uint POWERUP_TYPE_MASK_ALL = 0x00F00000;
+            public const uint POWERUP_TYPE_MASK_OFFSET = 0x00100000;
+            public const uint POWERUP_TYPE_OFFENSIVE = 0x00300000;          // missile
+            public const uint POWERUP_TYPE_IMPROVED_FIRE_RATE = 0x00600000; // double laser
+            public const uint POWERUP_TYPE_HEALTH = 0x00700000;
+            public const uint POWERUP_TYPE_ENERGY_SMALL = 0x00800000;       // shield energy
+            public const uint POWERUP_TYPE_DEFENSIVE = 0x00900000;          // flamethrower
+            public const uint POWERUP_TYPE_EXP_DAMAGE_UP = 0x00A00000;      // big rounds
+        }
+
         pwrUp_Struct[] m_PowerUp = new pwrUp_Struct[MAX_POWERUPS];
         Rectangle[] m_SpriteRects = new Rectangle[NUM_DIFFERENT_POWERUPS];
 

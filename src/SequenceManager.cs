@@ -401,6 +401,10 @@ namespace Damaged
 		}
 		
 		
+		/// <summary>
+		/// Height of the sequence's Y coordinates, which count up from the bottom of the screen.
+		/// </summary>
+		public const uint SEQUENCE_HEIGHT=						320;
 		public const uint DATAMASK_ALL=					0x00FFFFFF;
 		public const uint DATAMASK_LEVEL_END=			0xFFFFFFFF;
 		public const uint DATAMASK_INSTRUCTION=			0xFF000000;

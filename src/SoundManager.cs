@@ -19,11 +19,11 @@ namespace Damaged
         private GameStats m_GameStats;
 
         /// <summary>
-        /// Indexed by SoundEnum. kSound_SIZE must stay the last entry so that it equals the number
+        /// Indexed by SoundEnum. kNumSounds must stay the last entry so that it equals the number
         /// of sounds.
         /// </summary>
-        SoundEffect[] m_SoundEffects = new SoundEffect[(int)SoundEnum.kSound_SIZE];
-        SoundEffectInstance[,] m_SoundEffectInstances = new SoundEffectInstance[NUM_INSTANCESPERSFX, (int)SoundEnum.kSound_SIZE];
+        SoundEffect[] m_SoundEffects = new SoundEffect[(int)SoundEnum.kNumSounds];
+        SoundEffectInstance[,] m_SoundEffectInstances = new SoundEffectInstance[NUM_INSTANCESPERSFX, (int)SoundEnum.kNumSounds];
         SoundEffectInstance m_SFXFlamethrower;
         SoundEffectInstance m_SFXAirstrike;
 
@@ -35,13 +35,13 @@ namespace Damaged
             m_SoundEffects[(int)SoundEnum.kSound_MenuSelect] = game.Content.Load<SoundEffect>("Sounds\\SelectOLD");
             m_SoundEffects[(int)SoundEnum.kSound_Walk] = game.Content.Load<SoundEffect>("Sounds\\Walk");
             m_SoundEffects[(int)SoundEnum.kSound_Fire] = game.Content.Load<SoundEffect>("Sounds\\GunLoop"); 
-            m_SoundEffects[(int)SoundEnum.kSound_EmptyClip] = game.Content.Load<SoundEffect>("Sounds\\Overheat");
-            m_SoundEffects[(int)SoundEnum.kSound_Explosion] = game.Content.Load<SoundEffect>("Sounds\\Explosion1");
-            m_SoundEffects[(int)SoundEnum.kSound_FireBullets] = game.Content.Load<SoundEffect>("Sounds\\Missile");
-            m_SoundEffects[(int)SoundEnum.kSound_FireLaser] = game.Content.Load<SoundEffect>("Sounds\\Laser1");
+            m_SoundEffects[(int)SoundEnum.kSound_Overheat] = game.Content.Load<SoundEffect>("Sounds\\Overheat");
+            m_SoundEffects[(int)SoundEnum.kSound_Explosion1] = game.Content.Load<SoundEffect>("Sounds\\Explosion1");
+            m_SoundEffects[(int)SoundEnum.kSound_Missile] = game.Content.Load<SoundEffect>("Sounds\\Missile");
+            m_SoundEffects[(int)SoundEnum.kSound_Laser1] = game.Content.Load<SoundEffect>("Sounds\\Laser1");
             m_SoundEffects[(int)SoundEnum.kSound_PowerupCollect] = game.Content.Load<SoundEffect>("Sounds\\PowerupCollect");
-            m_SoundEffects[(int)SoundEnum.kSound_FireShield] = game.Content.Load<SoundEffect>("Sounds\\Shield");
-            m_SoundEffects[(int)SoundEnum.kSound_FireRocket] = game.Content.Load<SoundEffect>("Sounds\\howitzer4");
+            m_SoundEffects[(int)SoundEnum.kSound_Shield] = game.Content.Load<SoundEffect>("Sounds\\Shield");
+            m_SoundEffects[(int)SoundEnum.kSound_Howitzer] = game.Content.Load<SoundEffect>("Sounds\\howitzer4");
             m_SoundEffects[(int)SoundEnum.kSound_ButtonBeep] = game.Content.Load<SoundEffect>("Sounds\\button");
             // A single looping instance kept outside the pool, so it plays until StopHammer or
             // StopAllSounds stops it.
@@ -50,11 +50,11 @@ namespace Damaged
             // Not looped, so it ends by itself after one pass.
             m_SFXAirstrike = game.Content.Load<SoundEffect>("Sounds\\Airstrike").CreateInstance();
 
-            for (int s = 0; s < (int)SoundEnum.kSound_SIZE; s++)
+            for (int s = 0; s < (int)SoundEnum.kNumSounds; s++)
             {
                 for (int j = 0; j < NUM_INSTANCESPERSFX; j++)
                 {
-                    // Every index below kSound_SIZE must have been loaded above, or CreateInstance
+                    // Every index below kNumSounds must have been loaded above, or CreateInstance
                     // is called on a null entry.
                     m_SoundEffectInstances[j, s] = m_SoundEffects[s].CreateInstance();
                 }
@@ -72,7 +72,7 @@ namespace Damaged
         /// </summary>
         public void SetVolumeOnAllSounds(float fVol)
         {
-            for (int s = 0; s < (int)SoundEnum.kSound_SIZE; s++)// go through each sound
+            for (int s = 0; s < (int)SoundEnum.kNumSounds; s++)// go through each sound
             {
                 for (int j = 0; j < NUM_INSTANCESPERSFX; j++)
                 {
@@ -122,7 +122,7 @@ namespace Damaged
         }
         public void StopAllSounds()
         {
-            for (int s = 0; s < (int)SoundEnum.kSound_SIZE; s++)// go through each sound
+            for (int s = 0; s < (int)SoundEnum.kNumSounds; s++)// go through each sound
             {
                 for (int j = 0; j < NUM_INSTANCESPERSFX; j++)
                 {

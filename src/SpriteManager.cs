@@ -12,6 +12,11 @@ namespace Damaged
     public class SpriteManager
     {
         /// <summary>
+        /// Spawn-word flag of an enemy that damages the robot by touching it.
+        /// </summary>
+        public const uint DAMAGEROBOT_FLAG = SequenceManager.COLLIDING_YES;
+
+        /// <summary>
         /// Sheet 1 must hold exactly this many frames. The constructor writes 196 entries in order
         /// (indices 0..195), so a frame added or removed below must change this constant too.
         /// </summary>

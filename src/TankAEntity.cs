@@ -28,7 +28,7 @@ namespace Damaged
             m_fCurrentDriveDistance = 0.0f;
             m_Time = 0.0f;
             m_CurrentAlpha = 1.0f;
-            m_AlphaState = GameEntity.ALPHA_STATE_FADING_IN;
+            m_AlphaState = GameEntity.ALPHA_STATE_FADE_IN;
 
             m_fRadius = m_Game.m_Robot.m_fScale * 25.0f;
             m_bUseCircleToTurn = false;
@@ -1985,7 +1985,7 @@ namespace Damaged
             }
             break;
 
-            case ENEMTYPE_CANNON_TOURET:
+            case ENEMYTYPE_CANNON_TOURET:
             {
                 m_PosSize.Z			= SPRITE_ENEMY_B_14_WIDTH; 
                 m_PosSize.W			= SPRITE_ENEMY_B_14_HEIGHT;	
@@ -2001,7 +2001,7 @@ namespace Damaged
             }
             break;
 
-            case ENEMTYPE_CANNON_TOURET_REV:
+            case ENEMYTYPE_CANNON_TOURET_REV:
             {
                 m_PosSize.Z			= SPRITE_ENEMY_B_15_WIDTH; 
                 m_PosSize.W			= SPRITE_ENEMY_B_15_HEIGHT;	
@@ -2244,7 +2244,7 @@ namespace Damaged
             if ( (m_State < ENEMY_STATE_DIE) && (m_Health <= 0) )
             {
                 bItDied = true;
-                m_AlphaState = GameEntity.ALPHA_STATE_FADING_OUT;
+                m_AlphaState = GameEntity.ALPHA_STATE_FADE_OUT;
                 m_State = ENEMY_STATE_DIE;
                 Vector4 EnemySize = m_PosSize;
                 EnemySize.Z *= m_fScale;
@@ -2640,6 +2640,97 @@ namespace Damaged
         public const int REAR_PROPELLOR_FRAME = SPRITE_ENEMY_40_PARK_END + 2;
 
         public const int ENEMYTYPE_2NDSHEET = 60;
+        // Enemy types: the low byte of a spawn word. Types 0 to 41 are drawn from the first sheet,
+        // 60 (ENEMYTYPE_2NDSHEET) onward from the second.
+        public const int ENEMYTYPE_SINGLE_GUNNER = 0;
+        public const int ENEMYTYPE_NO_GUNNER_SPIN = 1;
+        public const int ENEMYTYPE_NO_GUNNER = 2;
+        public const int ENEMYTYPE_NO_GUNNER_CLOCK = 3;
+        public const int ENEMYTYPE_CANNON = 4;
+        public const int ENEMYTYPE_BIG_WPN = 5;
+        public const int ENEMYTYPE_BIG_WPN_REVERSE = 6;
+        public const int ENEMYTYPE_BLUE_SMALL = 7;
+        public const int ENEMYTYPE_BLUE_SMALL_REVERSE = 8;
+        public const int ENEMYTYPE_DISTURB = 9;
+        public const int ENEMYTYPE_CYCLOPS = 10;
+        public const int ENEMYTYPE_CYCLOPS_REVERSE = 11;
+        public const int ENEMYTYPE_ONEEYE = 12;
+        public const int ENEMYTYPE_BIG_RIFLE_WALKING_BLUE_PERMANENT = 13;
+        public const int ENEMYTYPE_BLACK_LONG_CANNON = 14;
+        public const int ENEMYTYPE_BLACK_LONG_CANNON_REVERSE = 15;
+        public const int ENEMYTYPE_BLUE_TRACKS = 16;
+        public const int ENEMYTYPE_THE_BIG_BOD = 17;
+        public const int ENEMYTYPE_BLUE_BALL_THROWER = 18;
+        public const int ENEMYTYPE_BLUE_BALL_THROWER_WALKER = 19;
+        public const int ENEMYTYPE_BLUE_BALL_THROWER_WALKER_B = 20;
+        public const int ENEMYTYPE_BLUE_BALL_THROWER_WALKER_D = 21;
+        public const int ENEMYTYPE_BLUE_BALL_THROWER_WALKER_E = 22;
+        public const int ENEMYTYPE_PINK_TRACKER_THROWER = 23;
+        public const int ENEMYTYPE_PINK_TRACKER_GRENADE_EMP = 24;
+        public const int ENEMYTYPE_TRACKER_CANNON_WITH_LONG_SHOOTER = 25;
+        public const int ENEMYTYPE_TRACKER_LONG_NICK = 26;
+        public const int ENEMYTYPE_TRACKER_LONG_NICK_REVERSE = 27;
+        public const int ENEMYTYPE_ORANGE_BIG_RIL_WALKER_C = 28;
+        public const int ENEMYTYPE_B_CANNON = 29;
+        public const int ENEMYTYPE_BIG_CIRCLE_WITH_GUNS = 30;
+        public const int ENEMYTYPE_BIG_TRACKED_TANK = 31;
+        public const int ENEMYTYPE_BIG_TRACKED_TANK_WITH_GUN = 32;
+        public const int ENEMYTYPE_BIG_WALKER_WITH_WEIRD_CANNON = 33;
+        public const int ENEMYTYPE_BIG_WALKER_WITH_WEIRD_CANNON_B = 34;
+        public const int ENEMYTYPE_BIG_WALKER_NI_RIFFLE = 35;
+        public const int ENEMYTYPE_BIG_WALKER_NI_RIFFLE_REV = 36;
+        public const int ENEMYTYPE_BIG_TANK = 37;
+        public const int ENEMYTYPE_BIG_TANK_2 = 38;
+        public const int ENEMYTYPE_BIG_TANK_3 = 39;
+        public const int ENEMYTYPE_HELICOPTER_A = 40;
+        public const int ENEMYTYPE_HELICOPTER_SMALL = 41;
+        public const int ENEMYTYPE_HULL = ENEMYTYPE_2NDSHEET + 0;
+        public const int ENEMYTYPE_HULL_CANNON = ENEMYTYPE_2NDSHEET + 1;
+        public const int ENEMYTYPE_TANK_A = ENEMYTYPE_2NDSHEET + 2;
+        public const int ENEMYTYPE_TANK_A_ALT = ENEMYTYPE_2NDSHEET + 3;
+        public const int ENEMYTYPE_TANK_A_ALT_2 = ENEMYTYPE_2NDSHEET + 4;
+        public const int ENEMYTYPE_TANK_A_BIG_CANNON = ENEMYTYPE_2NDSHEET + 5;
+        public const int ENEMYTYPE_MISSILE = ENEMYTYPE_2NDSHEET + 6;
+        public const int ENEMYTYPE_PLATFORM = ENEMYTYPE_2NDSHEET + 7;
+        public const int ENEMYTYPE_PLATFORM_TURN_OVER = ENEMYTYPE_2NDSHEET + 8;
+        public const int ENEMYTYPE_PRACTICE_BIG_FELLA = ENEMYTYPE_2NDSHEET + 9;
+        public const int ENEMYTYPE_PRACTICE_BIG_FELLA_ALT = ENEMYTYPE_2NDSHEET + 10;
+        public const int ENEMYTYPE_LONG_NICK = ENEMYTYPE_2NDSHEET + 11;
+        public const int ENEMYTYPE_ANTI_AIR = ENEMYTYPE_2NDSHEET + 12;
+        public const int ENEMYTYPE_MORTAR = ENEMYTYPE_2NDSHEET + 13;
+        public const int ENEMYTYPE_CANNON_TOURET = ENEMYTYPE_2NDSHEET + 14;
+        public const int ENEMYTYPE_CANNON_TOURET_REV = ENEMYTYPE_2NDSHEET + 15;
+        public const int ENEMYTYPE_BARRIER = ENEMYTYPE_2NDSHEET + 16;
+        public const int ENEMYTYPE_DRONE_BLUE_DUDE = ENEMYTYPE_2NDSHEET + 17;
+        public const int ENEMYTYPE_DRONE_SPIN_DUDE = ENEMYTYPE_2NDSHEET + 18;
+        public const int ENEMYTYPE_DRONE_RED_DUDE = ENEMYTYPE_2NDSHEET + 19;
+
+        // Spawn-word fields (SequenceManager.DATAMASK_*).
+        const uint ENEMYTYPE_FILTER = SequenceManager.DATAMASK_ENEMY_TYPE;
+        const uint BEHAVIOR_FILTER = SequenceManager.DATAMASK_BEHAVIOR;
+        const uint DIRECTION_FILTER = SequenceManager.DATAMASK_DIRECTION;
+        const uint COLLIDING_FILTER = SequenceManager.DATAMASK_COLLIDING;
+        const uint POWERUP_FILTER = SequenceManager.DATAMASK_ENEMY_POWERUP_1;
+        /// <summary>
+        /// One step of the power-up field; the first step (PARAM_PWRP_RANDOM) is index 0.
+        /// </summary>
+        const uint POWERUP_HEALTH = SequenceManager.PARAM_PWRP_FIRST;
+
+        // Behaviours (SequenceManager.LOGIC_*).
+        const uint JUSTDRIVE = SequenceManager.LOGIC_JUSTDRIVE;
+        const uint DRIVE_PARK = SequenceManager.LOGIC_DRIVE_PARK;
+        const uint DRIVE_PARK_RIGHT = SequenceManager.LOGIC_DRIVE_TURN;
+        const uint DRIVE_TURN = SequenceManager.LOGIC_DRIVE_TURN_CIRCLE;
+        const uint DRIVE_TARGET = SequenceManager.LOGIC_DRIVE_TARGET;
+        const uint REMOVEWHENOFFSCREEN = SequenceManager.LOGIC_STATIC;
+        const uint ONLY_JET = SequenceManager.LOGIC_JET;
+        const uint ONLY_HELICOPTER = SequenceManager.LOGIC_HELICOPTER;
+        const uint ONLY_HELICOPTER2 = SequenceManager.LOGIC_HELICOPTER2;
+        const uint ONLY_DRONE = SequenceManager.LOGIC_DRONE;
+
+        // Direction of travel: MOVE_RIGHT units enter past the right edge and cross leftwards.
+        const uint MOVE_RIGHT = SequenceManager.DIR_LEFT;
+        const uint MOVE_LEFT = SequenceManager.DIR_RIGHT;
         public const int SPRITE_ENEMY_B_0_X = 0;
         public const int SPRITE_ENEMY_B_0_Y = 385;
         public const int SPRITE_ENEMY_B_0_X2 = 0;

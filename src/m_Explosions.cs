@@ -60,6 +60,19 @@ namespace Damaged
 		public const int		EXPLOSION_TYPE_4 = 3;
 		public const int		EXPLOSION_TYPE_5 = 4;
 		public const int		EXPLOSION_TYPE_6 = 5;
+
+		// Explosion looks as the enemies and the robot ask for them; XTRA_BIG + 1 and
+		// HELICOPTER_A + 1 are valid types too.
+		public const int		XTRA_BIG = EXPLOSION_TYPE_1;
+		public const int		HELICOPTER_A = EXPLOSION_TYPE_3;
+		public const int		SMALLER = EXPLOSION_TYPE_5;
+
+		public enum EExplosions
+		{
+			kExplosion_GranadeExplosion = EXPLOSION_TYPE_1,
+			kExplosion_WalkerExplosion = EXPLOSION_TYPE_2,
+			kExplosion_BigExplosion = EXPLOSION_TYPE_3
+		}
 		
 		//Update frequency
 		const float		EXPLOSION_TYPE_1_UPDATEFREQUENCY = 1.0f / 20.0f;
@@ -546,7 +559,7 @@ namespace Damaged
 		/// Takes the first free slot. If all MAX_EXPLOSIONS are active, the request is dropped,
 		/// with no sound and no debris.
 		/// </summary>
-		public void ActivateExplosion(Vector4 rct, ushort type, bool bUseDebris)
+		public void ActivateExplosion(Vector4 rct, ushort type, bool bUseDebris = true)
 		{
 			for (int i = 0; i < MAX_EXPLOSIONS; i++)
 			{

@@ -1,6 +1,5 @@
 using System;
 using System.Linq;
-using Microsoft.Devices;
 using Microsoft.Devices.Sensors;
 using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.Audio;

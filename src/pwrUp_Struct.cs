@@ -23,5 +23,16 @@ namespace Damaged
 		public ushort				type;
 		public ushort				state;
 		public ushort				frame;
+
+		/// <summary>
+		/// Values of state: a free slot, fading in, (2: live), being collected, fading out.
+		/// </summary>
+		public enum tPowerUpState : ushort
+		{
+			pwrUp_Initialize = 0,
+			pwrUp_Spawn = 1,
+			pwrUp_Absorb = 3,
+			pwrUp_Timeout = 4
+		}
 	}
 }
