@@ -40,7 +40,7 @@ namespace System.IO.IsolatedStorage
             {
                 if (s_ApplicationSettings == null)
                 {
-                    string folder = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData), "Damaged");
+                    string folder = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData, Environment.SpecialFolderOption.Create), "Damaged");
                     s_ApplicationSettings = new IsolatedStorageSettings(Path.Combine(folder, "settings.txt"));
                 }
                 return s_ApplicationSettings;
