@@ -1,5 +1,8 @@
 using System;
 using System.IO;
+using System.Diagnostics;
+using System.Reflection;
+using System.Threading;
 using Damaged;
 using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.GamerServices;
@@ -34,6 +37,47 @@ namespace Damaged.Tests
             {
                 game.RunOneFrame();
             }
+        }
+
+        /// <summary>
+        /// A player's click: the X server's pointer goes there and its left button goes down and
+        /// up (xdotool), while the game runs its frames and reads its window's events, as
+        /// Game.Run does between frames.
+        /// </summary>
+        public static void Click(Game1 game, Point point)
+        {
+            Xdotool("mousemove " + point.X + " " + point.Y + " mousedown 1");
+            PumpedFrames(game, 4);
+            Xdotool("mouseup 1");
+            PumpedFrames(game, 4);
+        }
+
+        public static void PumpedFrames(Game1 game, int count)
+        {
+            object platform = typeof(Game).GetField("Platform", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(game);
+            MethodInfo runLoop = platform.GetType().GetMethod("SdlRunLoop", BindingFlags.NonPublic | BindingFlags.Instance);
+            for (int i = 0; i < count; i++)
+            {
+                Thread.Sleep(20);
+                runLoop.Invoke(platform, null);
+                game.RunOneFrame();
+            }
+        }
+
+        private static void Xdotool(string args)
+        {
+            using (Process xdotool = Process.Start(new ProcessStartInfo("xdotool", args) { UseShellExecute = false }))
+            {
+                xdotool.WaitForExit();
+            }
+        }
+
+        /// <summary>
+        /// A private field of one of the game's objects, read as a player reads the screen.
+        /// </summary>
+        public static T Field<T>(object owner, string name)
+        {
+            return (T)owner.GetType().GetField(name, BindingFlags.NonPublic | BindingFlags.Public | BindingFlags.Instance).GetValue(owner);
         }
 
         /// <summary>
@@ -92,11 +136,38 @@ namespace Damaged.Tests
                 robot.AddState(MainPlayerEntity.State_Halt);
             }
             Vector2 aim;
-            if (game.m_EnemyManager.m_pBoss != null && frame % 150 < 75)
+            BossEntity_Base boss = game.m_EnemyManager.m_pBoss;
+            bool bBossAlive = boss != null && boss.m_State < BossEntity_Base.BOSS_STATE_GAMEOVER;
+            if (bBossAlive && (target == null || frame % 300 < 150))
             {
-                // The boss is swept from top to bottom ahead of the robot.
-                float fWidth = game.m_GameStats.SCREEN_WIDTH - robot.m_fCursorMinX;
-                aim = new Vector2(robot.m_fCursorMinX + (frame * 37) % fWidth, 40 + (frame * 53) % (game.m_GameStats.SCREEN_HEIGHT - 80));
+                FieldInfo wall = boss.GetType().GetField("m_WallCoord", BindingFlags.NonPublic | BindingFlags.Instance);
+                FieldInfo body = boss.GetType().GetField("m_BossCoord", BindingFlags.NonPublic | BindingFlags.Instance);
+                if (frame % 150 >= 100)
+                {
+                    // The screen ahead of the robot is swept from top to bottom.
+                    float fWidth = game.m_GameStats.SCREEN_WIDTH - robot.m_fCursorMinX;
+                    aim = new Vector2(robot.m_fCursorMinX + (frame * 37) % fWidth, 40 + (frame * 53) % (game.m_GameStats.SCREEN_HEIGHT - 80));
+                }
+                else if (wall != null)
+                {
+                    // A wall is hurt near the top of the screen.
+                    aim = new Vector2(((Vector2)wall.GetValue(boss)).X - 100 + (frame * 13) % 200, 20 + frame % 30);
+                }
+                else
+                {
+                    aim = (Vector2)body.GetValue(boss) + new Vector2(20 + frame % 40, 30 + frame % 60);
+                    // A boss with cannons on its body is hurt only once they are down.
+                    FieldInfo cannons = boss.GetType().GetField("CannonCoord", BindingFlags.NonPublic | BindingFlags.Instance);
+                    FieldInfo energies = boss.GetType().GetField("CannonEnergy", BindingFlags.NonPublic | BindingFlags.Instance);
+                    for (int i = 0; cannons != null && i < ((Vector2[])cannons.GetValue(boss)).Length; i++)
+                    {
+                        if (((float[])energies.GetValue(boss))[i] > 0)
+                        {
+                            aim = (Vector2)body.GetValue(boss) + ((Vector2[])cannons.GetValue(boss))[i] + new Vector2(30 * robot.m_fScale, 10);
+                            break;
+                        }
+                    }
+                }
             }
             else if (target != null)
             {
