@@ -38,6 +38,19 @@ namespace Damaged.Tests
                 GameRunner.Click(game, Centre(GameRunner.Field<Rectangle[]>(menu, "m_WeaponArmoryBtnDestRects")[0]));   // ADD
                 Assert.Equal(nLevel + 1, game.m_GameStats.GetAmmoSelection(0));
                 Assert.Equal(15, game.m_GameStats.m_PointsToSpend);
+
+                // Selling the upgrade gives back what it cost.
+                GameRunner.PumpedFrames(game, 10);
+                GameRunner.Click(game, Centre(GameRunner.Field<Rectangle[]>(menu, "m_WeaponArmoryBtnDestRects")[1]));   // SELL
+                Assert.Equal(nLevel, game.m_GameStats.GetAmmoSelection(0));
+                Assert.Equal(25, game.m_GameStats.m_PointsToSpend);
+
+                // Short of the price, the ADD button is gone and NOT_ENOUGH_POINTS shows instead.
+                game.m_GameStats.m_PointsToSpend = 5;
+                GameRunner.PumpedFrames(game, 10);
+                Assert.Equal(0, GameRunner.Field<Rectangle[]>(menu, "m_WeaponArmoryBtnDestRects")[0].Width);
+                game.m_GameStats.m_PointsToSpend = 50;
+                game.m_GameStats.SavePreferences();
             }
         }
     }
