@@ -122,7 +122,17 @@ namespace Damaged.Tests
                     robot.AddState(MainPlayerEntity.State_WalkRight);
                 }
             }
-            else if (target != null && target.m_PosSize.X < robot.m_fCursorMinX + 20 && robot.m_PosSize.X > 0)
+            else if (target != null && target.m_PosSize.X < robot.m_fCursorMinX + 20 && robot.m_PosSize.X <= 0)
+            {
+                // Backed up to the edge with enemies still below: an airstrike (as a pickup
+                // gives one) reaches them.
+                if (!game.m_GameStats.HasAmmo(GameStats.WEAPON_INDEX_AIRSTRIKE))
+                {
+                    game.m_GameStats.IncrementAmmo(1, GameStats.WEAPON_INDEX_AIRSTRIKE, 6);
+                }
+                robot.StartAirStrike();
+            }
+            else if (target != null && target.m_PosSize.X < robot.m_fCursorMinX + 20)
             {
                 // The guns reach only ahead of the robot's head: back off from an enemy below it.
                 if ((robot.m_State & MainPlayerEntity.State_WalkLeft) == 0)
@@ -185,6 +195,17 @@ namespace Damaged.Tests
             {
                 robot.SetCursorPos(aim);
             }
+        }
+
+        /// <summary>
+        /// A new game begun from the main menu, as Game1 begins it when PLAY is chosen.
+        /// </summary>
+        public static Game1 StartMission(bool bTrial = true)
+        {
+            Game1 game = StartAtMenu(bTrial);
+            game.m_MainMenu = null;
+            game.StartNewGame();
+            return game;
         }
 
         /// <summary>

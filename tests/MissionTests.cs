@@ -11,10 +11,8 @@ namespace Damaged.Tests
         [Fact]
         public void MissionOneWavesComeInFightAndClearIntoTheBossBattle()
         {
-            using (Game1 game = GameRunner.StartAtMenu())
+            using (Game1 game = GameRunner.StartMission())
             {
-                game.m_MainMenu = null;
-                game.StartNewGame();
                 HashSet<TankAEntity> seen = new HashSet<TankAEntity>();
                 int nFromTheRight = 0;
                 bool bRobotHit = false;
@@ -52,10 +50,8 @@ namespace Damaged.Tests
         public void EachMissionsBossFightsDiesAndCompletesTheMission(int level)
         {
             // Missions 2 to 4 are for the full version: the store is told it was paid for.
-            using (Game1 game = GameRunner.StartAtMenu(bTrial: false))
+            using (Game1 game = GameRunner.StartMission(bTrial: false))
             {
-                game.m_MainMenu = null;
-                game.StartNewGame();
                 game.m_GameStats.Level = level;
                 game.InitLevel();
                 // As Game1.Update does once the mission's script has run out.

@@ -17,14 +17,6 @@ namespace Damaged.Tests
     [Collection("Game")]
     public class PlayerTests
     {
-        static Game1 StartMission()
-        {
-            Game1 game = GameRunner.StartAtMenu();
-            game.m_MainMenu = null;
-            game.StartNewGame();
-            return game;
-        }
-
         /// <summary>
         /// Taps the pause button once the HUD has slid in, and waits for the pause menu's
         /// options to come alive.
@@ -46,7 +38,7 @@ namespace Damaged.Tests
         public void AnOptionSetInThePauseMenuIsStillSetAfterARestart()
         {
             bool bWalkOnLeft;
-            using (Game1 game = StartMission())
+            using (Game1 game = GameRunner.StartMission())
             {
                 Pause(game);
                 bWalkOnLeft = game.m_GameStats.m_bWalkOnLeft;
@@ -64,13 +56,43 @@ namespace Damaged.Tests
         }
 
         [Fact]
+        public void AWeaponButtonSwitchesItsWeaponOffAndOnWhileTheRobotFires()
+        {
+            using (Game1 game = GameRunner.StartMission())
+            {
+                Assert.True(GameRunner.Until(game, () => game.m_HudManager.m_fGetReadyTime >= 9, 10000));
+                // A laser pickup fills the laser's button.
+                game.m_GameStats.IncrementAmmo(60, GameStats.WEAPON_INDEX_SIMPLELASER, 60);
+                SimpleBtn button = GameRunner.Field<SimpleBtn[]>(game.m_HudManager, "m_SimpleBtn")[HudManager.BTN_INDEX_LASER];
+                Assert.True(GameRunner.Until(game, () => game.m_HudManager.CanFireWeapon(HudManager.BTN_INDEX_LASER), 300));
+
+                game.m_Robot.SetCursorPos(new Vector2(700, 200));
+                game.m_GameStats.bFiring = true;
+                GameRunner.Frames(game, 10);
+                uint nAmmo = game.m_GameStats.GetAmmo(GameStats.WEAPON_INDEX_SIMPLELASER);
+                Assert.True(nAmmo < 60);
+
+                Point centre = new Point((int)(button.origin.X + 15 * game.m_Robot.m_fScale), (int)(button.origin.Y + 15 * game.m_Robot.m_fScale));
+                GameRunner.Click(game, centre);
+                Assert.False(game.m_HudManager.CanFireWeapon(HudManager.BTN_INDEX_LASER));
+                game.m_GameStats.bFiring = true;
+                nAmmo = game.m_GameStats.GetAmmo(GameStats.WEAPON_INDEX_SIMPLELASER);
+                GameRunner.Frames(game, 10);
+                Assert.Equal(nAmmo, game.m_GameStats.GetAmmo(GameStats.WEAPON_INDEX_SIMPLELASER));
+
+                GameRunner.Click(game, centre);
+                Assert.True(GameRunner.Until(game, () => game.m_HudManager.CanFireWeapon(HudManager.BTN_INDEX_LASER), 300));
+            }
+        }
+
+        [Fact]
         public void ANewBestAfterGameOverAsksForANameInTheTerminal()
         {
             TextReader stdin = Console.In;
             Console.SetIn(new StringReader("Gamer\n"));
             try
             {
-                using (Game1 game = StartMission())
+                using (Game1 game = GameRunner.StartMission())
                 {
                     game.m_GameStats.AddScore(game.m_GameStats.m_HighScores[0] + 10);
                     GameRunner.Frames(game, 10);
@@ -88,7 +110,7 @@ namespace Damaged.Tests
         [Fact]
         public void TheMusicSliderAndMuteDriveTheGameplaySong()
         {
-            using (Game1 game = StartMission())
+            using (Game1 game = GameRunner.StartMission())
             {
                 GameRunner.PumpedFrames(game, 5);
                 Assert.Equal(game.m_GameplayMusic, MediaPlayer.Queue.ActiveSong);

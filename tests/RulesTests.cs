@@ -67,10 +67,8 @@ namespace Damaged.Tests
         [Fact]
         public void TheRobotDyingEndsTheMissionInGameOver()
         {
-            using (Game1 game = GameRunner.StartAtMenu())
+            using (Game1 game = GameRunner.StartMission())
             {
-                game.m_MainMenu = null;
-                game.StartNewGame();
                 GameRunner.Frames(game, 10);
                 game.m_Robot.m_Health = 0;
                 Assert.True(GameRunner.Until(game, () => game.m_GameStats._CurrentState == GameState.kState_GameOver, 600));

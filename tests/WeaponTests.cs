@@ -13,9 +13,7 @@ namespace Damaged.Tests
         /// </summary>
         static Game1 StartFight()
         {
-            Game1 game = GameRunner.StartAtMenu();
-            game.m_MainMenu = null;
-            game.StartNewGame();
+            Game1 game = GameRunner.StartMission();
             Assert.True(GameRunner.Until(game, () => game.m_HudManager.m_fGetReadyTime >= 9, 10000));
             typeof(Game1).GetField("m_bUpdatingSequenceManager", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).SetValue(game, false);
             return game;
