@@ -57,6 +57,7 @@ namespace Damaged.Tests
                 // As Game1.Update does once the mission's script has run out.
                 typeof(Game1).GetField("m_bUpdatingSequenceManager", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(game, false);
                 game.m_EnemyManager.StartBossBattle();
+                Assert.False(game.m_GameStats.IsTrialMode);
                 BossEntity_Base boss = game.m_EnemyManager.m_pBoss;
                 Assert.Equal("BossEntity_" + (level + 1), boss.GetType().Name);
 
