@@ -52,6 +52,36 @@ namespace Damaged.Tests
             PumpedFrames(game, 4);
         }
 
+        /// <summary>
+        /// A finger that is put down ("press"), slid while held ("move") or lifted ("release") at
+        /// a point: XTest input (python3-xlib), since SDL takes no position from a warped pointer
+        /// while the button is held. The game then runs its frames as in Click.
+        /// </summary>
+        public static void Finger(Game1 game, string action, Point point)
+        {
+            const string SCRIPT = "import sys\n"
+                + "from Xlib import X, display\n"
+                + "from Xlib.ext import xtest\n"
+                + "d = display.Display()\n"
+                + "xtest.fake_input(d, X.MotionNotify, x=int(sys.argv[2]), y=int(sys.argv[3]))\n"
+                + "if sys.argv[1] != 'move': xtest.fake_input(d, X.ButtonPress if sys.argv[1] == 'press' else X.ButtonRelease, 1)\n"
+                + "d.sync()\n";
+            ProcessStartInfo info = new ProcessStartInfo("/usr/bin/python3") { UseShellExecute = false };
+            foreach (string arg in new string[] { "-c", SCRIPT, action, point.X.ToString(), point.Y.ToString() })
+            {
+                info.ArgumentList.Add(arg);
+            }
+            using (Process python = Process.Start(info))
+            {
+                python.WaitForExit();
+                if (python.ExitCode != 0)
+                {
+                    throw new InvalidOperationException("XTest input failed");
+                }
+            }
+            PumpedFrames(game, 4);
+        }
+
         public static void PumpedFrames(Game1 game, int count)
         {
             object platform = typeof(Game).GetField("Platform", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(game);

@@ -86,6 +86,32 @@ namespace Damaged.Tests
         }
 
         [Fact]
+        public void SlidingAHeldFingerOffTheWalkButtonHaltsTheRobot()
+        {
+            using (Game1 game = GameRunner.StartMission())
+            {
+                // The walk buttons are placed once the HUD has slid in after the mission's intro.
+                Func<Rectangle> walkButton = () => GameRunner.Field<Rectangle[]>(game.m_HudManager, "m_MoveRect")[1];
+                Assert.True(GameRunner.Until(game, () => walkButton().Y > 0 && walkButton().Bottom <= game.m_GameStats.SCREEN_HEIGHT, 10000));
+                Rectangle walkRight = walkButton();
+                Point playField = new Point(walkRight.Center.X, 150);
+                GameRunner.Finger(game, "press", walkRight.Center);
+                try
+                {
+                    GameRunner.PumpedFrames(game, 20);
+                    Assert.True((game.m_Robot.m_State & MainPlayerEntity.State_WalkRight) != 0);
+
+                    GameRunner.Finger(game, "move", playField);
+                    Assert.True(GameRunner.Until(game, () => (game.m_Robot.m_State & MainPlayerEntity.State_WalkRight) == 0, 200));
+                }
+                finally
+                {
+                    GameRunner.Finger(game, "release", playField);
+                }
+            }
+        }
+
+        [Fact]
         public void ANewBestAfterGameOverAsksForANameInTheTerminal()
         {
             TextReader stdin = Console.In;
