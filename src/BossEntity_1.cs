@@ -166,11 +166,11 @@ namespace Damaged
                 }
             }
 
-            // Respawn countdown: a destroyed cannon is set to -8 and gains 1/30 per frame, so it
-            // returns after 240 frames. It then jumps to full energy 1.0.
+            // Respawn countdown: a destroyed cannon is set to -8 and gains 1/30 per unpaused
+            // frame, so it returns after 240 frames. It then jumps to full energy 1.0.
             for (i = 0; i < BOSS1_NUM_CANNONS; ++i)
             {
-                if (CannonEnergy[i] < 0.0f)
+                if (CannonEnergy[i] < 0.0f && !m_Game.m_GameStats.m_bPaused)
                 {
                     CannonEnergy[i] += 1.0f / 30.0f;
                     if (CannonEnergy[i] > 0.0f)

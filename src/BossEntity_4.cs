@@ -191,7 +191,7 @@ namespace Damaged
 
                     // Increase height until the cannon reaches its destination
                     // spawn point
-                    if (CannonYTarget[i] > CannonCoord[i].Y)
+                    if (CannonYTarget[i] > CannonCoord[i].Y && !m_Game.m_GameStats.m_bPaused)
                     {
                         // Y only increases, so a cannon that starts above its target slides down
                         // into place and then stays there.
@@ -206,9 +206,9 @@ namespace Damaged
                                 (Rectangle?)m_BossSpriteSrcRects[7], draw_color);
 
                     bAllCannonsDestroyed = false;
-                    // Timers advance only for cannons that still have energy. A destroyed cannon
-                    // keeps its old timer until RespawnCannons resets it.
-                    CannonShootTime[i] += GameStats.UPDATE_TIME / 1000.0f;
+                    // Timers advance only for cannons that still have energy, and not while paused.
+                    // A destroyed cannon keeps its old timer until RespawnCannons resets it.
+                    if (!m_Game.m_GameStats.m_bPaused) CannonShootTime[i] += GameStats.UPDATE_TIME / 1000.0f;
 
                     // Each cannon fires every 3 s. Because the timers start at 0, 1.5 and 3.0, the
                     // third cannon fires on its second frame.
@@ -257,7 +257,8 @@ namespace Damaged
             }
 
             // Everything after this point, including the respawn timer, movement and death,
-            // freezes while paused, but drawing above this point does not.
+            // freezes while paused, as do the cannons' slide and shot timers above; drawing does
+            // not.
             if (m_Game.m_GameStats.m_bPaused)
             {
                 return true;

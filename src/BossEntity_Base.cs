@@ -399,8 +399,8 @@ namespace Damaged
 
                         // X is 350 minus a random offset. Y alternates with slot parity: even
                         // slots at 1, odd slots at 46.
-                        uint position = SequenceManager.ENEMY_POS_X((uint)(350 - m_Game.RandomNumber(100)) |
-                                        SequenceManager.ENEMY_POS_Y((uint)(1f + (i%2) * 45f)));
+                        uint position = SequenceManager.ENEMY_POS_X((uint)(350 - m_Game.RandomNumber(100))) |
+                                        SequenceManager.ENEMY_POS_Y((uint)(1f + (i%2) * 45f));
 
                         uint eFlags = (uint)(0x20000000 + m_Game.RandomNumber(30));
                         // The 0x100 bit is left off in 30% of spawns.
@@ -663,15 +663,15 @@ namespace Damaged
                         // Set spawner
                         if (GameStats.DIFFICULTY_EASY == m_Game.m_GameStats.m_Difficulty)
                         {
-                            m_fSpawnTimer = 8f + ((float)m_Game.RandomNumber(10))*0.1f;
+                            m_fTime = 8f + ((float)m_Game.RandomNumber(10))*0.1f;
                         }
                         else if (GameStats.DIFFICULTY_MEDIUM == m_Game.m_GameStats.m_Difficulty)
                         {
-                            m_fSpawnTimer = 4f + ((float)m_Game.RandomNumber(10))*0.1f;
+                            m_fTime = 4f + ((float)m_Game.RandomNumber(10))*0.1f;
                         }
                         else if (GameStats.DIFFICULTY_HARD == m_Game.m_GameStats.m_Difficulty)
                         {
-                            m_fSpawnTimer = 2f + ((float)m_Game.RandomNumber(10))*0.1f;
+                            m_fTime = 2f + ((float)m_Game.RandomNumber(10))*0.1f;
                         }
                     }
 

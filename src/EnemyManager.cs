@@ -31,7 +31,7 @@ namespace Damaged
         public UInt32 frame;
         /// <summary>
         /// Only the low byte of the value passed to ActivateMine, so 0 to 255. Types above 7 fall
-        /// to the default branches and behave and size like type 0.
+        /// to the default branches and behave, size and draw like type 0.
         /// </summary>
         public UInt32 type;
         /// <summary>
@@ -236,7 +236,7 @@ namespace Damaged
 
                         if ((c != null) && t.CollisionCheck(c)) // Is this enemy on and close to the collision position?
                         {
-                            m_pCollisionArray.RemoveAt(i); // delete this collision check info
+                            m_pCollisionArray.RemoveAt(i--); // delete this collision check info; the next one moves into slot i
                         }
                     }
 
@@ -278,7 +278,7 @@ namespace Damaged
 
                         if ((c != null) && m_pBoss.CollisionCheck(c)) // Is this enemy on and close to the collision position?
                         {
-                            m_pCollisionArray.RemoveAt(i); // delete this collision check info
+                            m_pCollisionArray.RemoveAt(i--); // delete this collision check info; the next one moves into slot i
                         }
                     }
                 }
@@ -470,6 +470,7 @@ namespace Damaged
                         default: // MINE 0 is MACHINE GUN
                             m_EnemyMine[i].posSize.Z = MINE_0_WIDTH;
                             m_EnemyMine[i].posSize.W = MINE_0_HEIGHT;
+                            m_EnemyMine[i].frame = 0;
                             break;
                     }
 
@@ -517,7 +518,7 @@ namespace Damaged
                     {
                         if (bOnScreen)
                         {
-                            for (int j = 0; j < m_pCollisionArray.Count; j++) // Iterate through array of collsions - newest to oldest
+                            for (int j = 0; j < m_pCollisionArray.Count && m_EnemyMine[i].bActive; j++) // Iterate through array of collsions - newest to oldest, until the mine is destroyed
                             {
                                 CollisionTest c = m_pCollisionArray[j]; // grab this collison info
                                 if (c != null)
@@ -525,7 +526,7 @@ namespace Damaged
                                     Vector2 posCol = c.pos;
                                     Vector2 posMineCentre = new Vector2(m_EnemyMine[i].posSize.X, m_EnemyMine[i].posSize.Y);
                                     posMineCentre.X += 0.5f * m_EnemyMine[i].posSize.Z;
-                                    posMineCentre.Y -= 0.5f * m_EnemyMine[i].posSize.W;
+                                    posMineCentre.Y += 0.5f * m_EnemyMine[i].posSize.W;
                                     if (m_EnemyMine[i].posSize.X < m_Game.m_GameStats.SCREEN_WIDTH)
                                     {
                                         // Types 0 and 4 hit when the point falls inside the mine
@@ -563,7 +564,7 @@ namespace Damaged
                                                 {
                                                     Vector2 pt = new Vector2(m_EnemyMine[i].posSize.X, m_EnemyMine[i].posSize.Y);
                                                     pt.X += 0.5f * m_EnemyMine[i].posSize.Z * m_EnemyMine[i].fScale;
-                                                    pt.X += 0.5f * m_EnemyMine[i].posSize.W * m_EnemyMine[i].fScale;
+                                                    pt.Y += 0.5f * m_EnemyMine[i].posSize.W * m_EnemyMine[i].fScale;
                                                     m_Game.m_PowerUpManager.SpawnPowerup(m_EnemyMine[i].powerup, pt);
                                                 }
 
@@ -573,7 +574,7 @@ namespace Damaged
                                                 m_Game.m_HudManager.ActivateEnemyScoreDisplay(new Vector2(posMineCentreBig.X, posMineCentreBig.Y), MINE_SCORE);	
                                             }
 
-                                            m_pCollisionArray.RemoveAt(j); // delete this collision check info       
+                                            m_pCollisionArray.RemoveAt(j--); // delete this collision check info; the next one moves into slot j
 
                                         }
                                     }

@@ -264,7 +264,7 @@ namespace Damaged
                                 m_EnemyShot[i].posSize.Y = rct.Y;
                                 m_EnemyShot[i].speed.X = 0;
                                 m_EnemyShot[i].speed.Y = 0.1f;
-                                m_EnemyShot[i].fRotation = 90;
+                                m_EnemyShot[i].fRotation = MathHelper.ToRadians(90);
                             }
                             break;
                         case (uint)ShotTypeEnum.ENEMYSHOTTYPE_GREENLASER:
@@ -507,7 +507,7 @@ namespace Damaged
                             }
                         case (uint)ShotTypeEnum.ENEMYSHOTTYPE_SIMPLELASER:
                             {
-                                m_EnemyShot[i].posSize.X += (m_EnemyShot[i].speed.X - m_Game.m_ScrollLayersManager.m_fCurrentSpeed);
+                                m_EnemyShot[i].posSize.X += m_EnemyShot[i].speed.X;
                                 m_EnemyShot[i].posSize.Y += m_EnemyShot[i].speed.Y;
                                 if (m_EnemyShot[i].posSize.Y >= m_EnemyShot[i].fFloorY)
                                 {

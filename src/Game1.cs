@@ -284,9 +284,9 @@ namespace Damaged
             {
 
                 GraphicsDevice.Clear(Color.Black);
-                // Gameplay draws with Opaque blending, while the menu and title use
-                // NonPremultiplied.
-                m_SpriteBatch.Begin(SpriteSortMode.Deferred, BlendState.Opaque);
+                // Gameplay draws with NonPremultiplied blending, like the menu and title; the
+                // additive flashes restart the batch in that mode.
+                m_SpriteBatch.Begin(SpriteSortMode.Deferred, BlendState.NonPremultiplied);
                 m_ScrollLayersManager.Draw(gameTime, m_SpriteBatch, m_Robot);
                 m_EnemyManager.Render(gameTime);
                 // The power-up manager is updated here in Draw, so it advances once per drawn

@@ -177,14 +177,13 @@ namespace Damaged
         }
 
         /// <summary>
-        /// Clears the given bits when any of them is set. For a single-bit flag this is the same as
-        /// clearing it.
+        /// Clears the given bits when any of them is set, and leaves every other bit as it is.
         /// </summary>
         public void RemoveState(UInt32 state)
         {
             if ((m_State & state) != 0)
             {
-                m_State -= state;
+                m_State &= ~state;
             }
         }
 

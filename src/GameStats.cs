@@ -523,17 +523,16 @@ namespace Damaged
         }
         public void LoadWpnKills()
         {
-            // Slot 0 defaults to 0 but slot n defaults to n. On a fresh install, weapon 8
-            // therefore already shows 8 kills.
+            // On a fresh install every weapon starts with no kills.
             m_StoredWpnKills.kills[0] = m_UserSettings.GetValueOrDefault(szSettingWpnKills1, 0u);
-            m_StoredWpnKills.kills[1] = m_UserSettings.GetValueOrDefault(szSettingWpnKills2, 1u);
-            m_StoredWpnKills.kills[2] = m_UserSettings.GetValueOrDefault(szSettingWpnKills3, 2u);
-            m_StoredWpnKills.kills[3] = m_UserSettings.GetValueOrDefault(szSettingWpnKills4, 3u);
-            m_StoredWpnKills.kills[4] = m_UserSettings.GetValueOrDefault(szSettingWpnKills5, 4u);
-            m_StoredWpnKills.kills[5] = m_UserSettings.GetValueOrDefault(szSettingWpnKills6, 5u);
-            m_StoredWpnKills.kills[6] = m_UserSettings.GetValueOrDefault(szSettingWpnKills7, 6u);
-            m_StoredWpnKills.kills[7] = m_UserSettings.GetValueOrDefault(szSettingWpnKills8, 7u);
-            m_StoredWpnKills.kills[8] = m_UserSettings.GetValueOrDefault(szSettingWpnKills9, 8u);
+            m_StoredWpnKills.kills[1] = m_UserSettings.GetValueOrDefault(szSettingWpnKills2, 0u);
+            m_StoredWpnKills.kills[2] = m_UserSettings.GetValueOrDefault(szSettingWpnKills3, 0u);
+            m_StoredWpnKills.kills[3] = m_UserSettings.GetValueOrDefault(szSettingWpnKills4, 0u);
+            m_StoredWpnKills.kills[4] = m_UserSettings.GetValueOrDefault(szSettingWpnKills5, 0u);
+            m_StoredWpnKills.kills[5] = m_UserSettings.GetValueOrDefault(szSettingWpnKills6, 0u);
+            m_StoredWpnKills.kills[6] = m_UserSettings.GetValueOrDefault(szSettingWpnKills7, 0u);
+            m_StoredWpnKills.kills[7] = m_UserSettings.GetValueOrDefault(szSettingWpnKills8, 0u);
+            m_StoredWpnKills.kills[8] = m_UserSettings.GetValueOrDefault(szSettingWpnKills9, 0u);
         }
         public void SaveWpnKills()
         {
@@ -612,8 +611,8 @@ namespace Damaged
             m_bUsingTiltToWalk = m_UserSettings.GetValueOrDefault(szSettingUseTiltToWalk, false);
             m_bUsingManualCursor = m_UserSettings.GetValueOrDefault(szSettingUseManualCursor, true);
             m_bMute = (bool)m_UserSettings.GetValueOrDefault<bool>(szSettingSoundMuted, false);
-            // The stored default of 0.5 lies outside the MIN_ACCEL_MULTIPLIER to
-            // MAX_ACCEL_MULTIPLIER range of 10 to 100, and no clamp is applied here.
+            // The multiplier is the tilt slider's position from 0 to 1 (HudManager's options
+            // slider draws and sets it so); 0.5 is the middle.
             m_ACCELERATION_MULTIPLIER = (float)m_UserSettings.GetValueOrDefault<float>(szSettingUseAccelForMovementMult, 0.5f);
             m_bShowInstrOnCollect = (bool)m_UserSettings.GetValueOrDefault<bool>(szSettingShowInstrOnCollect, true);
             m_szUsername = (string)m_UserSettings.GetValueOrDefault<string>(szSettingUsername, AppResources.PLAYER);
@@ -853,11 +852,10 @@ namespace Damaged
             int nTotalCompleted = 0;
             for (int i = 0; i < CHALLENGE_WPNKILLS_NUMSTAGES; i++)
             {
-                // The test is strict, so a stage counts as passed only when kills go beyond its
-                // threshold. With 25 missile kills, only the first stage (10) is passed, and stage
-                // II's 20-point reward is shown. IncrementWpnKills awards a stage when kills are
-                // exactly equal to the threshold.
-                if (kills > g_WeaponKillsChallenge[collisionType, i])
+                // A stage counts as passed once kills reach its threshold, the count at which
+                // IncrementWpnKills awards it. With 25 missile kills, only the first stage (10) is
+                // passed, and stage II's 20-point reward is shown.
+                if (kills >= g_WeaponKillsChallenge[collisionType, i])
                 {
                     ++nTotalCompleted;
                 }
@@ -902,8 +900,8 @@ namespace Damaged
             }
             int kills = (int)m_StoredWpnKills.kills[collisionType];
 
-            // This test uses >=, unlike the > in the challenge string, so at exactly the last
-            // threshold this method already shows totals.
+            // At exactly the last threshold this method already shows totals, as the challenge
+            // string shows all stages done.
             if (kills >= g_WeaponKillsChallenge[collisionType, CHALLENGE_WPNKILLS_NUMSTAGES - 1])
             {
                 if ((int)CollisionTag.kCollisionTag_Shield == collisionType)

@@ -379,7 +379,7 @@ namespace Damaged
 		{
 			m_Game = game;
 			m_fHUDScale = fScale;
-			for (int i = 0; i < TouchPanel.GetCapabilities().MaximumTouchCount; i++)
+			for (int i = 0; i < Math.Min(TouchPanel.GetCapabilities().MaximumTouchCount, m_CurTouchMoveBufferIdx.Length); i++)
 			{
 				for (int j = 0; j < 3; j++)
 				{
@@ -748,7 +748,7 @@ namespace Damaged
 			}
 			else
 			{
-				m_fTimeSinceLastFired += (float)(gameTime.ElapsedGameTime.Milliseconds / 1000);
+				m_fTimeSinceLastFired += (float)gameTime.ElapsedGameTime.Milliseconds / 1000f;
 			}
 			if (m_Game.m_GameStats.m_bWalkOnLeft)
 			{

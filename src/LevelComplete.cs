@@ -101,9 +101,8 @@ namespace Damaged
         }
 
         /// <summary>
-        /// Resets the fields that UpdateGameComplete animates. It is not called anywhere in this
-        /// class, so the game-complete screen starts with whatever title position, lerp and text
-        /// length the mission-complete screen left.
+        /// Resets the fields that UpdateGameComplete animates, as the switch to the game-complete
+        /// screen begins.
         /// </summary>
         private void InitGameComplete()
         {
@@ -616,6 +615,7 @@ namespace Damaged
                     if (m_fSelectBtnScale >= 1f)
                     {
                         CheckHighScore();
+                        InitGameComplete();
                         // 255 makes Update call UpdateGameComplete from the next frame. m_State
                         // must then stay non-4095 until Continue is pressed there.
                         m_State = 255;

@@ -1763,12 +1763,6 @@ namespace Damaged
 		{
 			if (m_TimeSinceLastBigRound > BIGROUND_FREQUENCY)
 			{
-				// Ammo slot 6 is charged before a free slot is confirmed, so with all three shells
-				// live a shot still costs ammo.
-				if( !m_Game.m_GameStats.DecrementAmmo(6))
-					return;
-				
-
 				bool	bRes			=	false;
 				int index = -1;
 				for (int i = 0; i < MAX_BIGROUND; i++)
@@ -1779,6 +1773,10 @@ namespace Damaged
 						break;
 					}
 				}
+				// Ammo slot 6 is charged only once a free slot is found, so with all three shells
+				// live no shot is fired and none is charged.
+				if( index == -1 || !m_Game.m_GameStats.DecrementAmmo(6))
+					return;
 				if (index > -1)
 				{
 					bRes	=	true;
@@ -1873,9 +1871,8 @@ namespace Damaged
 		// Hammer of fuck, GUN
 		public	void	StartHammerOfFuck()
 		{
-			// Ammo slot 3 is tested before the get-ready time, so a click before the countdown
-			// ends can still consume ammo.
-			if( m_HammerOfFuckState > 0 || !m_Game.m_GameStats.DecrementAmmo(3) || m_Game.m_HudManager.m_fGetReadyTime < 9 )	//Invalid click
+			// Ammo slot 3 is charged only once the get-ready countdown has ended.
+			if( m_HammerOfFuckState > 0 || m_Game.m_HudManager.m_fGetReadyTime < 9 || !m_Game.m_GameStats.DecrementAmmo(3) )	//Invalid click
 				return;
 			
 			if(m_Game.m_HudManager.m_InstructionBtn[2].uState>=(uint)EVisibility.kControl_Flash0)
@@ -2231,12 +2228,11 @@ namespace Damaged
 		
 		public void AddFlame()
 		{
-			// Ammo slot 5 is charged on every call, including calls the 0.05 s cooldown below
-			// rejects.
-			if( !m_Game.m_GameStats.DecrementAmmo(5))
+			// Ammo slot 5 is charged only on calls the 0.05 s cooldown lets through.
+			if (m_TimeSinceLastFlame < MISSILE_SMOKE_PARTICLE_FREQUENCY)
 				return;
 
-			if (m_TimeSinceLastFlame < MISSILE_SMOKE_PARTICLE_FREQUENCY)
+			if( !m_Game.m_GameStats.DecrementAmmo(5))
 				return;
 
 			for (int i = 0; i < MAX_FLAMES; i++)

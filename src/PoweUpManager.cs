@@ -124,8 +124,7 @@ namespace Damaged
                         if (bGrab)
                         {   // success			
                             Collect(i);
-                            // Alpha above 1 only matters once it is clamped again in the absorb
-                            // state.
+                            // Alpha above 1 is clamped wherever the absorb state uses it.
                             m_PowerUp[i].alpha = 1.5f;
                             m_PowerUp[i].state = (ushort)pwrUp_Struct.tPowerUpState.pwrUp_Absorb;
                             continue;
@@ -164,7 +163,7 @@ namespace Damaged
 
                         Vector2 textcursorpos = new Vector2(m_PowerUp[i].pos.X + 5 * m_PowerUp[i].scale, m_PowerUp[i].pos.Y - 20);
                         Color textcursorcolor = Color.LightGoldenrodYellow;
-                        textcursorcolor.A = (byte)(m_PowerUp[i].alpha * 255);
+                        textcursorcolor.A = (byte)(MathHelper.Clamp(m_PowerUp[i].alpha, 0, 1) * 255);
                         // The label is drawn from Update, so this relies on the sprite batch
                         // already being open when Update runs.
                         m_Game.m_SpriteBatch.DrawString(m_Game.m_HudManager.m_FontHudMedium, m_PowerUp[i].sz, textcursorpos, textcursorcolor);

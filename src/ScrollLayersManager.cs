@@ -631,9 +631,12 @@ namespace Damaged
 
                     // A slot that has gone fully off the left is placed after the slot before it
                     // in the ring, with slot 0 following slot 4. It keeps its own tile index and
-                    // width.
+                    // width. Slot 4 has yet to take this frame's step, so slot 0 takes it too.
                     int index           = i == 0 ? MAIN_BG_NUM_MAIN_SPRITES_AT_ONCE-1 : i-1;
                     m_fMainBG_X[i]      = m_fMainBG_X[index] + m_fCurrentSpriteMainBGWidths[index];
+                    if( i == 0 ) {
+                        m_fMainBG_X[i]  -= 0.75f * m_fCurrentSpeed;
+                    }
                 }
             }
 
@@ -645,9 +648,8 @@ namespace Damaged
             }
 
             if( m_fFloor_X <= -m_VISUAL_FLOOR_WIDTH ) {
-                // The floor resets to 0, so any overshoot past the edge is dropped; at speed 8
-                // that is up to 7 pixels.
-                m_fFloor_X = 0;
+                // The position wraps by one width, so any overshoot past the edge is kept.
+                m_fFloor_X += m_VISUAL_FLOOR_WIDTH;
             }
         }
 	}

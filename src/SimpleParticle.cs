@@ -89,10 +89,13 @@ namespace Damaged
         //////////////////////////////////////////////////////////////////////////
         public void UpdateTrail(Vector2 Pos, Vector2 vDir, float fOffset, bool bActivateNew)
         {
-            // normalize the input cone
-            float fLength = vDir.LengthSquared();
-            vDir.X = vDir.X / fLength;
-            vDir.Y = vDir.Y / fLength;
+            // normalize the input cone; a zero direction is left as it is
+            float fLength = vDir.Length();
+            if (fLength > 0)
+            {
+                vDir.X = vDir.X / fLength;
+                vDir.Y = vDir.Y / fLength;
+            }
             vDir.X = vDir.X * m_fStartOffOffset;
             vDir.Y = vDir.Y * m_fStartOffOffset;
             // Width grows by m_fOffsetIncrement per update until it reaches fOffset; it may
@@ -116,7 +119,7 @@ namespace Damaged
                     if (m_NewestTrail == i)
                     {
                         // Update the right bounds so we match the input direction
-                        m_TrailElement[i].Bounds.alpha[2] = 1;
+                        m_TrailElement[i].Bounds.alpha[1] = 1;
                         m_TrailElement[i].Bounds.alpha[3] = 1;
                         m_TrailElement[i].Bounds.UpperRight.X = Pos.X + vDir.X;
                         m_TrailElement[i].Bounds.UpperRight.Y = Pos.Y + vDir.Y;

@@ -333,7 +333,7 @@ namespace Damaged
         public void BehaviorHelicopter2()
         {
             // This ratio is 0 at the top and 1 at the bottom of the screen, the reverse of
-            // BehaviorHelicopter's. Rotation here is in raw degree units, not radians.
+            // BehaviorHelicopter's. The tilt reaches 30 degrees.
             float fHeightRatio = 1.0f - ((float)m_Game.m_GameStats.SCREEN_HEIGHT - m_PosSize.Y) / ((float)m_Game.m_GameStats.SCREEN_HEIGHT);
 
             if ((m_State & ENEMY_STATE_DRIVEIN) != 0)
@@ -358,7 +358,7 @@ namespace Damaged
             }
 
             m_fScale = 1.0f - fHeightRatio * 0.35f;
-            m_fRotation = m_TempFloat * 30.0f;
+            m_fRotation = MathHelper.ToRadians(m_TempFloat * 30.0f);
             m_PosSize.X -= m_TempFloat * 5.0f; 
 
             RemoveEnemyWhenDriveOffscreen();
@@ -748,7 +748,7 @@ namespace Damaged
             if ( (m_Game.m_GameStats.m_FrameCounter % 2) == 0 )
             {
                 m_CurrentFrame++;
-                if (m_CurrentFrame >= m_DriveFrameEnd)
+                if (m_CurrentFrame > m_DriveFrameEnd)
                 {
                     m_CurrentFrame = m_DriveFrameStart;
                 }
@@ -789,7 +789,7 @@ namespace Damaged
                 // Nuke II hits every unit whose centre is in the bottom 300 px and within one
                 // screen width of the missile, with no rectangle test. It does not consume the
                 // missile.
-                Vector2 EnemyCentre = new Vector2(EnemyCollisionRect.X + (EnemyCollisionRect.Width * 0.5f), EnemyCollisionRect.Y - (EnemyCollisionRect.Height * 0.5f));
+                Vector2 EnemyCentre = new Vector2(EnemyCollisionRect.X + (EnemyCollisionRect.Width * 0.5f), EnemyCollisionRect.Y + (EnemyCollisionRect.Height * 0.5f));
 
                 if (EnemyCentre.Y > (m_Game.m_GameStats.SCREEN_HEIGHT - 300.0f))
                 {
@@ -2240,8 +2240,8 @@ namespace Damaged
             bool bItDied = false;
 
             // The state check makes the death effects, score and drop happen only once, even if
-            // more hits land while the unit fades out.
-            if ( (m_State < ENEMY_STATE_DIE) && (m_Health <= 0) )
+            // more hits land while the unit fades out. A turning unit can die too.
+            if ( (m_State < ENEMY_STATE_DIE || m_State == ENEMY_STATE_TURN) && (m_Health <= 0) )
             {
                 bItDied = true;
                 m_AlphaState = GameEntity.ALPHA_STATE_FADE_OUT;

@@ -28,7 +28,7 @@ namespace Damaged
             if (userSettings.Contains(Key))
             {
                 // If the value has changed
-                if (userSettings[Key] != value)
+                if (!Object.Equals(userSettings[Key], value))
                 {
                     // Store the new value
                     userSettings[Key] = value;

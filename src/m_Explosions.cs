@@ -349,7 +349,7 @@ namespace Damaged
 				if (!dp.bActive)
 				{
 					dp.bActive = true;
-					dp.fMass = 0.0025f * m_Game.RandomNumber(1000);
+					dp.fMass = 0.001f * m_Game.RandomNumber(1000);
 					// Lighter pieces fly faster. Pieces in odd slots fly left, so spreads are
 					// roughly even.
 					dp.Direction.X = 3f * (1.0f - dp.fMass) + 0.1f;
@@ -526,15 +526,15 @@ namespace Damaged
 					rct = new Rectangle((int)(m_Explosions[index].posSize.X), (int)(m_Explosions[index].posSize.Y), (int)(m_Explosions[index].posSize.Z), (int)(m_Explosions[index].posSize.W));
 					m_Game.m_SpriteBatch.Draw(m_Game.m_TextureEffects, rct, m_Explosion5SrcRects[0], new Color(1, 1, 1, alpha),
 						                          m_Explosions[index].fRotation, new Vector2(m_Explosion5SrcRects[0].Width * 0.5f, m_Explosion5SrcRects[0].Height * 0.5f), SpriteEffects.None, 0);
-					// On odd renders, five small type-6 sprites with a random spread are drawn at
-					// 5 to 7 pixels across.
+					// On odd renders, five small type-6 sprites with a random spread around the
+					// explosion are drawn at 5 to 7 pixels across.
 					if (m_Explosions[index].frame % 2 > 0)
 					{
 						for (int i = 0; i < 5; i++)
 						{
 							float WW = m_Game.RandomNumber((int)(m_Explosions[index].posSize.Z * 0.5f)) - m_Explosions[index].posSize.Z * 0.25f;
 							float WH = m_Game.RandomNumber((int)(m_Explosions[index].posSize.W * 0.5f)) - m_Explosions[index].posSize.W * 0.25f;
-							rct = new Rectangle((int)(WW), (int)(WH), (int)((float)i * 0.5f) + 5, (int)((float)i * 0.5f) + 5);
+							rct = new Rectangle((int)(m_Explosions[index].posSize.X + WW), (int)(m_Explosions[index].posSize.Y + WH), (int)((float)i * 0.5f) + 5, (int)((float)i * 0.5f) + 5);
 							m_Game.m_SpriteBatch.Draw(m_Game.m_TextureEffects, rct, m_Explosion6SrcRects[0], new Color(1, 1, 1, alpha * 0.8f),
 								                          m_Explosions[index].fRotation, new Vector2(m_Explosion6SrcRects[0].Width * 0.5f, m_Explosion6SrcRects[0].Height * 0.5f), SpriteEffects.None, 0);
 						}

@@ -1095,10 +1095,9 @@ namespace Damaged
 
             int nLevelSelected = m_Game.m_GameStats.GetAmmoSelection(idx);
             // Cost row is idx*3 plus the current upgrade level, so weapon 4 at level 2 reads entry
-            // 14 (40). Only levels 0..2 are valid here; at level 3 the index runs into the next
-            // weapon's row, or past the end for weapon 9, so the value is only meaningful while
-            // nLevelSelected < 3.
-            int nCost = g_WpnCost[idx * 3 + nLevelSelected];           
+            // 14 (40). Only levels 0..2 have a next upgrade to price; a weapon at level 3 costs 0,
+            // and every use of the cost is behind nLevelSelected < 3.
+            int nCost = nLevelSelected < 3 ? g_WpnCost[idx * 3 + nLevelSelected] : 0;
 
             uint    wpnType   = 0;
 

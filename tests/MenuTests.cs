@@ -18,6 +18,9 @@ namespace Damaged.Tests
             using (Game1 game = GameRunner.StartAtMenu())
             {
                 MainMenu menu = game.m_MainMenu;
+                // The coolant, the last weapon, is fully upgraded: the selector still draws it.
+                int nCoolant = game.m_GameStats.GetAmmoSelection(9);
+                game.m_GameStats.SetAmmoSelection(9, 3);
                 GameRunner.PumpedFrames(game, 20);
                 GameRunner.Click(game, new Point(700, 55));       // PLAY
                 GameRunner.PumpedFrames(game, 30);
@@ -50,6 +53,7 @@ namespace Damaged.Tests
                 GameRunner.PumpedFrames(game, 10);
                 Assert.Equal(0, GameRunner.Field<Rectangle[]>(menu, "m_WeaponArmoryBtnDestRects")[0].Width);
                 game.m_GameStats.m_PointsToSpend = 50;
+                game.m_GameStats.SetAmmoSelection(9, nCoolant);
                 game.m_GameStats.SavePreferences();
             }
         }

@@ -1,5 +1,7 @@
 using System;
 using System.IO;
+using System.IO.IsolatedStorage;
+using System.Reflection;
 using Damaged;
 using Microsoft.Xna.Framework;
 using Xunit;
@@ -41,6 +43,49 @@ namespace Damaged.Tests
                 stats.IncrementWpnKills(type);
                 Assert.Equal(nPoints + (int)stats.g_WeaponKillsChallengeReward[type, stage], stats.m_PointsToSpend);
                 Assert.Contains("(" + Kills(game)[type] + "/", stats.GetStoredWpnKillsStatusString((int)type));
+            }
+        }
+
+        [Fact]
+        public void OnAFreshInstallEveryWeaponStartsWithNoKillsAndItsFirstStageCanBeWon()
+        {
+            FieldInfo store = typeof(IsolatedStorageSettings).GetField("s_ApplicationSettings", BindingFlags.NonPublic | BindingFlags.Static);
+            object saved = store.GetValue(null);
+            string szConfig = Environment.GetEnvironmentVariable("XDG_CONFIG_HOME");
+            Environment.SetEnvironmentVariable("XDG_CONFIG_HOME", Path.Combine(szConfig, "fresh-" + Guid.NewGuid()));
+            store.SetValue(null, null);
+            try
+            {
+                using (Game1 game = GameRunner.StartAtMenu())
+                {
+                    Assert.All(Kills(game), kills => Assert.Equal(0u, kills));
+                    uint type = GlobalDefines.COLLISIONTYPE_FLAMETHROWER;
+                    int nPoints = game.m_GameStats.m_PointsToSpend;
+                    while (Kills(game)[type] < game.m_GameStats.g_WeaponKillsChallenge[type, 0])
+                    {
+                        game.m_GameStats.IncrementWpnKills(type);
+                    }
+                    Assert.Equal(nPoints + (int)game.m_GameStats.g_WeaponKillsChallengeReward[type, 0], game.m_GameStats.m_PointsToSpend);
+                }
+            }
+            finally
+            {
+                Environment.SetEnvironmentVariable("XDG_CONFIG_HOME", szConfig);
+                store.SetValue(null, saved);
+            }
+        }
+
+        [Fact]
+        public void RemovingSeveralStatesClearsOnlyThoseThatAreSet()
+        {
+            using (Game1 game = GameRunner.StartMission())
+            {
+                MainPlayerEntity robot = game.m_Robot;
+                robot.RemoveState(MainPlayerEntity.State_WalkLeft | MainPlayerEntity.State_WalkRight | MainPlayerEntity.State_Halt);
+                uint nOther = robot.m_State;
+                robot.AddState(MainPlayerEntity.State_WalkRight);
+                robot.RemoveState(MainPlayerEntity.State_WalkLeft | MainPlayerEntity.State_WalkRight);
+                Assert.Equal(nOther, robot.m_State);
             }
         }
 

@@ -108,6 +108,61 @@ namespace Damaged.Tests
         }
 
         [Fact]
+        public void AShotTheWeaponCannotFireYetCostsNoAmmo()
+        {
+            using (Game1 game = StartFight())
+            {
+                MainPlayerEntity robot = game.m_Robot;
+                // A second flame in the same frame is held back by the flamethrower's cooldown.
+                game.m_GameStats.SetAmmo(10, GameStats.WEAPON_INDEX_FLAMETHROWER);
+                robot.AddFlame();
+                robot.AddFlame();
+                Assert.Equal(9u, game.m_GameStats.GetAmmo(GameStats.WEAPON_INDEX_FLAMETHROWER));
+
+                // With all three howitzer shells still in flight no shell is launched.
+                game.m_GameStats.SetAmmo(10, GameStats.WEAPON_INDEX_BIGROUNDS);
+                TheMissile[] shells = GameRunner.Field<TheMissile[]>(robot, "m_BigRound");
+                for (int i = 0; i < shells.Length; i++)
+                {
+                    shells[i].bActive = true;
+                }
+                typeof(MainPlayerEntity).GetField("m_TimeSinceLastBigRound", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).SetValue(robot, 1f);
+                robot.LaunchBigRound();
+                Assert.Equal(10u, game.m_GameStats.GetAmmo(GameStats.WEAPON_INDEX_BIGROUNDS));
+            }
+        }
+
+        [Fact]
+        public void AMissileTrailIsAsWideAsItsOffsetAndFadesFromItsOldEnd()
+        {
+            using (Game1 game = GameRunner.StartMission())
+            {
+                SimpleTrail trail = GameRunner.Field<SimpleTrail[]>(game.m_Robot, "m_TheMissileTrail")[0];
+                trail.Reset();
+                // The missile's trail starts 1 pixel either side of its path, whatever its speed.
+                trail.UpdateTrail(new Vector2(100, 100), new Vector2(3, 4), 8, true);
+                trail.UpdateTrail(new Vector2(103, 104), new Vector2(3, 4), 8, false);
+                trail.UpdateTrail(new Vector2(106, 108), new Vector2(3, 4), 8, false);
+                QuadBounds quad = GameRunner.Field<TrailElement[]>(trail, "m_TrailElement")[0].Bounds;
+                Assert.Equal(2f, Vector2.Distance(quad.UpperLeft, quad.LowerLeft), 3);
+                // The right end follows the missile and stays bright while the left end fades.
+                Assert.Equal(new float[] { 0.9f, 0.95f, 0.9f, 0.95f }, quad.alpha, (a, b) => Math.Abs(a - b) < 0.001f);
+            }
+        }
+
+        [Fact]
+        public void ExplosionDebrisPiecesAreNoHeavierThanOne()
+        {
+            using (Game1 game = GameRunner.StartMission())
+            {
+                game.m_ExplosionManager.ActivateDebris(new Vector4(400, 300, 80, 80));
+                DebrisParticle[] pieces = GameRunner.Field<DebrisParticle[]>(game.m_ExplosionManager, "m_DebrisParticles");
+                Assert.Contains(pieces, piece => piece.bActive);
+                Assert.All(pieces, piece => Assert.InRange(piece.fMass, 0f, 1f));
+            }
+        }
+
+        [Fact]
         public void WithoutAmmoAWeaponDoesNotFire()
         {
             using (Game1 game = StartFight())
