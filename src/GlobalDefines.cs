@@ -1,8 +1,6 @@
 using System;
 using System.Text;
 
-// ---
-
 using Microsoft.Xna;
 using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.Content;

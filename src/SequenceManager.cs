@@ -1,6 +1,5 @@
 using System;
 using System.Linq;
-using System.Linq;
 using Microsoft.Xna.Framework;
 
 namespace Damaged

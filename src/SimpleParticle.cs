@@ -1,5 +1,3 @@
-// ---
-
 using Microsoft.Xna;
 using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.Content;
