@@ -247,17 +247,17 @@ namespace Damaged
 
 		private const int TOUCH_MOVEBUFFER_SIZE = 3;
 
-		public Rectangle[] m_SpriteSrcRects = new Rectangle[33];
+		public Rectangle[] m_SpriteSrcRects = new Rectangle[(int)BtnFrames.BTN_FRAME_NUM_ALL];
 
-		private Rectangle[] m_OptionsSrcRects = new Rectangle[12];
+		private Rectangle[] m_OptionsSrcRects = new Rectangle[(int)OptionFrames.BTN_FRAME_OPTIONS_NUMFRAMES];
 
 		private Rectangle m_RectCloseInstr = new Rectangle(0, 0, 0, 0);
 
-		private SimpleBtn[] m_SimpleBtn = new SimpleBtn[4];
+		private SimpleBtn[] m_SimpleBtn = new SimpleBtn[SIMPLEBTN_NUM];
 
-		public SimpleBtn[] m_InstructionBtn = new SimpleBtn[3];
+		public SimpleBtn[] m_InstructionBtn = new SimpleBtn[INSTRUCTIONBTN_NUM];
 
-		private EnemyScoreDisplay[] m_EnemyScoreDisplay = new EnemyScoreDisplay[10];
+		private EnemyScoreDisplay[] m_EnemyScoreDisplay = new EnemyScoreDisplay[ENEMYSCOREDISPLAY_NUM];
 
 		private float m_PauseDialogXOffset;
 
@@ -325,9 +325,9 @@ namespace Damaged
 
 		private List<string> m_pDisplayChallengeArray = new List<string>();
 
-		private Vector2[,] m_TouchMoveBuffer = new Vector2[4, 3];
+		private Vector2[,] m_TouchMoveBuffer = new Vector2[MAX_TOUCHES_WE_TRACK, TOUCH_MOVEBUFFER_SIZE];
 
-		private int[] m_CurTouchMoveBufferIdx = new int[4];
+		private int[] m_CurTouchMoveBufferIdx = new int[MAX_TOUCHES_WE_TRACK];
 
 		private Vector2 m_vDoubleTap = new Vector2(0f, 0f);
 
@@ -381,7 +381,7 @@ namespace Damaged
 			m_fHUDScale = fScale;
 			for (int i = 0; i < Math.Min(TouchPanel.GetCapabilities().MaximumTouchCount, m_CurTouchMoveBufferIdx.Length); i++)
 			{
-				for (int j = 0; j < 3; j++)
+				for (int j = 0; j < TOUCH_MOVEBUFFER_SIZE; j++)
 				{
 					m_TouchMoveBuffer[i, j] = new Vector2(0f, 0f);
 				}
@@ -391,8 +391,8 @@ namespace Damaged
 			{
 				m_MoveRect[k] = default(Rectangle);
 				m_MoveRectStates[k] = 0;
-				m_MoveRect[k].Width = (int)((float)BTN_FRAME_MOVE_WIDTH * m_fHUDScale);
-				m_MoveRect[k].Height = (int)((float)BTN_FRAME_MOVE_HEIGHT * m_fHUDScale);
+				m_MoveRect[k].Width = (int)(BTN_FRAME_MOVE_WIDTH * m_fHUDScale);
+				m_MoveRect[k].Height = (int)(BTN_FRAME_MOVE_HEIGHT * m_fHUDScale);
 			}
 			m_RectPause = new Rectangle(0, 0, 48, 40);
 			m_FontHudSmall = m_Game.Content.Load<SpriteFont>("MainMenuGeneralText");
@@ -405,57 +405,57 @@ namespace Damaged
 			m_FontScore.DefaultCharacter = '9';
 			m_FontEnemyScore = m_Game.Content.Load<SpriteFont>("EnemyScoreFont");
 			m_FontEnemyScore.DefaultCharacter = '9';
-			m_SpriteSrcRects[0] = new Rectangle(128, 798, 30, 63);
-			m_SpriteSrcRects[1] = new Rectangle(161, 798, 30, 63);
-			m_SpriteSrcRects[2] = new Rectangle(193, 798, 30, 63);
-			m_SpriteSrcRects[3] = new Rectangle(0, 768, 64, 30);
-			m_SpriteSrcRects[4] = new Rectangle(64, 768, 64, 30);
-			m_SpriteSrcRects[17] = new Rectangle(224, 799, 32, 27);
-			m_SpriteSrcRects[6] = new Rectangle(886, 998, 27, 26);
-			m_SpriteSrcRects[5] = new Rectangle(731, 213, 27, 27);
-			m_SpriteSrcRects[7] = new Rectangle(15, 865, 21, 27);
-			m_SpriteSrcRects[8] = new Rectangle(957, 8, 27, 27);
-			m_SpriteSrcRects[9] = new Rectangle(769, 213, 27, 27);
-			m_SpriteSrcRects[11] = new Rectangle(224, 832, 30, 30);
-			m_SpriteSrcRects[10] = new Rectangle(226, 864, 30, 30);
-			m_SpriteSrcRects[12] = new Rectangle(193, 864, 30, 30);
-			m_SpriteSrcRects[13] = new Rectangle(922, 997, 26, 26);
-			m_SpriteSrcRects[14] = new Rectangle(950, 997, 26, 6);
-			m_SpriteSrcRects[15] = new Rectangle(977, 998, 26, 26);
-			m_SpriteSrcRects[16] = new Rectangle(80, 863, 109, 27);
-			m_SpriteSrcRects[18] = new Rectangle(81, 995, 30, 30);
-			m_SpriteSrcRects[19] = new Rectangle(113, 995, 30, 30);
-			m_SpriteSrcRects[20] = new Rectangle(581, 54, 12, 25);
-			m_SpriteSrcRects[21] = new Rectangle(541, 54, 34, 25);
-			m_SpriteSrcRects[22] = new Rectangle(541, 81, 10, 2);
-			m_SpriteSrcRects[23] = new Rectangle(581, 87, 12, 12);
-			m_SpriteSrcRects[24] = new Rectangle(541, 87, 34, 12);
-			m_SpriteSrcRects[25] = new Rectangle(606, 54, 1, 1);
-			m_SpriteSrcRects[26] = new Rectangle(124, 906, 40, 16);
-			m_SpriteSrcRects[27] = new Rectangle(125, 923, 79, 35);
-			m_SpriteSrcRects[28] = new Rectangle(64, 879, 5, 5);
-			m_SpriteSrcRects[29] = new Rectangle(70, 900, 4, 9);
-			m_SpriteSrcRects[30] = new Rectangle(144, 995, 99, 24);
-			m_SpriteSrcRects[31] = new Rectangle(424, 768, 384, 256);
+			m_SpriteSrcRects[(int)BtnFrames.BTN_FRAME_HEAT_BG_INDEX] = new Rectangle(128, 798, 30, 63);
+			m_SpriteSrcRects[(int)BtnFrames.BTN_FRAME_HEAT_FILL_INDEX] = new Rectangle(161, 798, 30, 63);
+			m_SpriteSrcRects[(int)BtnFrames.BTN_FRAME_HEAT_RED_INDEX] = new Rectangle(193, 798, 30, 63);
+			m_SpriteSrcRects[(int)BtnFrames.BTN_FRAME_MOVELEFT_INDEX] = new Rectangle(0, 768, 64, 30);
+			m_SpriteSrcRects[(int)BtnFrames.BTN_FRAME_MOVERIGHT_INDEX] = new Rectangle(64, 768, 64, 30);
+			m_SpriteSrcRects[(int)BtnFrames.BTN_FRAME_PAUSE_INDEX] = new Rectangle(224, 799, 32, 27);
+			m_SpriteSrcRects[(int)BtnFrames.BTN_FRAME_WPN_FLAMETHROWER] = new Rectangle(886, 998, 27, 26);
+			m_SpriteSrcRects[(int)BtnFrames.BTN_FRAME_WPN_GATTLING] = new Rectangle(731, 213, 27, 27);
+			m_SpriteSrcRects[(int)BtnFrames.BTN_FRAME_WPN_LASER] = new Rectangle(15, 865, 21, 27);
+			m_SpriteSrcRects[(int)BtnFrames.BTN_FRAME_WPN_DOUBLELASER] = new Rectangle(957, 8, 27, 27);
+			m_SpriteSrcRects[(int)BtnFrames.BTN_FRAME_WPN_BIGROUNDS] = new Rectangle(769, 213, 27, 27);
+			m_SpriteSrcRects[(int)BtnFrames.BTN_FRAME_WPN_AIRSTRIKE] = new Rectangle(224, 832, 30, 30);
+			m_SpriteSrcRects[(int)BtnFrames.BTN_FRAME_WPN_MISSILE] = new Rectangle(226, 864, 30, 30);
+			m_SpriteSrcRects[(int)BtnFrames.BTN_FRAME_WPN_HAMMEROFFUCK] = new Rectangle(193, 864, 30, 30);
+			m_SpriteSrcRects[(int)BtnFrames.BTN_FRAME_WPN_BG] = new Rectangle(922, 997, 26, 26);
+			m_SpriteSrcRects[(int)BtnFrames.BTN_FRAME_WPN_BG_FILL] = new Rectangle(950, 997, 26, 6);
+			m_SpriteSrcRects[(int)BtnFrames.BTN_FRAME_CLOSE_X] = new Rectangle(977, 998, 26, 26);
+			m_SpriteSrcRects[(int)BtnFrames.BTN_FRAME_SCORE] = new Rectangle(80, 863, 109, 27);
+			m_SpriteSrcRects[(int)BtnFrames.BTN_FRAME_YES_INDEX] = new Rectangle(81, 995, 30, 30);
+			m_SpriteSrcRects[(int)BtnFrames.BTN_FRAME_NO_INDEX] = new Rectangle(113, 995, 30, 30);
+			m_SpriteSrcRects[(int)BtnFrames.BTN_FRAME_DLG_TOP] = new Rectangle(581, 54, 12, 25);
+			m_SpriteSrcRects[(int)BtnFrames.BTN_FRAME_DLG_TOPRIGHT] = new Rectangle(541, 54, 34, 25);
+			m_SpriteSrcRects[(int)BtnFrames.BTN_FRAME_DLG_RIGHT] = new Rectangle(541, 81, 10, 2);
+			m_SpriteSrcRects[(int)BtnFrames.BTN_FRAME_DLG_BOTTOM] = new Rectangle(581, 87, 12, 12);
+			m_SpriteSrcRects[(int)BtnFrames.BTN_FRAME_DLG_BOTTOMRIGHT] = new Rectangle(541, 87, 34, 12);
+			m_SpriteSrcRects[(int)BtnFrames.BTN_FRAME_DLG_FILL] = new Rectangle(606, 54, 1, 1);
+			m_SpriteSrcRects[(int)BtnFrames.BTN_FRAME_GOTEXT] = new Rectangle(124, 906, 40, 16);
+			m_SpriteSrcRects[(int)BtnFrames.BTN_FRAME_GAMEOVERTEXT] = new Rectangle(125, 923, 79, 35);
+			m_SpriteSrcRects[(int)BtnFrames.BTN_FRAME_HEALTH_BAR] = new Rectangle(64, 879, 5, 5);
+			m_SpriteSrcRects[(int)BtnFrames.BTN_FRAME_HEALTH_BAR_RIGHT] = new Rectangle(BTN_FRAME_HEALTH_BAR_RIGHT_X, BTN_FRAME_HEALTH_BAR_RIGHT_Y, BTN_FRAME_HEALTH_BAR_RIGHT_WIDTH, BTN_FRAME_HEALTH_BAR_RIGHT_HEIGHT);
+			m_SpriteSrcRects[(int)BtnFrames.BTN_FRAME_GETREADY] = new Rectangle(GETREADY_X, GETREADY_Y, GETREADY_WIDTH, GETREADY_HEIGHT);
+			m_SpriteSrcRects[(int)BtnFrames.BTN_FRAME_GLASS] = new Rectangle(424, 768, 384, 256);
 			m_BrokenGlassDestRect = new Rectangle(0, 0, m_Game.m_GameStats.SCREEN_WIDTH, m_Game.m_GameStats.SCREEN_HEIGHT);
-			m_SpriteSrcRects[32] = new Rectangle(0, 913, 82, 41);
-			m_OptionsSrcRects[0] = new Rectangle(322, 812, 37, 37);
-			m_OptionsSrcRects[1] = new Rectangle(361, 813, 8, 9);
-			m_OptionsSrcRects[2] = new Rectangle(382, 813, 6, 9);
-			m_OptionsSrcRects[3] = new Rectangle(371, 813, 2, 9);
-			m_OptionsSrcRects[4] = new Rectangle(368, 813, 2, 9);
-			m_OptionsSrcRects[5] = new Rectangle(360, 824, 32, 32);
-			m_OptionsSrcRects[6] = new Rectangle(393, 824, 32, 32);
-			m_OptionsSrcRects[7] = new Rectangle(0, 865, 4, 32);
-			m_OptionsSrcRects[8] = new Rectangle(6, 865, 2, 32);
-			m_OptionsSrcRects[9] = new Rectangle(11, 865, 4, 32);
-			m_OptionsSrcRects[10] = new Rectangle(642, 54, 54, 24);
-			m_OptionsSrcRects[11] = new Rectangle(642, 78, 54, 24);
+			m_SpriteSrcRects[(int)BtnFrames.BTN_FRAME_LEVELCOMPLETE_BG] = new Rectangle(0, 913, 82, 41);
+			m_OptionsSrcRects[(int)OptionFrames.BTN_FRAME_SLIDER_BTN] = new Rectangle(322, 812, 37, 37);
+			m_OptionsSrcRects[(int)OptionFrames.BTN_FRAME_SLIDER_BAR_LEFT] = new Rectangle(361, 813, 8, 9);
+			m_OptionsSrcRects[(int)OptionFrames.BTN_FRAME_SLIDER_BAR_RIGHT] = new Rectangle(382, 813, 6, 9);
+			m_OptionsSrcRects[(int)OptionFrames.BTN_FRAME_SLIDER_BAR_UNFILLED] = new Rectangle(371, 813, 2, 9);
+			m_OptionsSrcRects[(int)OptionFrames.BTN_FRAME_SLIDER_BAR_FILLED] = new Rectangle(368, 813, 2, 9);
+			m_OptionsSrcRects[(int)OptionFrames.BTN_FRAME_CROSS_OFF] = new Rectangle(360, 824, 32, 32);
+			m_OptionsSrcRects[(int)OptionFrames.BTN_FRAME_CROSS_ON] = new Rectangle(393, 824, 32, 32);
+			m_OptionsSrcRects[(int)OptionFrames.BTN_FRAME_CALIBRATE_LEFT] = new Rectangle(0, 865, 4, 32);
+			m_OptionsSrcRects[(int)OptionFrames.BTN_FRAME_CALIBRATE_CENTER] = new Rectangle(6, 865, 2, 32);
+			m_OptionsSrcRects[(int)OptionFrames.BTN_FRAME_CALIBRATE_RIGHT] = new Rectangle(11, 865, 4, 32);
+			m_OptionsSrcRects[(int)OptionFrames.BTN_FRAME_NEXTPAGE] = new Rectangle(642, 54, 54, 24);
+			m_OptionsSrcRects[(int)OptionFrames.BTN_FRAME_PREVPAGE] = new Rectangle(642, 78, 54, 24);
 			m_CurChallengeState = 0;
 			m_fChallengeTimer = 0f;
 			m_fChallengeY = 0f;
-			BTN_FRAME_HEAT_X = m_Game.m_GameStats.SCREEN_WIDTH - 30;
-			BTN_FRAME_HEAT_Y = m_Game.m_GameStats.SCREEN_HEIGHT - 63;
+			BTN_FRAME_HEAT_X = m_Game.m_GameStats.SCREEN_WIDTH - BTN_FRAME_HEAT_WIDTH;
+			BTN_FRAME_HEAT_Y = m_Game.m_GameStats.SCREEN_HEIGHT - BTN_FRAME_HEAT_HEIGHT;
 			ResetVars();
 		}
 
@@ -474,40 +474,40 @@ namespace Damaged
 		public void ResetVarsForNextLevel()
 		{
 			m_PauseDialogXOffset = 0f;
-			m_PauseDialogHeight = 20f;
+			m_PauseDialogHeight = PAUSE_DLG_INITIAL_HEIGHT;
 			m_bOverheated = false;
 			m_fHeatMeter = 0f;
 			m_fTimeSinceLastFired = 0f;
 			InitGetReady();
 			m_TitleIntroTextLength = 0;
 			m_DescriptionIntroTextLength = 0;
-			for (int i = 0; i < 10; i++)
+			for (int i = 0; i < ENEMYSCOREDISPLAY_NUM; i++)
 			{
 				m_EnemyScoreDisplay[i] = new EnemyScoreDisplay();
 				m_EnemyScoreDisplay[i].fTime = 0f;
 			}
 			m_fHudOffset = 0f;
-			for (int j = 0; j < 4; j++)
+			for (int j = 0; j < SIMPLEBTN_NUM; j++)
 			{
 				m_SimpleBtn[j] = new SimpleBtn();
-				m_SimpleBtn[j].fAlpha = 0f;
-				m_SimpleBtn[j].fScale = 0.8f;
-				m_SimpleBtn[j].uState = 0;
+				m_SimpleBtn[j].fAlpha = WPN_BTN_ALPHA_OFF;
+				m_SimpleBtn[j].fScale = WPN_BTN_SCALE_MIN;
+				m_SimpleBtn[j].uState = BTN_STATE_OFF;
 				// Buttons start going-on only for ammo already held. Slot 0 always starts
 				// going-on, so at least one weapon is active.
-				int num = GetAmmoIndexFromBtnIndex(j);
-				if (num != -1 && m_Game.m_GameStats.HasAmmo((uint)num))
+				int nAmmoIdx = GetAmmoIndexFromBtnIndex(j);
+				if (nAmmoIdx != -1 && m_Game.m_GameStats.HasAmmo((uint)nAmmoIdx))
 				{
-					m_SimpleBtn[j].uState = 5;
+					m_SimpleBtn[j].uState = BTN_STATE_GOINGON;
 				}
 			}
-			m_SimpleBtn[0].uState = 5;
-			for (int k = 0; k < 3; k++)
+			m_SimpleBtn[BTN_INDEX_GATTLING].uState = BTN_STATE_GOINGON;
+			for (int k = 0; k < INSTRUCTIONBTN_NUM; k++)
 			{
 				m_InstructionBtn[k] = new SimpleBtn();
-				m_InstructionBtn[k].fAlpha = 0f;
-				m_InstructionBtn[k].fScale = 0.8f;
-				m_InstructionBtn[k].uState = 0;
+				m_InstructionBtn[k].fAlpha = WPN_BTN_ALPHA_OFF;
+				m_InstructionBtn[k].fScale = WPN_BTN_SCALE_MIN;
+				m_InstructionBtn[k].uState = BTN_STATE_OFF;
 			}
 		}
 
@@ -521,29 +521,29 @@ namespace Damaged
 			// Ammo is checked with the incoming ammo index, before it is remapped to a slot. Ammo
 			// 1 and 4 share slot 2, ammo 5 maps to slot 1 and ammo 6 to slot 3; other indexes are
 			// ignored.
-			bool num = m_Game.m_GameStats.HasAmmo((uint)btn);
+			bool bHasAmmo = m_Game.m_GameStats.HasAmmo((uint)btn);
 			switch (btn)
 			{
-			case 2:
-			case 3:
+			case GameStats.WEAPON_INDEX_AIRSTRIKE:
+			case GameStats.WEAPON_INDEX_HAMMEROFFUCK:
 				return;
-			case 1:
-			case 4:
-				btn = 2;
+			case GameStats.WEAPON_INDEX_SIMPLELASER:
+			case GameStats.WEAPON_INDEX_DOUBLELASER:
+				btn = BTN_INDEX_LASER;
 				break;
-			case 5:
-				btn = 1;
+			case GameStats.WEAPON_INDEX_FLAMETHROWER:
+				btn = BTN_INDEX_FLAMETHROWER;
 				break;
-			case 6:
-				btn = 3;
+			case GameStats.WEAPON_INDEX_BIGROUNDS:
+				btn = BTN_INDEX_BIGROUNDS;
 				break;
 			default:
 				return;
 			}
 			// A fire request for a weapon with no ammo is turned into going-off.
-			if (state == 3 && !num)
+			if (state == BTN_STATE_FIRE && !bHasAmmo)
 			{
-				state = 4;
+				state = BTN_STATE_GOINGOFF;
 			}
 			m_SimpleBtn[btn].uState = state;
 		}
@@ -568,7 +568,7 @@ namespace Damaged
 			}
 			if (m_Game.m_Robot.m_fDoHitColor > 0f)
 			{
-				m_Game.m_SpriteBatch.Draw(m_Game.m_TextureEffects, m_BrokenGlassDestRect, m_SpriteSrcRects[31], new Color(1f, 1f, 1f, m_Game.m_Robot.m_fDoHitColor));
+				m_Game.m_SpriteBatch.Draw(m_Game.m_TextureEffects, m_BrokenGlassDestRect, m_SpriteSrcRects[(int)BtnFrames.BTN_FRAME_GLASS], new Color(1f, 1f, 1f, m_Game.m_Robot.m_fDoHitColor));
 				if (m_Game.m_GameStats._CurrentState == GameState.kState_GameOver)
 				{
 					// On game over the hit overlay is held fully opaque, and the completion screen
@@ -580,62 +580,59 @@ namespace Damaged
 				// Outside game over the hit overlay fades by 0.2 per frame.
 				m_Game.m_Robot.m_fDoHitColor = MathHelper.Clamp(m_Game.m_Robot.m_fDoHitColor - 0.2f, 0f, 1f);
 			}
-			m_fDoubleTapTime += 1f / 30f;
+			m_fDoubleTapTime += GlobalDefines.FIXEDFRAME_TIME;
 			Rectangle destinationRectangle = default(Rectangle);
 			// The pause offset runs 0 to -30, so this value runs 0 to -90. It shifts the heat
 			// meter, move pad, pause button, weapon buttons and score off-screen while the pause
 			// dialog is up.
-			float num = m_PauseDialogXOffset * 3f;
-			bool num2 = (m_Game.m_Robot.m_State & 4) != 0;
+			float fHudOffset = m_PauseDialogXOffset * 3f;
+			bool bWalkingRight = (m_Game.m_Robot.m_State & MainPlayerEntity.State_WalkRight) != 0;
 			// Level intro, run while get-ready time is below 9: fade in from black, then type out
 			// the mission title and description until time 8, then slide the get-ready banner
 			// across. Level timers stay at 0 throughout, and every path returns without drawing
 			// the rest of the HUD.
-			if (m_fGetReadyTime < 9f)
+			if (m_fGetReadyTime < GETREADY_TIME)
 			{
 				if (m_fFadeAlpha > 0f)
 				{
-					int width = m_Game.getWidth();
-					int height = m_Game.getHeight();
-					Rectangle destinationRectangle2 = new Rectangle(0, 0, width, height);
-					Color color = new Color(0f, 0f, 0f, m_fFadeAlpha);
-					m_Game.m_SpriteBatch.Draw(m_Game.m_TextureEffects, destinationRectangle2, m_SpriteSrcRects[28], color);
+					Rectangle screenRect = new Rectangle(0, 0, m_Game.getWidth(), m_Game.getHeight());
+					m_Game.m_SpriteBatch.Draw(m_Game.m_TextureEffects, screenRect, m_SpriteSrcRects[(int)BtnFrames.BTN_FRAME_HEALTH_BAR], new Color(0f, 0f, 0f, m_fFadeAlpha));
 					// The fade drops by 0.075 per frame, about 14 frames, and the clock only
 					// starts once the fade is gone.
 					m_fFadeAlpha -= 0.075f;
 					return 0;
 				}
-				m_fGetReadyTime += (float)gameTime.ElapsedGameTime.Milliseconds * 0.001f;
-				if (m_fGetReadyTime < 9f)
+				m_fGetReadyTime += gameTime.ElapsedGameTime.Milliseconds * 0.001f;
+				if (m_fGetReadyTime < GETREADY_TIME)
 				{
 					m_Game.m_GameStats.m_StoredLevelTime = 0f;
 					m_Game.m_GameStats.m_LevelTime = 0f;
 				}
-				m_PauseDialogXOffset = -30f;
+				m_PauseDialogXOffset = INITIAL_PAUSE_DIALOG_X_OFFSET;
 				m_fShieldVisible = (m_fHealthVisible = 0f);
-				if (m_fGetReadyTime < 8f)
+				if (m_fGetReadyTime < GETREADY_TIMEINTRO)
 				{
 					// Text alpha ramps up over the first second and fades out between 7 and 8.
-					float num3 = MathHelper.Clamp(m_fGetReadyTime, 0f, 1f);
+					float fTextAlpha = MathHelper.Clamp(m_fGetReadyTime, 0f, 1f);
 					if (m_fGetReadyTime > 7f)
 					{
-						num3 = 1f - (m_fGetReadyTime - 7f) / 1f;
-						num3 = MathHelper.Clamp(num3, 0f, 1f);
+						fTextAlpha = 1f - (m_fGetReadyTime - 7f) / 1f;
+						fTextAlpha = MathHelper.Clamp(fTextAlpha, 0f, 1f);
 					}
-					string text = MainMenu.m_szMissionNames[m_Game.m_GameStats.Level];
+					string szTitle = MainMenu.m_szMissionNames[m_Game.m_GameStats.Level];
 					Vector2 position = new Vector2(20f, 90f);
-					string text2 = MainMenu.m_szMissionDescription[m_Game.m_GameStats.Level];
-					int length = text2.Length;
-					int length2 = text.Length;
+					string szDesc = MainMenu.m_szMissionDescription[m_Game.m_GameStats.Level];
+					int nDescLength = szDesc.Length;
+					int nTitleLength = szTitle.Length;
 					// The length is clamped so Substring never reads past the title after a skip
 					// sets it to the full length.
-					if (m_TitleIntroTextLength > length2)
+					if (m_TitleIntroTextLength > nTitleLength)
 					{
-						m_TitleIntroTextLength = length2;
+						m_TitleIntroTextLength = nTitleLength;
 					}
-					Color color2 = new Color(0.8235294f, 1f, 0.1254902f, num3);
-					m_Game.m_SpriteBatch.DrawString(m_FontHudMedium, text.Substring(0, m_TitleIntroTextLength), position, color2);
-					if (m_TitleIntroTextLength < length2)
+					Color textColor = new Color(0.8235294f, 1f, 0.1254902f, fTextAlpha);
+					m_Game.m_SpriteBatch.DrawString(m_FontHudMedium, szTitle.Substring(0, m_TitleIntroTextLength), position, textColor);
+					if (m_TitleIntroTextLength < nTitleLength)
 					{
 						// The title types one character per frame. The description counter is held
 						// at 1 until the title is complete.
@@ -645,21 +642,20 @@ namespace Damaged
 					else
 					{
 						position.Y += 25f;
-						float value = MathHelper.Clamp(num3, 0f, 1f);
-						if (m_DescriptionIntroTextLength > length)
+						if (m_DescriptionIntroTextLength > nDescLength)
 						{
-							m_DescriptionIntroTextLength = length;
+							m_DescriptionIntroTextLength = nDescLength;
 						}
-						color2 = Color.Gold;
-						color2.A = (byte)(value * 255f);
-						m_Game.m_SpriteBatch.DrawString(m_FontHudSmall, text2.Substring(0, m_DescriptionIntroTextLength), position, color2);
-						string text3 = AppResources.TAPTOSKIP;
-						position.X = 0.5f * (float)(m_Game.m_GameStats.SCREEN_WIDTH - m_FontHudSmall.MeasureString(text3).X);
+						textColor = Color.Gold;
+						textColor.A = (byte)(fTextAlpha * 255f);
+						m_Game.m_SpriteBatch.DrawString(m_FontHudSmall, szDesc.Substring(0, m_DescriptionIntroTextLength), position, textColor);
+						string szSkip = AppResources.TAPTOSKIP;
+						position.X = 0.5f * (m_Game.m_GameStats.SCREEN_WIDTH - m_FontHudSmall.MeasureString(szSkip).X);
 						position.Y = m_Game.m_GameStats.SCREEN_HEIGHT - m_FontHudSmall.LineSpacing;
-						color2 = Color.White;
-						color2.A = (byte)(value * 255f);
-						m_Game.m_SpriteBatch.DrawString(m_FontHudSmall, text3, position, color2);
-						if (m_DescriptionIntroTextLength < length && num3 >= 0.5f)
+						textColor = Color.White;
+						textColor.A = (byte)(fTextAlpha * 255f);
+						m_Game.m_SpriteBatch.DrawString(m_FontHudSmall, szSkip, position, textColor);
+						if (m_DescriptionIntroTextLength < nDescLength && fTextAlpha >= 0.5f)
 						{
 							m_DescriptionIntroTextLength++;
 							// While the description is still typing, time is pinned at 5. This
@@ -671,10 +667,10 @@ namespace Damaged
 					{
 						if (item.State == TouchLocationState.Pressed)
 						{
-							m_TitleIntroTextLength = length2;
-							if (m_DescriptionIntroTextLength != length)
+							m_TitleIntroTextLength = nTitleLength;
+							if (m_DescriptionIntroTextLength != nDescLength)
 							{
-								m_DescriptionIntroTextLength = length;
+								m_DescriptionIntroTextLength = nDescLength;
 								// The first tap completes both texts and jumps to 7 to start the
 								// fade. Later taps do nothing because the description is already
 								// full, so the beep plays once.
@@ -687,55 +683,54 @@ namespace Damaged
 				}
 				else
 				{
-					Vector2 vector = new Vector2(m_Game.m_GameStats.SCREEN_WIDTH_HALF, m_Game.m_GameStats.SCREEN_HEIGHT_HALF);
-					m_Game.m_Robot.SetCursorPos(vector);
-					m_Game.m_Robot.SetCursorPosShouldBe(vector);
-					float num4 = 2.25f;
-					destinationRectangle.Width = (int)(99f * num4 * m_Game.m_GameStats.m_fXScaleFromIphone);
-					destinationRectangle.Height = (int)(24f * num4 * m_Game.m_GameStats.m_fYScaleFromIphone);
+					Vector2 vScreenCentre = new Vector2(m_Game.m_GameStats.SCREEN_WIDTH_HALF, m_Game.m_GameStats.SCREEN_HEIGHT_HALF);
+					m_Game.m_Robot.SetCursorPos(vScreenCentre);
+					m_Game.m_Robot.SetCursorPosShouldBe(vScreenCentre);
+					float fBannerScale = 2.25f;
+					destinationRectangle.Width = (int)(GETREADY_WIDTH * fBannerScale * m_Game.m_GameStats.m_fXScaleFromIphone);
+					destinationRectangle.Height = (int)(GETREADY_HEIGHT * fBannerScale * m_Game.m_GameStats.m_fYScaleFromIphone);
 					destinationRectangle.X = (int)m_fGetReadyX;
-					destinationRectangle.Y = (int)((float)m_Game.m_GameStats.SCREEN_HEIGHT_HALF - (float)destinationRectangle.Height * 0.5f);
-					float num5 = (float)m_Game.m_GameStats.SCREEN_WIDTH_HALF - (float)destinationRectangle.Width * 0.5f;
-					if (m_fGetReadyX > num5)
+					destinationRectangle.Y = (int)(m_Game.m_GameStats.SCREEN_HEIGHT_HALF - destinationRectangle.Height * 0.5f);
+					float fTargetX = m_Game.m_GameStats.SCREEN_WIDTH_HALF - destinationRectangle.Width * 0.5f;
+					if (m_fGetReadyX > fTargetX)
 					{
 						// Eased slide: each frame the banner moves 7.5% of the remaining distance
 						// plus 3 px. It moves to centre first, then on past the left edge to -1.5
 						// widths.
-						m_fGetReadyX -= 0.075f * (m_fGetReadyX - num5) + 3f;
+						m_fGetReadyX -= 0.075f * (m_fGetReadyX - fTargetX) + 3f;
 					}
 					else
 					{
-						num5 = (float)(-destinationRectangle.Width) * 1.5f;
-						if (m_fGetReadyX > num5)
+						fTargetX = -destinationRectangle.Width * 1.5f;
+						if (m_fGetReadyX > fTargetX)
 						{
-							m_fGetReadyX -= 0.075f * (m_fGetReadyX - num5) + 3f;
+							m_fGetReadyX -= 0.075f * (m_fGetReadyX - fTargetX) + 3f;
 						}
 					}
 					// While any part of the banner is still on screen, time is held at 8. The
 					// intro therefore ends only after the banner has left.
-					if (m_fGetReadyX > (float)(-destinationRectangle.Width))
+					if (m_fGetReadyX > -destinationRectangle.Width)
 					{
-						m_fGetReadyTime = 8f;
+						m_fGetReadyTime = GETREADY_TIMEINTRO;
 					}
-					if (m_fGetReadyTime >= 9f)
+					if (m_fGetReadyTime >= GETREADY_TIME)
 					{
-						m_Game.m_Robot.m_AlphaState = 2;
+						m_Game.m_Robot.m_AlphaState = GameEntity.ALPHA_STATE_FADE_IN;
 					}
-					m_Game.m_SpriteBatch.Draw(m_Game.m_TextureEffects, destinationRectangle, m_SpriteSrcRects[30], Color.White);
+					m_Game.m_SpriteBatch.Draw(m_Game.m_TextureEffects, destinationRectangle, m_SpriteSrcRects[(int)BtnFrames.BTN_FRAME_GETREADY], Color.White);
 				}
 				return 0;
 			}
-			if (m_Game.m_GameStats.bCanScroll && !num2)
+			if (m_Game.m_GameStats.bCanScroll && !bWalkingRight)
 			{
-				TimeSpan totalGameTime = gameTime.TotalGameTime;
 				// Pulse phase from 0 to 1, repeating every 500 ms of game time. It sizes, shifts
 				// and fades the scroll arrow.
-				float num6 = ((float)(totalGameTime.Milliseconds % 500) + 1f) / 500f;
-				destinationRectangle.Width = (int)(60f - num6 * 40f * 0.5f);
-				destinationRectangle.Height = (int)(24f - num6 * 16f * 0.5f);
-				destinationRectangle.X = (int)((float)m_Game.m_GameStats.SCREEN_WIDTH - (float)(destinationRectangle.Width * 2) + num6 * 40f - num * 1.5f);
+				float fPulse = (gameTime.TotalGameTime.Milliseconds % 500 + 1f) / 500f;
+				destinationRectangle.Width = (int)(60f - fPulse * 40f * 0.5f);
+				destinationRectangle.Height = (int)(24f - fPulse * 16f * 0.5f);
+				destinationRectangle.X = (int)(m_Game.m_GameStats.SCREEN_WIDTH - destinationRectangle.Width * 2 + fPulse * 40f - fHudOffset * 1.5f);
 				destinationRectangle.Y = m_Game.m_GameStats.SCREEN_HEIGHT_HALF;
-				m_Game.m_SpriteBatch.Draw(m_Game.m_TextureEffects, destinationRectangle, m_SpriteSrcRects[26], new Color(1f, 1f, 1f, num6));
+				m_Game.m_SpriteBatch.Draw(m_Game.m_TextureEffects, destinationRectangle, m_SpriteSrcRects[(int)BtnFrames.BTN_FRAME_GOTEXT], new Color(1f, 1f, 1f, fPulse));
 			}
 			bool bFiring = m_Game.m_GameStats.bFiring;
 			if (bFiring)
@@ -748,31 +743,31 @@ namespace Damaged
 			}
 			else
 			{
-				m_fTimeSinceLastFired += (float)gameTime.ElapsedGameTime.Milliseconds / 1000f;
+				m_fTimeSinceLastFired += gameTime.ElapsedGameTime.Milliseconds / 1000f;
 			}
 			if (m_Game.m_GameStats.m_bWalkOnLeft)
 			{
-				destinationRectangle = new Rectangle(BTN_FRAME_HEAT_X, (int)((float)BTN_FRAME_HEAT_Y - num * 2f), 30, 63);
+				destinationRectangle = new Rectangle(BTN_FRAME_HEAT_X, (int)(BTN_FRAME_HEAT_Y - fHudOffset * 2f), BTN_FRAME_HEAT_WIDTH, BTN_FRAME_HEAT_HEIGHT);
 			}
 			else
 			{
-				destinationRectangle = new Rectangle(0, (int)((float)BTN_FRAME_HEAT_Y - num * 2f), 30, 63);
+				destinationRectangle = new Rectangle(0, (int)(BTN_FRAME_HEAT_Y - fHudOffset * 2f), BTN_FRAME_HEAT_WIDTH, BTN_FRAME_HEAT_HEIGHT);
 			}
 			if (!m_Game.m_GameStats.m_bPaused)
 			{
 				if (bFiring)
 				{
-					float num7 = 0.65f;
+					float fHeat = OVERHEAT_RATE_INCREASE;
 					// Heat added per firing frame shrinks with GetAmmoSelection(9) and shrinks
 					// less as difficulty rises. For example, with difficulty 0 and a selection of
 					// 1: 0.65 - 0.65 * 0.26 = 0.481 per frame, so a 63 px meter fills in about 131
 					// frames.
-					float num8 = 0.26f - 0.02f * m_Game.m_GameStats.m_Difficulty;
-					num7 -= 0.65f * num8 * m_Game.m_GameStats.GetAmmoSelection(9);
-					m_fHeatMeter += num7;
+					float fCoolantShare = 0.26f - 0.02f * m_Game.m_GameStats.m_Difficulty;
+					fHeat -= OVERHEAT_RATE_INCREASE * fCoolantShare * m_Game.m_GameStats.GetAmmoSelection(9);
+					m_fHeatMeter += fHeat;
 					// The meter's capacity is the destination height, 63. Reaching it forces
 					// firing off, and the overheat sound plays only on the frame it first trips.
-					if (m_fHeatMeter >= (float)destinationRectangle.Height)
+					if (m_fHeatMeter >= destinationRectangle.Height)
 					{
 						if (!m_bOverheated)
 						{
@@ -787,10 +782,10 @@ namespace Damaged
 					// Cooling is proportional to the empty space in the meter, so it starts very
 					// slowly and speeds up. At 62 heat it removes 0.1 * (63 - 61.98) ≈ 0.1 per
 					// frame; at 10 heat it removes 5.3.
-					m_fHeatMeter -= 0.1f * ((float)destinationRectangle.Height - MathHelper.Clamp(m_fHeatMeter - 0.02f, 0f, destinationRectangle.Height));
+					m_fHeatMeter -= OVERHEAT_RATE_DECREASE * (destinationRectangle.Height - MathHelper.Clamp(m_fHeatMeter - 0.02f, 0f, destinationRectangle.Height));
 					// Overheat clears only below 96% of capacity (60.48 of 63). This gap keeps the
 					// gun from flickering between overheated and firing.
-					if (m_fHeatMeter < (float)destinationRectangle.Height * 0.96f)
+					if (m_fHeatMeter < destinationRectangle.Height * 0.96f)
 					{
 						m_bOverheated = false;
 					}
@@ -804,18 +799,18 @@ namespace Damaged
 			{
 				// This value equals the heat in pixels. The source rectangle is rebuilt each frame
 				// so its bottom stays fixed and the visible slice grows upward with the heat.
-				float num9 = 63f * m_fHeatMeter / 63f;
-				m_SpriteSrcRects[1] = new Rectangle(161, 863 - (int)num9, 30, (int)num9);
-				Rectangle destinationRectangle3 = destinationRectangle;
-				destinationRectangle3.Y = (int)((float)m_Game.m_GameStats.SCREEN_HEIGHT - num9);
-				destinationRectangle3.Height = (int)(num9 * m_Game.m_GameStats.m_fYScaleFromIphone * 0.75f);
-				m_Game.m_SpriteBatch.Draw(m_Game.m_TextureEffects, destinationRectangle3, m_SpriteSrcRects[1], Color.White);
+				float fHeatPixels = 63f * m_fHeatMeter / 63f;
+				m_SpriteSrcRects[(int)BtnFrames.BTN_FRAME_HEAT_FILL_INDEX] = new Rectangle(161, 863 - (int)fHeatPixels, BTN_FRAME_HEAT_WIDTH, (int)fHeatPixels);
+				Rectangle heatRect = destinationRectangle;
+				heatRect.Y = (int)(m_Game.m_GameStats.SCREEN_HEIGHT - fHeatPixels);
+				heatRect.Height = (int)(fHeatPixels * m_Game.m_GameStats.m_fYScaleFromIphone * HEATMETER_YSCALE);
+				m_Game.m_SpriteBatch.Draw(m_Game.m_TextureEffects, heatRect, m_SpriteSrcRects[(int)BtnFrames.BTN_FRAME_HEAT_FILL_INDEX], Color.White);
 				if (m_bOverheated)
 				{
-					m_Game.m_SpriteBatch.Draw(m_Game.m_TextureEffects, destinationRectangle, m_SpriteSrcRects[2], Color.White);
+					m_Game.m_SpriteBatch.Draw(m_Game.m_TextureEffects, destinationRectangle, m_SpriteSrcRects[(int)BtnFrames.BTN_FRAME_HEAT_RED_INDEX], Color.White);
 				}
 			}
-			m_Game.m_SpriteBatch.Draw(m_Game.m_TextureEffects, destinationRectangle, m_SpriteSrcRects[0], Color.White);
+			m_Game.m_SpriteBatch.Draw(m_Game.m_TextureEffects, destinationRectangle, m_SpriteSrcRects[(int)BtnFrames.BTN_FRAME_HEAT_BG_INDEX], Color.White);
 			if (!m_Game.m_GameStats.m_bUsingTiltToWalk)
 			{
 				if (m_Game.m_GameStats.m_bWalkOnLeft)
@@ -826,29 +821,29 @@ namespace Damaged
 				{
 					m_MoveRect[0].X = m_Game.m_GameStats.SCREEN_WIDTH - 2 * m_MoveRect[0].Width;
 				}
-				m_MoveRect[0].Y = (int)((float)m_Game.m_GameStats.SCREEN_HEIGHT - (float)m_MoveRect[0].Height - num);
-				float num10 = ((m_Game.m_Robot.m_State & 2) != 0) ? 1f : 0.5f;
-				m_Game.m_SpriteBatch.Draw(m_Game.m_TextureEffects, m_MoveRect[0], m_SpriteSrcRects[3], new Color(1f, 1f, 1f, num10));
+				m_MoveRect[0].Y = (int)(m_Game.m_GameStats.SCREEN_HEIGHT - m_MoveRect[0].Height - fHudOffset);
+				float fAlpha = ((m_Game.m_Robot.m_State & MainPlayerEntity.State_WalkLeft) != 0) ? 1f : 0.5f;
+				m_Game.m_SpriteBatch.Draw(m_Game.m_TextureEffects, m_MoveRect[0], m_SpriteSrcRects[(int)BtnFrames.BTN_FRAME_MOVELEFT_INDEX], new Color(1f, 1f, 1f, fAlpha));
 				m_MoveRect[1] = m_MoveRect[0];
 				m_MoveRect[1].X += m_MoveRect[0].Width;
-				num10 = (num2 ? 1f : 0.5f);
-				m_Game.m_SpriteBatch.Draw(m_Game.m_TextureEffects, m_MoveRect[1], m_SpriteSrcRects[4], new Color(1f, 1f, 1f, num10));
+				fAlpha = (bWalkingRight ? 1f : 0.5f);
+				m_Game.m_SpriteBatch.Draw(m_Game.m_TextureEffects, m_MoveRect[1], m_SpriteSrcRects[(int)BtnFrames.BTN_FRAME_MOVERIGHT_INDEX], new Color(1f, 1f, 1f, fAlpha));
 			}
-			m_RectPause.Y = (int)num;
-			m_Game.m_SpriteBatch.Draw(m_Game.m_TextureEffects, m_RectPause, m_SpriteSrcRects[17], Color.White);
+			m_RectPause.Y = (int)fHudOffset;
+			m_Game.m_SpriteBatch.Draw(m_Game.m_TextureEffects, m_RectPause, m_SpriteSrcRects[(int)BtnFrames.BTN_FRAME_PAUSE_INDEX], Color.White);
 			UpdateEnemyScoreDisplay();
 			if (m_Game.m_Robot.m_Health <= 0.3f && m_Game.m_GameStats._CurrentState == GameState.kState_GameRunning)
 			{
-				string text4 = AppResources.LOW_ENERGY;
-				float x = (float)m_Game.m_GameStats.SCREEN_WIDTH_HALF - m_FontHudBig.MeasureString(text4).X * 0.5f;
-				float amount = (float)Math.Abs(Math.Sin(MathHelper.ToRadians((float)(m_Game.m_GameStats.m_FrameCounter * 5u % 360u))));
-				Color color3 = Color.Lerp(Color.Orange, Color.Red, amount);
-				m_Game.m_SpriteBatch.DrawString(m_FontHudBig, text4, new Vector2(x, m_Game.m_GameStats.SCREEN_HEIGHT - m_FontHudBig.LineSpacing), color3);
+				string szLowEnergy = AppResources.LOW_ENERGY;
+				float x = m_Game.m_GameStats.SCREEN_WIDTH_HALF - m_FontHudBig.MeasureString(szLowEnergy).X * 0.5f;
+				float amount = (float)Math.Abs(Math.Sin(MathHelper.ToRadians(m_Game.m_GameStats.m_FrameCounter * 5u % 360u)));
+				Color warningColor = Color.Lerp(Color.Orange, Color.Red, amount);
+				m_Game.m_SpriteBatch.DrawString(m_FontHudBig, szLowEnergy, new Vector2(x, m_Game.m_GameStats.SCREEN_HEIGHT - m_FontHudBig.LineSpacing), warningColor);
 			}
 			destinationRectangle.X = m_Game.m_GameStats.SCREEN_WIDTH - (int)(30f * m_fHUDScale);
-			destinationRectangle.Y = (int)(0f + num);
-			float num11 = 1f;
-			for (int i = 0; i < 4; i++)
+			destinationRectangle.Y = (int)fHudOffset;
+			float fAmmoLevel = 1f;
+			for (int i = 0; i < SIMPLEBTN_NUM; i++)
 			{
 				destinationRectangle.Width = (int)(30f * m_fHUDScale);
 				destinationRectangle.Height = (int)(30f * m_fHUDScale);
@@ -861,113 +856,106 @@ namespace Damaged
 				}
 				// Only visible weapon buttons take a slot. The row is packed right to left, 6 px
 				// plus one scaled button width apart.
-				if (m_SimpleBtn[i].uState != 0)
+				if (m_SimpleBtn[i].uState != BTN_STATE_OFF)
 				{
 					m_SimpleBtn[i].origin.X = destinationRectangle.X;
 					m_SimpleBtn[i].origin.Y = destinationRectangle.Y;
-					Rectangle destinationRectangle4 = new Rectangle((int)m_SimpleBtn[i].origin.X, (int)m_SimpleBtn[i].origin.Y, (int)(30f * m_fHUDScale), (int)(30f * m_fHUDScale));
-					m_Game.m_SpriteBatch.Draw(m_Game.m_TextureEffects, destinationRectangle4, m_SpriteSrcRects[13], new Color(1f, 1f, 1f, m_SimpleBtn[i].fAlpha));
-					if (i == 1)
+					Rectangle ammoRect = new Rectangle((int)m_SimpleBtn[i].origin.X, (int)m_SimpleBtn[i].origin.Y, (int)(30f * m_fHUDScale), (int)(30f * m_fHUDScale));
+					m_Game.m_SpriteBatch.Draw(m_Game.m_TextureEffects, ammoRect, m_SpriteSrcRects[(int)BtnFrames.BTN_FRAME_WPN_BG], new Color(1f, 1f, 1f, m_SimpleBtn[i].fAlpha));
+					if (i == BTN_INDEX_FLAMETHROWER)
 					{
-						num11 = m_Game.m_GameStats.GetAmmoNormal(5u, 1800u);
+						fAmmoLevel = m_Game.m_GameStats.GetAmmoNormal(GameStats.WEAPON_INDEX_FLAMETHROWER, GameStats.MAX_AMMO_FLAMETHROWER);
 					}
-					else if (i == 2)
+					else if (i == BTN_INDEX_LASER)
 					{
 						// Slot 2 shows ammo 4's level, or falls back to ammo 1 when ammo 4 is
 						// empty.
-						num11 = m_Game.m_GameStats.GetAmmoNormal(4u, 48u);
-						if (num11 <= 0f)
+						fAmmoLevel = m_Game.m_GameStats.GetAmmoNormal(GameStats.WEAPON_INDEX_DOUBLELASER, GameStats.MAX_AMMO_DOUBLELASER);
+						if (fAmmoLevel <= 0f)
 						{
-							num11 = m_Game.m_GameStats.GetAmmoNormal(1u, 60u);
+							fAmmoLevel = m_Game.m_GameStats.GetAmmoNormal(GameStats.WEAPON_INDEX_SIMPLELASER, GameStats.MAX_AMMO_LASER);
 						}
 						else
 						{
 							sourceRectIndex++;
 						}
 					}
-					else if (i == 3)
+					else if (i == BTN_INDEX_BIGROUNDS)
 					{
-						num11 = m_Game.m_GameStats.GetAmmoNormal(6u, 45u);
+						fAmmoLevel = m_Game.m_GameStats.GetAmmoNormal(GameStats.WEAPON_INDEX_BIGROUNDS, GameStats.MAX_AMMO_BIGROUNDS);
 					}
-					destinationRectangle4.Height = (int)(7f * m_fHUDScale);
+					ammoRect.Height = (int)(7f * m_fHUDScale);
 					// The ammo bar's width is the button width times the 0..1 ammo level, 7 px
 					// tall before scaling.
-					destinationRectangle4.Width = (int)((float)destinationRectangle4.Width * num11);
-					m_Game.m_SpriteBatch.Draw(m_Game.m_TextureEffects, destinationRectangle4, m_SpriteSrcRects[14], new Color(0f, 1f, 0f, m_SimpleBtn[i].fAlpha));
-					Rectangle destinationRectangle5 = destinationRectangle;
-					destinationRectangle5.Width = (int)((float)destinationRectangle5.Width * m_SimpleBtn[i].fScale);
-					destinationRectangle5.Height = (int)((float)destinationRectangle5.Height * m_SimpleBtn[i].fScale);
-					if (m_SimpleBtn[i].uState == 2)
-					{
-						m_Game.m_SpriteBatch.Draw(m_Game.m_TextureEffects, destinationRectangle5, m_SpriteSrcRects[5 + sourceRectIndex], new Color(1f, 1f, 1f, m_SimpleBtn[i].fAlpha));
-					}
-					else
-					{
-						m_Game.m_SpriteBatch.Draw(m_Game.m_TextureEffects, destinationRectangle5, m_SpriteSrcRects[5 + sourceRectIndex], new Color(1f, 1f, 1f, m_SimpleBtn[i].fAlpha));
-					}
+					ammoRect.Width = (int)(ammoRect.Width * fAmmoLevel);
+					m_Game.m_SpriteBatch.Draw(m_Game.m_TextureEffects, ammoRect, m_SpriteSrcRects[(int)BtnFrames.BTN_FRAME_WPN_BG_FILL], new Color(0f, 1f, 0f, m_SimpleBtn[i].fAlpha));
+					Rectangle btnRect = destinationRectangle;
+					btnRect.Width = (int)(btnRect.Width * m_SimpleBtn[i].fScale);
+					btnRect.Height = (int)(btnRect.Height * m_SimpleBtn[i].fScale);
+					m_Game.m_SpriteBatch.Draw(m_Game.m_TextureEffects, btnRect, m_SpriteSrcRects[(int)BtnFrames.BTN_FRAME_WPN_FIRSTINDEX + sourceRectIndex], new Color(1f, 1f, 1f, m_SimpleBtn[i].fAlpha));
 					destinationRectangle.X -= (int)(6f + 30f * m_fHUDScale);
 				}
 			}
-			float num13 = 6f + 30f * m_fHUDScale;
+			float fInstrStep = 6f + 30f * m_fHUDScale;
 			// Walking on the left flips the instruction buttons to the right side, growing
 			// leftward from the heat meter.
 			if (m_Game.m_GameStats.m_bWalkOnLeft)
 			{
-				destinationRectangle.X = (int)((float)BTN_FRAME_HEAT_X - 30f * m_fHUDScale - 5f);
-				num13 *= -1f;
+				destinationRectangle.X = (int)(BTN_FRAME_HEAT_X - 30f * m_fHUDScale - 5f);
+				fInstrStep *= -1f;
 			}
 			else
 			{
 				destinationRectangle.X = 35;
 			}
-			for (int j = 0; j < 3; j++)
+			for (int j = 0; j < INSTRUCTIONBTN_NUM; j++)
 			{
-				if (m_InstructionBtn[j].uState != 0)
+				if (m_InstructionBtn[j].uState != BTN_STATE_OFF)
 				{
 					destinationRectangle.Width = (int)(30f * m_InstructionBtn[j].fScale * m_fHUDScale);
 					destinationRectangle.Height = (int)(30f * m_InstructionBtn[j].fScale * m_fHUDScale);
 					// Instruction buttons sit on the bottom edge. Their recorded origin is what
 					// CheckBtnPress hit-tests next frame.
-					destinationRectangle.Y = (int)((float)m_Game.m_GameStats.SCREEN_HEIGHT - (float)destinationRectangle.Height - num);
+					destinationRectangle.Y = (int)(m_Game.m_GameStats.SCREEN_HEIGHT - destinationRectangle.Height - fHudOffset);
 					m_InstructionBtn[j].origin.X = destinationRectangle.X;
 					m_InstructionBtn[j].origin.Y = destinationRectangle.Y;
-					m_Game.m_SpriteBatch.Draw(m_Game.m_TextureEffects, destinationRectangle, m_SpriteSrcRects[10 + j], new Color(1f, 1f, 1f, m_InstructionBtn[j].fAlpha));
-					destinationRectangle.X += (int)num13;
-					if (m_InstructionBtn[j].uState == 6)
+					m_Game.m_SpriteBatch.Draw(m_Game.m_TextureEffects, destinationRectangle, m_SpriteSrcRects[(int)BtnFrames.BTN_FRAME_WPN_MISSILE + j], new Color(1f, 1f, 1f, m_InstructionBtn[j].fAlpha));
+					destinationRectangle.X += (int)fInstrStep;
+					if (m_InstructionBtn[j].uState == BTN_STATE_SHOWINSTRUCTION)
 					{
-						string text5 = null;
+						string szInstruction;
 						if (j == 0)
 						{
-							text5 = AppResources.INSTRUCTION_MISSILE;
+							szInstruction = AppResources.INSTRUCTION_MISSILE;
 						}
 						else if (j == 1)
 						{
-							text5 = AppResources.INSTRUCTION_AIRSTRIKE;
+							szInstruction = AppResources.INSTRUCTION_AIRSTRIKE;
 						}
 						else
 						{
-							text5 = AppResources.INSTRUCTION_IONSTORM;
+							szInstruction = AppResources.INSTRUCTION_IONSTORM;
 						}
-						Vector2 vector2 = m_FontHudSmall.MeasureString(text5);
+						Vector2 textSize = m_FontHudSmall.MeasureString(szInstruction);
 						// The close box is placed from the measured text. CheckBtnPress reads this
 						// rectangle, so it must be set before touches are handled.
-						m_RectCloseInstr = new Rectangle((int)((float)m_Game.m_GameStats.SCREEN_WIDTH_HALF - vector2.X * 0.5f), (int)((float)m_Game.m_GameStats.SCREEN_HEIGHT - vector2.Y - 70f), 26, 26);
-						Rectangle rectangle = new Rectangle(m_RectCloseInstr.X + 24, m_RectCloseInstr.Y + 10, (int)vector2.X + 6, (int)vector2.Y);
-						m_Game.m_SpriteBatch.Draw(m_Game.m_TextureEffects, rectangle, m_SpriteSrcRects[28], new Color(0f, 0.11372549f, 0.36862746f, 0.5f));
-						m_Game.m_SpriteBatch.Draw(m_Game.m_TextureEffects, m_RectCloseInstr, m_SpriteSrcRects[15], Color.White);
-						m_Game.m_SpriteBatch.DrawString(m_FontHudSmall, text5, new Vector2(rectangle.X + 3, rectangle.Y), Color.White);
+						m_RectCloseInstr = new Rectangle((int)(m_Game.m_GameStats.SCREEN_WIDTH_HALF - textSize.X * 0.5f), (int)(m_Game.m_GameStats.SCREEN_HEIGHT - textSize.Y - 70f), BTN_CLOSEX_WIDTH, BTN_CLOSEX_HEIGHT);
+						Rectangle textRect = new Rectangle(m_RectCloseInstr.X + 24, m_RectCloseInstr.Y + 10, (int)textSize.X + 6, (int)textSize.Y);
+						m_Game.m_SpriteBatch.Draw(m_Game.m_TextureEffects, textRect, m_SpriteSrcRects[(int)BtnFrames.BTN_FRAME_HEALTH_BAR], new Color(0f, 0.11372549f, 0.36862746f, 0.5f));
+						m_Game.m_SpriteBatch.Draw(m_Game.m_TextureEffects, m_RectCloseInstr, m_SpriteSrcRects[(int)BtnFrames.BTN_FRAME_CLOSE_X], Color.White);
+						m_Game.m_SpriteBatch.DrawString(m_FontHudSmall, szInstruction, new Vector2(textRect.X + 3, textRect.Y), Color.White);
 					}
 				}
 			}
 			destinationRectangle.Width = 163;
 			destinationRectangle.Height = 40;
 			destinationRectangle.X = 46;
-			destinationRectangle.Y = (int)num;
-			m_Game.m_SpriteBatch.Draw(m_Game.m_TextureEffects, destinationRectangle, m_SpriteSrcRects[16], Color.White);
-			string text6 = string.Concat(m_Game.m_GameStats.m_Score);
-			float num14 = m_FontScore.MeasureString(text6).X;
+			destinationRectangle.Y = (int)fHudOffset;
+			m_Game.m_SpriteBatch.Draw(m_Game.m_TextureEffects, destinationRectangle, m_SpriteSrcRects[(int)BtnFrames.BTN_FRAME_SCORE], Color.White);
+			string szScore = string.Concat(m_Game.m_GameStats.m_Score);
+			float fScoreWidth = m_FontScore.MeasureString(szScore).X;
 			// The score is right-aligned inside the 163 px panel with an 18 px margin.
-			m_Game.m_SpriteBatch.DrawString(m_FontScore, text6, new Vector2((float)destinationRectangle.X + (float)destinationRectangle.Width - num14 - 18f, 4f + num), Color.Goldenrod);
+			m_Game.m_SpriteBatch.DrawString(m_FontScore, szScore, new Vector2(destinationRectangle.X + destinationRectangle.Width - fScoreWidth - 18f, 4f + fHudOffset), Color.Goldenrod);
 			RenderHealthAndShield();
 			UpdateChallengeDisplay();
 			return RenderPaused();
@@ -976,14 +964,14 @@ namespace Damaged
 		public void RenderHealthAndShield()
 		{
 			// The bars stay hidden until the get-ready banner phase has begun.
-			if (m_fGetReadyTime < 8f)
+			if (m_fGetReadyTime < GETREADY_TIMEINTRO)
 			{
 				return;
 			}
 			float health = m_Game.m_Robot.m_Health;
 			// WPN_BTN_SCALE_MIN doubles here as a 0.8 alpha. The colour shifts from red at 0
 			// health to green at 1.
-			Color val = new Color(1f - health, health, 0f, WPN_BTN_SCALE_MIN);
+			Color healthColor = new Color(1f - health, health, 0f, WPN_BTN_SCALE_MIN);
 			if (m_fHealthVisible < m_Game.m_Robot.m_Health)
 			{
 				// The shown health rises slowly (5% of the gap per frame) and falls faster (15%),
@@ -997,22 +985,22 @@ namespace Damaged
 			int yOffset = (int)(m_Game.m_Robot.m_RenderRectHead.Y + 12f);
 			// The bar is 60 px tall at full health and anchored at its bottom. For example, 0.5
 			// health draws 30 px, offset 30 px down.
-			int num = (int)(m_fHealthVisible * 60f);
-			int num2 = 60 - num;
-			Rectangle destinationRectangle = new Rectangle((int)(m_Game.m_Robot.m_RenderRectHead.X - 5f), yOffset + num2, 5, num);
+			int nBarHeight = (int)(m_fHealthVisible * HEALTH_BG_HEIGHT);
+			int nBarOffset = HEALTH_BG_HEIGHT - nBarHeight;
+			Rectangle destinationRectangle = new Rectangle((int)(m_Game.m_Robot.m_RenderRectHead.X - 5f), yOffset + nBarOffset, HEALTH_BG_WIDTH, nBarHeight);
 			if (m_fHealthVisible < 0f)
 			{
 				m_fHealthVisible = 0f;
 			}
 			else
 			{
-				destinationRectangle.Height = (int)(m_fHealthVisible * 60f);
+				destinationRectangle.Height = (int)(m_fHealthVisible * HEALTH_BG_HEIGHT);
 				// The bar is kept at least 4 px from the screen's left edge.
 				if (4 > destinationRectangle.X)
 				{
 					destinationRectangle.X = 4;
 				}
-				m_Game.m_SpriteBatch.Draw(m_Game.m_TextureEffects, destinationRectangle, m_SpriteSrcRects[28], val);
+				m_Game.m_SpriteBatch.Draw(m_Game.m_TextureEffects, destinationRectangle, m_SpriteSrcRects[(int)BtnFrames.BTN_FRAME_HEALTH_BAR], healthColor);
 			}
 			// The shield bar sits 6 px right of the health bar and shares its bottom anchor.
 			destinationRectangle.X += 6;
@@ -1029,10 +1017,10 @@ namespace Damaged
 				m_fShieldVisible = 0f;
 				return;
 			}
-			destinationRectangle.Height = (int)(m_fShieldVisible * 60f);
-			num2 = 60 - destinationRectangle.Height;
-			destinationRectangle.Y = yOffset + num2;
-			m_Game.m_SpriteBatch.Draw(m_Game.m_TextureEffects, destinationRectangle, m_SpriteSrcRects[28], new Color(0.5f, 0.5f, 1f, WPN_BTN_SCALE_MIN));
+			destinationRectangle.Height = (int)(m_fShieldVisible * HEALTH_BG_HEIGHT);
+			nBarOffset = HEALTH_BG_HEIGHT - destinationRectangle.Height;
+			destinationRectangle.Y = yOffset + nBarOffset;
+			m_Game.m_SpriteBatch.Draw(m_Game.m_TextureEffects, destinationRectangle, m_SpriteSrcRects[(int)BtnFrames.BTN_FRAME_HEALTH_BAR], new Color(0.5f, 0.5f, 1f, WPN_BTN_SCALE_MIN));
 		}
 
 		public int RenderPaused()
@@ -1042,65 +1030,65 @@ namespace Damaged
 			{
 				// The dialog offset moves 6 per frame, reaching -30 in 5 frames; the unpaused
 				// branch reverses it.
-				if (m_PauseDialogXOffset > -30f)
+				if (m_PauseDialogXOffset > INITIAL_PAUSE_DIALOG_X_OFFSET)
 				{
 					m_PauseDialogXOffset -= 6f;
 				}
-				string text = AppResources.CONTINUE_GAME;
-				Vector2 vector = m_FontHudSmall.MeasureString(text);
-				float num = vector.X * 0.5f;
-				float num2 = (float)m_Game.m_GameStats.SCREEN_WIDTH_HALF - num;
-				float num3 = num2 - m_fPauseContinueBtnX;
-				if (m_fPauseContinueBtnX < num2)
+				string szLabel = AppResources.CONTINUE_GAME;
+				Vector2 labelPos = m_FontHudSmall.MeasureString(szLabel);
+				float fHalfWidth = labelPos.X * 0.5f;
+				float fTargetX = m_Game.m_GameStats.SCREEN_WIDTH_HALF - fHalfWidth;
+				float fGap = fTargetX - m_fPauseContinueBtnX;
+				if (m_fPauseContinueBtnX < fTargetX)
 				{
 					// The continue label eases in from the left, with 10% of the gap plus 3 px per
 					// frame, then snaps to its target.
-					m_fPauseContinueBtnX += 0.1f * num3 + 3f;
-					if (m_fPauseContinueBtnX > num2)
+					m_fPauseContinueBtnX += 0.1f * fGap + 3f;
+					if (m_fPauseContinueBtnX > fTargetX)
 					{
-						m_fPauseContinueBtnX = num2;
+						m_fPauseContinueBtnX = fTargetX;
 					}
 				}
-				vector.X = m_fPauseContinueBtnX;
-				vector.Y = m_Game.m_GameStats.SCREEN_HEIGHT - 5 * m_FontHudSmall.LineSpacing;
-				int num4 = m_Game.m_GameStats.SCREEN_WIDTH_HALF;
+				labelPos.X = m_fPauseContinueBtnX;
+				labelPos.Y = m_Game.m_GameStats.SCREEN_HEIGHT - 5 * m_FontHudSmall.LineSpacing;
+				int nHalfScreen = m_Game.m_GameStats.SCREEN_WIDTH_HALF;
 				// The highlight height grows as the label nears its target, clamped to 1..2 line
 				// spacings. The text alpha uses the same ratio.
-				num3 = MathHelper.Clamp(150f - num3 * 0.75f, 1f, 2 * m_FontHudSmall.LineSpacing);
-				m_PauseMenuRects[1] = new Rectangle((int)vector.X - num4, (int)vector.Y - m_FontHudSmall.LineSpacing / 2, (int)((float)num4 + num) * 2, (int)num3);
-				float num5 = num3 / (float)(2 * m_FontHudSmall.LineSpacing);
+				float fHighlightHeight = MathHelper.Clamp(150f - fGap * 0.75f, 1f, 2 * m_FontHudSmall.LineSpacing);
+				m_PauseMenuRects[PAUSE_IDX_CONTINUE] = new Rectangle((int)labelPos.X - nHalfScreen, (int)labelPos.Y - m_FontHudSmall.LineSpacing / 2, (int)(nHalfScreen + fHalfWidth) * 2, (int)fHighlightHeight);
+				float fTextAlpha = fHighlightHeight / (2 * m_FontHudSmall.LineSpacing);
 				// Dimming ramps from 0 to 0.3 as the offset goes to -30. The screen overlay uses
 				// twice that value.
-				float num6 = MathHelper.Clamp(m_PauseDialogXOffset, -30f, 0f) / -30f * 0.3f;
-				m_Game.m_SpriteBatch.Draw(m_Game.m_TextureEffects, new Rectangle(0, 0, m_Game.m_GameStats.SCREEN_WIDTH, m_Game.m_GameStats.SCREEN_HEIGHT), m_SpriteSrcRects[28], new Color(0f, 0f, 0f, num6 * 2f));
-				m_Game.m_SpriteBatch.Draw(m_Game.m_TextureEffects, m_PauseMenuRects[1], m_SpriteSrcRects[28], new Color(0f, 1f, 0f, num6));
+				float fDim = MathHelper.Clamp(m_PauseDialogXOffset, INITIAL_PAUSE_DIALOG_X_OFFSET, 0f) / INITIAL_PAUSE_DIALOG_X_OFFSET * 0.3f;
+				m_Game.m_SpriteBatch.Draw(m_Game.m_TextureEffects, new Rectangle(0, 0, m_Game.m_GameStats.SCREEN_WIDTH, m_Game.m_GameStats.SCREEN_HEIGHT), m_SpriteSrcRects[(int)BtnFrames.BTN_FRAME_HEALTH_BAR], new Color(0f, 0f, 0f, fDim * 2f));
+				m_Game.m_SpriteBatch.Draw(m_Game.m_TextureEffects, m_PauseMenuRects[PAUSE_IDX_CONTINUE], m_SpriteSrcRects[(int)BtnFrames.BTN_FRAME_HEALTH_BAR], new Color(0f, 1f, 0f, fDim));
 				Color color = Color.LawnGreen;
-				color.A = (byte)(num5 * 255f);
-				m_Game.m_SpriteBatch.DrawString(m_FontHudSmall, text, vector, color);
-				text = AppResources.ABORT_GAME;
-				num = m_FontHudSmall.MeasureString(text).X * 0.5f;
-				num2 = (float)m_Game.m_GameStats.SCREEN_WIDTH_HALF - num;
+				color.A = (byte)(fTextAlpha * 255f);
+				m_Game.m_SpriteBatch.DrawString(m_FontHudSmall, szLabel, labelPos, color);
+				szLabel = AppResources.ABORT_GAME;
+				fHalfWidth = m_FontHudSmall.MeasureString(szLabel).X * 0.5f;
+				fTargetX = m_Game.m_GameStats.SCREEN_WIDTH_HALF - fHalfWidth;
 				// The abort label eases in from the right edge, mirroring the continue label.
-				num3 = m_fPauseQuitBtnX - num2;
-				if (m_fPauseQuitBtnX > num2)
+				fGap = m_fPauseQuitBtnX - fTargetX;
+				if (m_fPauseQuitBtnX > fTargetX)
 				{
-					m_fPauseQuitBtnX -= 0.1f * num3 + 3f;
-					if (m_fPauseQuitBtnX < num2)
+					m_fPauseQuitBtnX -= 0.1f * fGap + 3f;
+					if (m_fPauseQuitBtnX < fTargetX)
 					{
-						m_fPauseQuitBtnX = num2;
+						m_fPauseQuitBtnX = fTargetX;
 					}
 				}
-				vector.X = m_fPauseQuitBtnX;
-				vector.Y += m_FontHudSmall.LineSpacing * 3;
-				num3 = MathHelper.Clamp(150f - num3 * 0.75f, 1f, 2 * m_FontHudSmall.LineSpacing);
-				m_PauseMenuRects[0] = new Rectangle((int)vector.X - num4, (int)vector.Y - m_FontHudSmall.LineSpacing / 2, (int)((float)num4 + num) * 2, (int)num3);
-				m_Game.m_SpriteBatch.Draw(m_Game.m_TextureEffects, m_PauseMenuRects[0], m_SpriteSrcRects[28], new Color(1f, 0f, 0f, num6));
+				labelPos.X = m_fPauseQuitBtnX;
+				labelPos.Y += m_FontHudSmall.LineSpacing * 3;
+				fHighlightHeight = MathHelper.Clamp(150f - fGap * 0.75f, 1f, 2 * m_FontHudSmall.LineSpacing);
+				m_PauseMenuRects[PAUSE_IDX_EXIT] = new Rectangle((int)labelPos.X - nHalfScreen, (int)labelPos.Y - m_FontHudSmall.LineSpacing / 2, (int)(nHalfScreen + fHalfWidth) * 2, (int)fHighlightHeight);
+				m_Game.m_SpriteBatch.Draw(m_Game.m_TextureEffects, m_PauseMenuRects[PAUSE_IDX_EXIT], m_SpriteSrcRects[(int)BtnFrames.BTN_FRAME_HEALTH_BAR], new Color(1f, 0f, 0f, fDim));
 				color = Color.OrangeRed;
-				color.A = (byte)(num5 * 255f);
-				m_Game.m_SpriteBatch.DrawString(m_FontHudSmall, text, vector, color);
+				color.A = (byte)(fTextAlpha * 255f);
+				m_Game.m_SpriteBatch.DrawString(m_FontHudSmall, szLabel, labelPos, color);
 				// Options and pause touches are live only once the abort label has snapped exactly
 				// to its target. Before then, taps during the slide-in are ignored.
-				if (m_fPauseQuitBtnX == num2)
+				if (m_fPauseQuitBtnX == fTargetX)
 				{
 					RenderOptions(70, 50);
 					result = HandlePauseTouches();
@@ -1110,7 +1098,7 @@ namespace Damaged
 			}
 			else
 			{
-				HandleMultiKill(1f / 30f);
+				HandleMultiKill(GlobalDefines.FIXEDFRAME_TIME);
 				if (m_PauseDialogXOffset < 0f)
 				{
 					m_PauseDialogXOffset += 6f;
@@ -1126,30 +1114,26 @@ namespace Damaged
 
 		public void RenderOptions(int nStartX, int nStartY)
 		{
-			if (m_OptionsPage == 0)
+			if (m_OptionsPage == (int)OptionsPage.OPTIONSPAGE_SOUND)
 			{
 				Vector2 pt = new Vector2(nStartX, nStartY);
-				float num = 1f;
-				Color clr = new Color(1f, 1f, 1f, num);
+				Color clr = Color.White;
 				RenderToggleRectWithText(AppResources.MUTE, pt, clr, m_Game.m_GameStats.m_bMute, out m_MuteRect);
 				pt.X = nStartX;
 				pt.Y += 64f;
-				float num2 = 280f;
+				float fSliderWidth = 280f;
 				float fAlpha = 1f;
 				if (m_Game.m_GameStats.m_bMute)
 				{
 					fAlpha = 0.5f;
 				}
-				string szTitle = AppResources.VOLUME_MUSIC;
-				string szTitle2 = AppResources.VOLUME_SFX;
-				RenderSlider(pt, m_Game.m_GameStats.m_VolumeMusic, num2, fAlpha, szTitle, out m_OptionsMusicSliderRect);
+				RenderSlider(pt, m_Game.m_GameStats.m_VolumeMusic, fSliderWidth, fAlpha, AppResources.VOLUME_MUSIC, out m_OptionsMusicSliderRect);
 				pt.Y += 64f;
-				RenderSlider(pt, m_Game.m_GameStats.m_VolumeSFX, num2, fAlpha, szTitle2, out m_OptionsSFXSliderRect);
+				RenderSlider(pt, m_Game.m_GameStats.m_VolumeSFX, fSliderWidth, fAlpha, AppResources.VOLUME_SFX, out m_OptionsSFXSliderRect);
 				pt.Y += 64f;
 				RenderToggleRectWithText(AppResources.SHOW_INSTRUCTION_ON_WPN_COLLECT, pt, clr, m_Game.m_GameStats.m_bShowInstrOnCollect, out m_ShowInstrOnCollectRect);
 				pt.Y += 64f;
-				float num3 = (float)nStartX + num2 + 90f;
-				pt.X = num3;
+				pt.X = nStartX + fSliderWidth + 90f;
 				pt.Y = nStartY;
 				RenderToggleRectWithText(AppResources.USE_TILTTOTWALK, pt, clr, m_Game.m_GameStats.m_bUsingTiltToWalk, out m_UseTiltRect);
 				pt.Y += 64f;
@@ -1158,8 +1142,7 @@ namespace Damaged
 					// Only one of the tilt slider and the walk-side toggle is shown. The hidden
 					// one's hit rectangle is zeroed so a stale rectangle can't catch touches.
 					m_WalkOnRightRect = new Rectangle(0, 0, 0, 0);
-					string szTitle3 = AppResources.TILT_ADJUSTMENT;
-					RenderSlider(pt, m_Game.m_GameStats.m_ACCELERATION_MULTIPLIER, num2, 1f, szTitle3, out m_OptionsAccelSliderRect);
+					RenderSlider(pt, m_Game.m_GameStats.m_ACCELERATION_MULTIPLIER, fSliderWidth, 1f, AppResources.TILT_ADJUSTMENT, out m_OptionsAccelSliderRect);
 					pt.Y += 64f;
 					return;
 				}
@@ -1173,11 +1156,11 @@ namespace Damaged
 
 		private void RenderToggleRectWithText(string sz, Vector2 vPos, Color clr, bool bOption, out Rectangle pressRect)
 		{
-			Vector2 vector = m_FontHudMedium.MeasureString(sz);
+			Vector2 textSize = m_FontHudMedium.MeasureString(sz);
 			m_Game.m_SpriteBatch.DrawString(m_FontHudMedium, sz, vPos, clr);
-			vPos.X += vector.X;
+			vPos.X += textSize.X;
 			pressRect = new Rectangle((int)vPos.X, (int)vPos.Y, 48, 48);
-			int sourceRectIndex = (!bOption) ? 5 : 6;
+			int sourceRectIndex = bOption ? (int)OptionFrames.BTN_FRAME_CROSS_ON : (int)OptionFrames.BTN_FRAME_CROSS_OFF;
 			m_Game.m_SpriteBatch.Draw(m_Game.m_TextureEffects, pressRect, m_OptionsSrcRects[sourceRectIndex], clr);
 		}
 
@@ -1185,17 +1168,17 @@ namespace Damaged
 		{
 			Color color = new Color(1f, 1f, 1f, fAlpha);
 			m_Game.m_SpriteBatch.DrawString(m_FontHudSmall, szTitle, new Vector2(pt.X, pt.Y - 5f), color);
-			Rectangle destinationRectangle = new Rectangle((int)pt.X, (int)(pt.Y + 18.5f - 4.5f), 8, 9);
-			m_Game.m_SpriteBatch.Draw(m_Game.m_TextureEffects, destinationRectangle, m_OptionsSrcRects[1], color);
-			int num = (int)(fNormal * width);
-			destinationRectangle = new Rectangle(destinationRectangle.X + destinationRectangle.Width, destinationRectangle.Y, num, 9);
-			m_Game.m_SpriteBatch.Draw(m_Game.m_TextureEffects, destinationRectangle, m_OptionsSrcRects[4], color);
-			destinationRectangle = new Rectangle(destinationRectangle.X + destinationRectangle.Width, destinationRectangle.Y, (int)width - num, 9);
-			m_Game.m_SpriteBatch.Draw(m_Game.m_TextureEffects, destinationRectangle, m_OptionsSrcRects[3], color);
-			destinationRectangle = new Rectangle(destinationRectangle.X + destinationRectangle.Width, destinationRectangle.Y, 6, 9);
-			m_Game.m_SpriteBatch.Draw(m_Game.m_TextureEffects, destinationRectangle, m_OptionsSrcRects[2], color);
-			destinationRectangle = new Rectangle((int)(pt.X + (float)num - 12f), (int)pt.Y, 37, 37);
-			m_Game.m_SpriteBatch.Draw(m_Game.m_TextureEffects, destinationRectangle, m_OptionsSrcRects[0], color);
+			Rectangle destinationRectangle = new Rectangle((int)pt.X, (int)(pt.Y + 18.5f - 4.5f), SLIDER_BAR_LEFT_WIDTH, SLIDER_BAR_LEFT_HEIGHT);
+			m_Game.m_SpriteBatch.Draw(m_Game.m_TextureEffects, destinationRectangle, m_OptionsSrcRects[(int)OptionFrames.BTN_FRAME_SLIDER_BAR_LEFT], color);
+			int nFilledWidth = (int)(fNormal * width);
+			destinationRectangle = new Rectangle(destinationRectangle.X + destinationRectangle.Width, destinationRectangle.Y, nFilledWidth, SLIDER_BAR_FILLED_HEIGHT);
+			m_Game.m_SpriteBatch.Draw(m_Game.m_TextureEffects, destinationRectangle, m_OptionsSrcRects[(int)OptionFrames.BTN_FRAME_SLIDER_BAR_FILLED], color);
+			destinationRectangle = new Rectangle(destinationRectangle.X + destinationRectangle.Width, destinationRectangle.Y, (int)width - nFilledWidth, SLIDER_BAR_UNFILLED_HEIGHT);
+			m_Game.m_SpriteBatch.Draw(m_Game.m_TextureEffects, destinationRectangle, m_OptionsSrcRects[(int)OptionFrames.BTN_FRAME_SLIDER_BAR_UNFILLED], color);
+			destinationRectangle = new Rectangle(destinationRectangle.X + destinationRectangle.Width, destinationRectangle.Y, SLIDER_BAR_RIGHT_WIDTH, SLIDER_BAR_RIGHT_HEIGHT);
+			m_Game.m_SpriteBatch.Draw(m_Game.m_TextureEffects, destinationRectangle, m_OptionsSrcRects[(int)OptionFrames.BTN_FRAME_SLIDER_BAR_RIGHT], color);
+			destinationRectangle = new Rectangle((int)(pt.X + nFilledWidth - 12f), (int)pt.Y, SLIDER_BTN_WIDTH, SLIDER_BTN_HEIGHT);
+			m_Game.m_SpriteBatch.Draw(m_Game.m_TextureEffects, destinationRectangle, m_OptionsSrcRects[(int)OptionFrames.BTN_FRAME_SLIDER_BTN], color);
 			// The touch area extends 18.5 px, half the knob, past each end and above the bar.
 			// CheckOptionsBtns maps X across this whole width.
 			outRect = new Rectangle((int)(pt.X - 18.5f), (int)(pt.Y - 18.5f), (int)width + 37, 74);
@@ -1243,7 +1226,7 @@ namespace Damaged
 						// The volume is the touch's fraction across the slider area. Values of
 						// 0.05 or less snap to 0, so the far-left end mutes. It is saved and
 						// applied at once, and Moved touches let the knob be dragged.
-						m_Game.m_GameStats.m_VolumeMusic = (float)(point.X - m_OptionsMusicSliderRect.X) / (float)m_OptionsMusicSliderRect.Width;
+						m_Game.m_GameStats.m_VolumeMusic = (float)(point.X - m_OptionsMusicSliderRect.X) / m_OptionsMusicSliderRect.Width;
 						if (m_Game.m_GameStats.m_VolumeMusic <= 0.05f)
 						{
 							m_Game.m_GameStats.m_VolumeMusic = 0f;
@@ -1254,7 +1237,7 @@ namespace Damaged
 					}
 					if (m_OptionsSFXSliderRect.Contains(point))
 					{
-						m_Game.m_GameStats.m_VolumeSFX = (float)(point.X - m_OptionsSFXSliderRect.X) / (float)m_OptionsSFXSliderRect.Width;
+						m_Game.m_GameStats.m_VolumeSFX = (float)(point.X - m_OptionsSFXSliderRect.X) / m_OptionsSFXSliderRect.Width;
 						if (m_Game.m_GameStats.m_VolumeSFX <= 0.05f)
 						{
 							m_Game.m_GameStats.m_VolumeSFX = 0f;
@@ -1266,7 +1249,7 @@ namespace Damaged
 				}
 				if (m_Game.m_GameStats.m_bUsingTiltToWalk && m_OptionsAccelSliderRect.Contains(point))
 				{
-					m_Game.m_GameStats.m_ACCELERATION_MULTIPLIER = (float)(point.X - m_OptionsAccelSliderRect.X) / (float)m_OptionsAccelSliderRect.Width;
+					m_Game.m_GameStats.m_ACCELERATION_MULTIPLIER = (float)(point.X - m_OptionsAccelSliderRect.X) / m_OptionsAccelSliderRect.Width;
 					m_Game.m_GameStats.SavePreferences();
 					return true;
 				}
@@ -1307,7 +1290,7 @@ namespace Damaged
 				m_Game.m_GameStats.m_bPaused = false;
 				// Returning 2 tells the caller to leave the game, and the pause flag is cleared
 				// first.
-				result = 2;
+				result = LevelComplete.RETURN_STATE_BACKTOMENU;
 				return result;
 			}
 			foreach (TouchLocation item in m_TouchCollection)
@@ -1319,15 +1302,15 @@ namespace Damaged
 					continue;
 				}
 				Point point = new Point((int)item.Position.X, (int)item.Position.Y);
-				if (m_PauseMenuRects[1].Contains(point))
+				if (m_PauseMenuRects[PAUSE_IDX_CONTINUE].Contains(point))
 				{
 					UnPause();
 				}
-				else if (m_PauseMenuRects[0].Contains(point))
+				else if (m_PauseMenuRects[PAUSE_IDX_EXIT].Contains(point))
 				{
 					m_Game.m_SoundManager.PlayButtonBeep();
 					m_Game.m_GameStats.m_bPaused = false;
-					result = 2;
+					result = LevelComplete.RETURN_STATE_BACKTOMENU;
 				}
 			}
 			return result;
@@ -1347,58 +1330,58 @@ namespace Damaged
 				OnPausePress();
 				return;
 			}
-			int num = -1;
+			int nTouchIdx = -1;
 			foreach (TouchLocation item in m_TouchCollection)
 			{
 				// The touch counter wraps through 0..3 to index the per-touch swipe buffers. A
 				// fifth simultaneous touch shares slot 0 with the first and mixes samples into its
 				// buffer.
-				if (++num >= 4)
+				if (++nTouchIdx >= MAX_TOUCHES_WE_TRACK)
 				{
-					num = 0;
+					nTouchIdx = 0;
 				}
 				Point point = new Point((int)item.Position.X, (int)item.Position.Y);
-				Point point2;
+				Point prevPoint;
 				TouchLocation previousLocation;
 				if (item.TryGetPreviousLocation(out previousLocation))
 				{
-					point2 = new Point((int)previousLocation.Position.X, (int)previousLocation.Position.Y);
+					prevPoint = new Point((int)previousLocation.Position.X, (int)previousLocation.Position.Y);
 				}
 				else
 				{
-					point2 = new Point(0, 0);
+					prevPoint = new Point(0, 0);
 				}
 				if (!m_Game.m_GameStats.m_bUsingTiltToWalk)
 				{
 					for (int i = 0; i < 2; i++)
 					{
-						int num2 = GlobalDefines.CheckBtnPress(ref m_MoveRectStates[i], point2, point, item.State, m_MoveRect[i]);
-						if (num2 == 4 || num2 == 1)
+						int nAction = GlobalDefines.CheckBtnPress(ref m_MoveRectStates[i], prevPoint, point, item.State, m_MoveRect[i]);
+						if (nAction == GlobalDefines.BTN_STATE_MOVEDOUT || nAction == GlobalDefines.BTN_STATE_RELEASED)
 						{
-							m_Game.m_Robot.AddState(8u);
+							m_Game.m_Robot.AddState(MainPlayerEntity.State_Halt);
 						}
-						if (2 == num2 || 3 == num2)
+						if (GlobalDefines.BTN_STATE_PRESSED == nAction || GlobalDefines.BTN_STATE_MOVEDINTO == nAction)
 						{
-							if (i == 0 && m_MoveRectStates[0] == 1)
+							if (i == 0 && m_MoveRectStates[0] == GlobalDefines.BTN_STATE_RELEASED)
 							{
-								m_Game.m_Robot.RemoveState(4u);
-								m_Game.m_Robot.AddState(2u);
+								m_Game.m_Robot.RemoveState(MainPlayerEntity.State_WalkRight);
+								m_Game.m_Robot.AddState(MainPlayerEntity.State_WalkLeft);
 							}
-							if (i == 1 && m_MoveRectStates[1] == 1)
+							if (i == 1 && m_MoveRectStates[1] == GlobalDefines.BTN_STATE_RELEASED)
 							{
-								m_Game.m_Robot.RemoveState(2u);
-								m_Game.m_Robot.AddState(4u);
+								m_Game.m_Robot.RemoveState(MainPlayerEntity.State_WalkLeft);
+								m_Game.m_Robot.AddState(MainPlayerEntity.State_WalkRight);
 							}
 						}
 					}
-					if (m_MoveRectStates[0] == 0 && m_MoveRectStates[1] == 0)
+					if (m_MoveRectStates[0] == GlobalDefines.BTN_STATE_NOACTION && m_MoveRectStates[1] == GlobalDefines.BTN_STATE_NOACTION)
 					{
-						m_Game.m_Robot.AddState(8u);
+						m_Game.m_Robot.AddState(MainPlayerEntity.State_Halt);
 					}
 				}
 				if (item.State == TouchLocationState.Pressed)
 				{
-					m_CurTouchMoveBufferIdx[num] = 0;
+					m_CurTouchMoveBufferIdx[nTouchIdx] = 0;
 					// A press on a HUD button is consumed: the loop ends, so neither that touch
 					// nor any later touch this frame fires or toggles the shield.
 					if (CheckBtnPress(item.Position))
@@ -1433,8 +1416,8 @@ namespace Damaged
 					{
 						// The head's Vector4 holds X, Y, width and height in that order. A press
 						// inside the head toggles the shield instead of firing.
-						Rectangle value = new Rectangle((int)m_Game.m_Robot.m_RenderRectHead.X, (int)m_Game.m_Robot.m_RenderRectHead.Y, (int)m_Game.m_Robot.m_RenderRectHead.Z, (int)m_Game.m_Robot.m_RenderRectHead.W);
-						if (value.Contains(point))
+						Rectangle headRect = new Rectangle((int)m_Game.m_Robot.m_RenderRectHead.X, (int)m_Game.m_Robot.m_RenderRectHead.Y, (int)m_Game.m_Robot.m_RenderRectHead.Z, (int)m_Game.m_Robot.m_RenderRectHead.W);
+						if (headRect.Contains(point))
 						{
 							m_Game.m_GameStats.ToggleShield();
 						}
@@ -1446,73 +1429,73 @@ namespace Damaged
 				}
 				else if (item.State == TouchLocationState.Moved)
 				{
-					m_TouchMoveBuffer[num, m_CurTouchMoveBufferIdx[num]] = item.Position;
+					m_TouchMoveBuffer[nTouchIdx, m_CurTouchMoveBufferIdx[nTouchIdx]] = item.Position;
 					// A swipe is judged only on every third Moved sample for a touch. The index
 					// resets to 0 so the next three samples start a fresh window, and a new press
 					// also resets it.
-					if (++m_CurTouchMoveBufferIdx[num] >= 3)
+					if (++m_CurTouchMoveBufferIdx[nTouchIdx] >= TOUCH_MOVEBUFFER_SIZE)
 					{
-						m_CurTouchMoveBufferIdx[num] = 0;
-						bool flag = true;
-						bool flag2 = true;
+						m_CurTouchMoveBufferIdx[nTouchIdx] = 0;
+						bool bDown = true;
+						bool bRight = true;
 						// Tolerance band for the cross axis, scaled by the robot's scale. A sample
 						// that strays this far from the first sample's X (for a vertical swipe) or
 						// Y (for a horizontal one) cancels that direction.
-						float num3 = 50f * m_Game.m_Robot.m_fScale;
-						Vector2 zero = Vector2.Zero;
-						int num4 = 0;
-						for (int j = 0; j < 3; j++)
+						float fTolerance = 50f * m_Game.m_Robot.m_fScale;
+						Vector2 vTravel = Vector2.Zero;
+						int nPrev = 0;
+						for (int j = 0; j < TOUCH_MOVEBUFFER_SIZE; j++)
 						{
-							if (flag)
+							if (bDown)
 							{
 								// Downward swipe test: X stays inside the band and Y never
 								// decreases. The Y deltas are summed against the previous sample.
 								// With scale 1, samples at Y = 100, 130, 160 give 0 + 30 + 30 =
 								// 60, which is over 50, so StartHammerOfFuck fires.
-								if (m_TouchMoveBuffer[num, j].X > m_TouchMoveBuffer[num, 0].X - num3 && m_TouchMoveBuffer[num, j].X < m_TouchMoveBuffer[num, 0].X + num3 && m_TouchMoveBuffer[num, j].Y >= m_TouchMoveBuffer[num, num4].Y)
+								if (m_TouchMoveBuffer[nTouchIdx, j].X > m_TouchMoveBuffer[nTouchIdx, 0].X - fTolerance && m_TouchMoveBuffer[nTouchIdx, j].X < m_TouchMoveBuffer[nTouchIdx, 0].X + fTolerance && m_TouchMoveBuffer[nTouchIdx, j].Y >= m_TouchMoveBuffer[nTouchIdx, nPrev].Y)
 								{
-									zero.Y += m_TouchMoveBuffer[num, j].Y - m_TouchMoveBuffer[num, num4].Y;
+									vTravel.Y += m_TouchMoveBuffer[nTouchIdx, j].Y - m_TouchMoveBuffer[nTouchIdx, nPrev].Y;
 								}
 								else
 								{
-									flag = false;
+									bDown = false;
 									// Once one direction fails, the loop stops only if the other
 									// direction has failed too.
-									if (!flag2)
+									if (!bRight)
 									{
 										break;
 									}
 								}
 							}
-							if (flag2)
+							if (bRight)
 							{
 								// Rightward swipe test, mirrored: Y stays inside the band and X
 								// never decreases. It needs more than 100 * scale of travel, twice
 								// the vertical threshold. For example, X = 0, 60, 120 sums to 120
 								// and triggers the air strike.
-								if (m_TouchMoveBuffer[num, j].Y > m_TouchMoveBuffer[num, 0].Y - num3 && m_TouchMoveBuffer[num, j].Y < m_TouchMoveBuffer[num, 0].Y + num3 && m_TouchMoveBuffer[num, j].X >= m_TouchMoveBuffer[num, num4].X)
+								if (m_TouchMoveBuffer[nTouchIdx, j].Y > m_TouchMoveBuffer[nTouchIdx, 0].Y - fTolerance && m_TouchMoveBuffer[nTouchIdx, j].Y < m_TouchMoveBuffer[nTouchIdx, 0].Y + fTolerance && m_TouchMoveBuffer[nTouchIdx, j].X >= m_TouchMoveBuffer[nTouchIdx, nPrev].X)
 								{
-									zero.X += m_TouchMoveBuffer[num, j].X - m_TouchMoveBuffer[num, num4].X;
+									vTravel.X += m_TouchMoveBuffer[nTouchIdx, j].X - m_TouchMoveBuffer[nTouchIdx, nPrev].X;
 								}
 								else
 								{
-									flag2 = false;
-									if (!flag)
+									bRight = false;
+									if (!bDown)
 									{
 										break;
 									}
 								}
 							}
-							if (j > num4)
+							if (j > nPrev)
 							{
-								num4 = j;
+								nPrev = j;
 							}
 						}
-						if (flag && zero.Y > 50f * m_Game.m_Robot.m_fScale)
+						if (bDown && vTravel.Y > 50f * m_Game.m_Robot.m_fScale)
 						{
 							m_Game.m_Robot.StartHammerOfFuck();
 						}
-						if (flag2 && zero.X > 100f * m_Game.m_Robot.m_fScale)
+						if (bRight && vTravel.X > 100f * m_Game.m_Robot.m_fScale)
 						{
 							m_Game.m_Robot.StartAirStrike();
 						}
@@ -1530,38 +1513,38 @@ namespace Damaged
 		{
 			float x = pos.X;
 			float y = pos.Y;
-			for (int i = 0; i < 4; i++)
+			for (int i = 0; i < SIMPLEBTN_NUM; i++)
 			{
 				// The hit box is padded 5 px past the button's right and bottom edges. For weapon
 				// buttons it is also padded 5 px above.
-				if (m_SimpleBtn[i].uState != 0 && m_SimpleBtn[i].uState != 4 && x >= m_SimpleBtn[i].origin.X && x <= m_SimpleBtn[i].origin.X + 30f * m_fHUDScale + 5f && y >= m_SimpleBtn[i].origin.Y - 5f && y <= m_SimpleBtn[i].origin.Y + 30f * m_fHUDScale + 5f)
+				if (m_SimpleBtn[i].uState != BTN_STATE_OFF && m_SimpleBtn[i].uState != BTN_STATE_GOINGOFF && x >= m_SimpleBtn[i].origin.X && x <= m_SimpleBtn[i].origin.X + 30f * m_fHUDScale + 5f && y >= m_SimpleBtn[i].origin.Y - 5f && y <= m_SimpleBtn[i].origin.Y + 30f * m_fHUDScale + 5f)
 				{
-					HandleWeaponTouch(512 + i);
+					HandleWeaponTouch(GlobalDefines.TOUCH_WPN_MASK + i);
 					return true;
 				}
 			}
-			int num = -1;
-			for (int j = 0; j < 3; j++)
+			int nOpenInstr = -1;
+			for (int j = 0; j < INSTRUCTIONBTN_NUM; j++)
 			{
 				// The last instruction in state 6 is remembered. Its close box gets a 20 px margin
 				// on each side, a 66 px square target.
-				if (m_InstructionBtn[j].uState == 6)
+				if (m_InstructionBtn[j].uState == BTN_STATE_SHOWINSTRUCTION)
 				{
-					num = j;
+					nOpenInstr = j;
 				}
-				if (m_InstructionBtn[j].uState != 0 && m_InstructionBtn[j].uState != 4 && x >= m_InstructionBtn[j].origin.X && x <= m_InstructionBtn[j].origin.X + 30f * m_fHUDScale + 5f && y >= m_InstructionBtn[j].origin.Y && y <= m_InstructionBtn[j].origin.Y + 30f * m_fHUDScale + 5f)
+				if (m_InstructionBtn[j].uState != BTN_STATE_OFF && m_InstructionBtn[j].uState != BTN_STATE_GOINGOFF && x >= m_InstructionBtn[j].origin.X && x <= m_InstructionBtn[j].origin.X + 30f * m_fHUDScale + 5f && y >= m_InstructionBtn[j].origin.Y && y <= m_InstructionBtn[j].origin.Y + 30f * m_fHUDScale + 5f)
 				{
-					HandleInstructionTouch(1024 + j);
+					HandleInstructionTouch(GlobalDefines.TOUCH_INSTRUCTIONWPN_MASK + j);
 					return true;
 				}
 			}
-			if (num != -1)
+			if (nOpenInstr != -1)
 			{
-				float num2 = 20f;
-				if (x >= (float)m_RectCloseInstr.X - num2 && x <= (float)(m_RectCloseInstr.X + 26) + num2 && y >= (float)m_RectCloseInstr.Y - num2 && y <= (float)(m_RectCloseInstr.Y + 26) + num2)
+				float fMargin = 20f;
+				if (x >= m_RectCloseInstr.X - fMargin && x <= m_RectCloseInstr.X + BTN_CLOSEX_WIDTH + fMargin && y >= m_RectCloseInstr.Y - fMargin && y <= m_RectCloseInstr.Y + BTN_CLOSEX_HEIGHT + fMargin)
 				{
-					m_InstructionBtn[num].uState = 1;
-					m_InstructionBtn[num].fScale = 1f;
+					m_InstructionBtn[nOpenInstr].uState = BTN_STATE_ON;
+					m_InstructionBtn[nOpenInstr].fScale = WPN_BTN_SCALE_NORMAL;
 					return true;
 				}
 			}
@@ -1588,7 +1571,7 @@ namespace Damaged
 
 		private void OnPausePress()
 		{
-			m_OptionsPage = 0;
+			m_OptionsPage = (int)OptionsPage.OPTIONSPAGE_SOUND;
 			m_Game.m_SoundManager.PlayButtonBeep();
 			m_Game.m_Robot.OnPause();
 			m_Game.m_GameStats.m_bPaused = true;
@@ -1619,23 +1602,23 @@ namespace Damaged
 		{
 			switch (btnIdx)
 			{
-			case 1:
-				btnIdx = 5;
+			case BTN_INDEX_FLAMETHROWER:
+				btnIdx = GameStats.WEAPON_INDEX_FLAMETHROWER;
 				break;
-			case 2:
-				btnIdx = 1;
+			case BTN_INDEX_LASER:
+				btnIdx = GameStats.WEAPON_INDEX_SIMPLELASER;
 				break;
-			case 3:
-				btnIdx = 6;
+			case BTN_INDEX_BIGROUNDS:
+				btnIdx = GameStats.WEAPON_INDEX_BIGROUNDS;
 				break;
-			case 4:
-				btnIdx = 0;
+			case BTN_INDEX_MISSILE:
+				btnIdx = GameStats.WEAPON_INDEX_MISSILE;
 				break;
-			case 5:
-				btnIdx = 2;
+			case BTN_INDEX_AIRSTRIKE:
+				btnIdx = GameStats.WEAPON_INDEX_AIRSTRIKE;
 				break;
-			case 6:
-				btnIdx = 3;
+			case BTN_INDEX_HAMMEROFFUCK:
+				btnIdx = GameStats.WEAPON_INDEX_HAMMEROFFUCK;
 				break;
 			default:
 				btnIdx = -1;
@@ -1646,73 +1629,73 @@ namespace Damaged
 
 		public void HandleWeaponBtns()
 		{
-			for (int i = 0; i < 4; i++)
+			for (int i = 0; i < SIMPLEBTN_NUM; i++)
 			{
 				if (i > 0)
 				{
 					int ammoIndexFromBtnIndex = GetAmmoIndexFromBtnIndex(i);
-					bool flag = false;
+					bool bOutOfAmmo = false;
 					// Slot 2 stays until both ammo 1 and ammo 4 run out.
-					if (ammoIndexFromBtnIndex == 1)
+					if (ammoIndexFromBtnIndex == GameStats.WEAPON_INDEX_SIMPLELASER)
 					{
-						if (!m_Game.m_GameStats.HasAmmo(1u) && !m_Game.m_GameStats.HasAmmo(4u))
+						if (!m_Game.m_GameStats.HasAmmo(GameStats.WEAPON_INDEX_SIMPLELASER) && !m_Game.m_GameStats.HasAmmo(GameStats.WEAPON_INDEX_DOUBLELASER))
 						{
-							flag = true;
+							bOutOfAmmo = true;
 						}
 					}
 					else if (!m_Game.m_GameStats.HasAmmo((uint)ammoIndexFromBtnIndex))
 					{
-						flag = true;
+						bOutOfAmmo = true;
 					}
-					if (flag && m_SimpleBtn[i].uState != 0 && m_SimpleBtn[i].uState != 4)
+					if (bOutOfAmmo && m_SimpleBtn[i].uState != BTN_STATE_OFF && m_SimpleBtn[i].uState != BTN_STATE_GOINGOFF)
 					{
-						m_SimpleBtn[i].uState = 4;
+						m_SimpleBtn[i].uState = BTN_STATE_GOINGOFF;
 						// When a button drops out and none is left on, slot 0 is brought back so a
 						// weapon is always selected.
 						if (GetNumberOfSimpleBtnsThatAreOn() == 0)
 						{
-							m_SimpleBtn[0].uState = 5;
+							m_SimpleBtn[BTN_INDEX_GATTLING].uState = BTN_STATE_GOINGON;
 						}
 						m_Game.m_SoundManager.PlaySound(SoundEnum.kSound_PowerupCollect);
 					}
 				}
 				switch (m_SimpleBtn[i].uState)
 				{
-				case 2:
-					m_SimpleBtn[i].fAlpha = 0.55f;
-					m_SimpleBtn[i].fScale = 1f;
+				case BTN_STATE_IDLE:
+					m_SimpleBtn[i].fAlpha = WPN_BTN_ALPHA_IDLE;
+					m_SimpleBtn[i].fScale = WPN_BTN_SCALE_NORMAL;
 					break;
-				case 5:
+				case BTN_STATE_GOINGON:
 					m_SimpleBtn[i].fAlpha += 0.05f + 0.1f * (1f - m_SimpleBtn[i].fAlpha);
 					if (m_SimpleBtn[i].fAlpha > 1f)
 					{
-						m_SimpleBtn[i].fAlpha = 1f;
+						m_SimpleBtn[i].fAlpha = WPN_BTN_ALPHA_ON;
 					}
 					// The scale overshoots toward 1.75, with 0.05 plus 10% of the gap per frame.
 					// Passing 1.75 snaps it to 1, giving a pop before settling on.
-					m_SimpleBtn[i].fScale += 0.05f + 0.1f * (1.75f - m_SimpleBtn[i].fScale);
-					if (m_SimpleBtn[i].fScale > 1.75f)
+					m_SimpleBtn[i].fScale += 0.05f + 0.1f * (WPN_BTN_SCALE_MAX - m_SimpleBtn[i].fScale);
+					if (m_SimpleBtn[i].fScale > WPN_BTN_SCALE_MAX)
 					{
-						m_SimpleBtn[i].fAlpha = 1f;
-						m_SimpleBtn[i].fScale = 1f;
-						m_SimpleBtn[i].uState = 1;
+						m_SimpleBtn[i].fAlpha = WPN_BTN_ALPHA_ON;
+						m_SimpleBtn[i].fScale = WPN_BTN_SCALE_NORMAL;
+						m_SimpleBtn[i].uState = BTN_STATE_ON;
 					}
 					break;
-				case 4:
-					m_SimpleBtn[i].fScale += 0.05f + 0.1f * (1.75f - m_SimpleBtn[i].fScale);
-					if (m_SimpleBtn[i].fScale > 1.75f)
+				case BTN_STATE_GOINGOFF:
+					m_SimpleBtn[i].fScale += 0.05f + 0.1f * (WPN_BTN_SCALE_MAX - m_SimpleBtn[i].fScale);
+					if (m_SimpleBtn[i].fScale > WPN_BTN_SCALE_MAX)
 					{
-						m_SimpleBtn[i].fAlpha = 0f;
-						m_SimpleBtn[i].fScale = 0.8f;
-						m_SimpleBtn[i].uState = 0;
+						m_SimpleBtn[i].fAlpha = WPN_BTN_ALPHA_OFF;
+						m_SimpleBtn[i].fScale = WPN_BTN_SCALE_MIN;
+						m_SimpleBtn[i].uState = BTN_STATE_OFF;
 					}
 					break;
-				case 3:
-					m_SimpleBtn[i].fScale += 0.05f + 0.1f * (1.75f - m_SimpleBtn[i].fScale);
-					if (m_SimpleBtn[i].fScale > 1.75f)
+				case BTN_STATE_FIRE:
+					m_SimpleBtn[i].fScale += 0.05f + 0.1f * (WPN_BTN_SCALE_MAX - m_SimpleBtn[i].fScale);
+					if (m_SimpleBtn[i].fScale > WPN_BTN_SCALE_MAX)
 					{
-						m_SimpleBtn[i].fScale = 1f;
-						m_SimpleBtn[i].uState = 1;
+						m_SimpleBtn[i].fScale = WPN_BTN_SCALE_NORMAL;
+						m_SimpleBtn[i].uState = BTN_STATE_ON;
 					}
 					break;
 				}
@@ -1721,15 +1704,15 @@ namespace Damaged
 
 		public int GetNumberOfSimpleBtnsThatAreOn()
 		{
-			int num = 0;
-			for (int i = 0; i < 4; i++)
+			int nCount = 0;
+			for (int i = 0; i < SIMPLEBTN_NUM; i++)
 			{
-				if (m_SimpleBtn[i].uState == 1 || m_SimpleBtn[i].uState == 5)
+				if (m_SimpleBtn[i].uState == BTN_STATE_ON || m_SimpleBtn[i].uState == BTN_STATE_GOINGON)
 				{
-					num++;
+					nCount++;
 				}
 			}
-			return num;
+			return nCount;
 		}
 
 		public void HandleWeaponTouch(int nTouch)
@@ -1738,24 +1721,24 @@ namespace Damaged
 			// slot back. For example, 512 + 2 = 514 becomes 2. Slots must stay below 256 or the
 			// tag would clip them.
 			nTouch &= 0xFF;
-			if (m_SimpleBtn[nTouch].uState == 2)
+			if (m_SimpleBtn[nTouch].uState == BTN_STATE_IDLE)
 			{
-				m_SimpleBtn[nTouch].uState = 5;
+				m_SimpleBtn[nTouch].uState = BTN_STATE_GOINGON;
 				m_Game.m_SoundManager.PlaySound(SoundEnum.kSound_PowerupCollect);
 			}
-			else if (m_SimpleBtn[nTouch].uState == 1)
+			else if (m_SimpleBtn[nTouch].uState == BTN_STATE_ON)
 			{
 				int numberOfSimpleBtnsThatAreOn = GetNumberOfSimpleBtnsThatAreOn();
 				// The last active weapon can't be switched off. If only one is on and it isn't
 				// slot 0, slot 0 comes on so the touched one can go idle.
-				if (numberOfSimpleBtnsThatAreOn == 1 && nTouch != 0)
+				if (numberOfSimpleBtnsThatAreOn == 1 && nTouch != BTN_INDEX_GATTLING)
 				{
-					m_SimpleBtn[0].uState = 5;
+					m_SimpleBtn[BTN_INDEX_GATTLING].uState = BTN_STATE_GOINGON;
 					numberOfSimpleBtnsThatAreOn++;
 				}
 				if (numberOfSimpleBtnsThatAreOn > 1)
 				{
-					m_SimpleBtn[nTouch].uState = 2;
+					m_SimpleBtn[nTouch].uState = BTN_STATE_IDLE;
 					m_Game.m_SoundManager.PlaySound(SoundEnum.kSound_PowerupCollect);
 				}
 			}
@@ -1763,62 +1746,62 @@ namespace Damaged
 
 		public void HandleInstructionBtns()
 		{
-			for (int i = 0; i < 3; i++)
+			for (int i = 0; i < INSTRUCTIONBTN_NUM; i++)
 			{
 				// Instruction buttons use button indexes 4..6, that is ammo 0, 2 and 3. Each
 				// appears when its ammo exists and pops away when it runs out.
-				int ammoIndexFromBtnIndex = GetAmmoIndexFromBtnIndex(i + 4);
+				int ammoIndexFromBtnIndex = GetAmmoIndexFromBtnIndex(i + BTN_INDEX_MISSILE);
 				if (!m_Game.m_GameStats.HasAmmo((uint)ammoIndexFromBtnIndex))
 				{
-					if (m_InstructionBtn[i].uState != 0)
+					if (m_InstructionBtn[i].uState != BTN_STATE_OFF)
 					{
-						m_InstructionBtn[i].uState = 4;
+						m_InstructionBtn[i].uState = BTN_STATE_GOINGOFF;
 					}
 				}
-				else if (m_InstructionBtn[i].uState == 0)
+				else if (m_InstructionBtn[i].uState == BTN_STATE_OFF)
 				{
-					m_InstructionBtn[i].uState = 5;
+					m_InstructionBtn[i].uState = BTN_STATE_GOINGON;
 				}
 				switch (m_InstructionBtn[i].uState)
 				{
-				case 5:
+				case BTN_STATE_GOINGON:
 					m_InstructionBtn[i].fAlpha += 0.05f + 0.1f * (1f - m_InstructionBtn[i].fAlpha);
 					if (m_InstructionBtn[i].fAlpha > 1f)
 					{
-						m_InstructionBtn[i].fAlpha = 1f;
+						m_InstructionBtn[i].fAlpha = WPN_BTN_ALPHA_ON;
 					}
-					m_InstructionBtn[i].fScale += 0.05f + 0.1f * (1.75f - m_InstructionBtn[i].fScale);
-					if (m_InstructionBtn[i].fScale > 1.75f)
+					m_InstructionBtn[i].fScale += 0.05f + 0.1f * (WPN_BTN_SCALE_MAX - m_InstructionBtn[i].fScale);
+					if (m_InstructionBtn[i].fScale > WPN_BTN_SCALE_MAX)
 					{
-						m_InstructionBtn[i].fAlpha = 1f;
-						m_InstructionBtn[i].fScale = 1f;
-						m_InstructionBtn[i].uState = 1;
-					}
-					break;
-				case 4:
-					m_InstructionBtn[i].fScale += 0.05f + 0.1f * (1.75f - m_InstructionBtn[i].fScale);
-					if (m_InstructionBtn[i].fScale > 1.75f)
-					{
-						m_InstructionBtn[i].fAlpha = 0f;
-						m_InstructionBtn[i].fScale = 0.8f;
-						m_InstructionBtn[i].uState = 0;
+						m_InstructionBtn[i].fAlpha = WPN_BTN_ALPHA_ON;
+						m_InstructionBtn[i].fScale = WPN_BTN_SCALE_NORMAL;
+						m_InstructionBtn[i].uState = BTN_STATE_ON;
 					}
 					break;
-				case 3:
-					m_InstructionBtn[i].fScale += 0.05f + 0.1f * (1.75f - m_InstructionBtn[i].fScale);
-					if (m_InstructionBtn[i].fScale > 1.75f)
+				case BTN_STATE_GOINGOFF:
+					m_InstructionBtn[i].fScale += 0.05f + 0.1f * (WPN_BTN_SCALE_MAX - m_InstructionBtn[i].fScale);
+					if (m_InstructionBtn[i].fScale > WPN_BTN_SCALE_MAX)
 					{
-						m_InstructionBtn[i].fScale = 1f;
-						m_InstructionBtn[i].uState = 1;
+						m_InstructionBtn[i].fAlpha = WPN_BTN_ALPHA_OFF;
+						m_InstructionBtn[i].fScale = WPN_BTN_SCALE_MIN;
+						m_InstructionBtn[i].uState = BTN_STATE_OFF;
 					}
 					break;
-				case 7:
-					m_InstructionBtn[i].fScale += 0.05f + 0.1f * (1.75f - m_InstructionBtn[i].fScale);
-					if (m_InstructionBtn[i].fScale > 1.75f)
+				case BTN_STATE_FIRE:
+					m_InstructionBtn[i].fScale += 0.05f + 0.1f * (WPN_BTN_SCALE_MAX - m_InstructionBtn[i].fScale);
+					if (m_InstructionBtn[i].fScale > WPN_BTN_SCALE_MAX)
 					{
-						m_InstructionBtn[i].fAlpha = 1f;
-						m_InstructionBtn[i].fScale = 1f;
-						m_InstructionBtn[i].uState = 6;
+						m_InstructionBtn[i].fScale = WPN_BTN_SCALE_NORMAL;
+						m_InstructionBtn[i].uState = BTN_STATE_ON;
+					}
+					break;
+				case BTN_STATE_SHOWINSTRUCTION_GOINGON:
+					m_InstructionBtn[i].fScale += 0.05f + 0.1f * (WPN_BTN_SCALE_MAX - m_InstructionBtn[i].fScale);
+					if (m_InstructionBtn[i].fScale > WPN_BTN_SCALE_MAX)
+					{
+						m_InstructionBtn[i].fAlpha = WPN_BTN_ALPHA_ON;
+						m_InstructionBtn[i].fScale = WPN_BTN_SCALE_NORMAL;
+						m_InstructionBtn[i].uState = BTN_STATE_SHOWINSTRUCTION;
 					}
 					break;
 				}
@@ -1830,19 +1813,19 @@ namespace Damaged
 			// Instruction touches arrive as 1024 plus the slot, and masking with 0xFF gives the
 			// slot back, so 1024 + 1 becomes 1.
 			nTouch &= 0xFF;
-			if (m_InstructionBtn[nTouch].uState != 0)
+			if (m_InstructionBtn[nTouch].uState != BTN_STATE_OFF)
 			{
-				if (m_InstructionBtn[nTouch].uState != 6 && m_InstructionBtn[nTouch].uState != 7)
+				if (m_InstructionBtn[nTouch].uState != BTN_STATE_SHOWINSTRUCTION && m_InstructionBtn[nTouch].uState != BTN_STATE_SHOWINSTRUCTION_GOINGON)
 				{
 					// Only one instruction text shows at a time. Opening one returns any other
 					// open or opening one to on.
-					m_InstructionBtn[nTouch].uState = 7;
-					for (int i = 0; i < 3; i++)
+					m_InstructionBtn[nTouch].uState = BTN_STATE_SHOWINSTRUCTION_GOINGON;
+					for (int i = 0; i < INSTRUCTIONBTN_NUM; i++)
 					{
-						if (i != nTouch && (m_InstructionBtn[i].uState == 6 || m_InstructionBtn[i].uState == 7))
+						if (i != nTouch && (m_InstructionBtn[i].uState == BTN_STATE_SHOWINSTRUCTION || m_InstructionBtn[i].uState == BTN_STATE_SHOWINSTRUCTION_GOINGON))
 						{
-							m_InstructionBtn[i].uState = 1;
-							m_InstructionBtn[i].fScale = 1f;
+							m_InstructionBtn[i].uState = BTN_STATE_ON;
+							m_InstructionBtn[i].fScale = WPN_BTN_SCALE_NORMAL;
 						}
 					}
 				}
@@ -1850,7 +1833,7 @@ namespace Damaged
 				{
 					// Touching the button of an open instruction closes it through the going-on
 					// pop.
-					m_InstructionBtn[nTouch].uState = 5;
+					m_InstructionBtn[nTouch].uState = BTN_STATE_GOINGON;
 				}
 				m_Game.m_SoundManager.PlaySound(SoundEnum.kSound_PowerupCollect);
 			}
@@ -1862,21 +1845,21 @@ namespace Damaged
 
 		public void TurnOffAllInstructionsOnButtons()
 		{
-			for (int i = 0; i < 3; i++)
+			for (int i = 0; i < INSTRUCTIONBTN_NUM; i++)
 			{
-				if (m_InstructionBtn[i].uState == 6 || m_InstructionBtn[i].uState == 7)
+				if (m_InstructionBtn[i].uState == BTN_STATE_SHOWINSTRUCTION || m_InstructionBtn[i].uState == BTN_STATE_SHOWINSTRUCTION_GOINGON)
 				{
-					m_InstructionBtn[i].uState = 1;
-					m_InstructionBtn[i].fScale = 1f;
+					m_InstructionBtn[i].uState = BTN_STATE_ON;
+					m_InstructionBtn[i].fScale = WPN_BTN_SCALE_NORMAL;
 				}
 			}
 		}
 
 		public bool CanFireWeapon(int btn)
 		{
-			if (m_SimpleBtn[btn].uState != 1)
+			if (m_SimpleBtn[btn].uState != BTN_STATE_ON)
 			{
-				return m_SimpleBtn[btn].uState == 3;
+				return m_SimpleBtn[btn].uState == BTN_STATE_FIRE;
 			}
 			return true;
 		}
@@ -1888,12 +1871,12 @@ namespace Damaged
 
 		public void ActivateEnemyScoreDisplay(Vector2 origin, int nScoreItGives)
 		{
-			ActivateEnemyScoreDisplay(origin, nScoreItGives, 1.5f);
+			ActivateEnemyScoreDisplay(origin, nScoreItGives, ENEMYSCOREDISPLAY_DEFAULTTIME);
 		}
 
 		public void ActivateEnemyScoreDisplay(Vector2 origin, int nScoreItGives, float time)
 		{
-			for (int i = 0; i < 10; i++)
+			for (int i = 0; i < ENEMYSCOREDISPLAY_NUM; i++)
 			{
 				// The first free slot is reused. If all 10 are busy, the score pop is dropped.
 				if (m_EnemyScoreDisplay[i].fTime <= 0f)
@@ -1903,7 +1886,7 @@ namespace Damaged
 					m_EnemyScoreDisplay[i].score = nScoreItGives;
 					// Pops below mid-screen drift up and others drift down, 2.67 px per frame. At
 					// the default 1.5 s that is about 45 frames, or 120 px.
-					if (m_EnemyScoreDisplay[i].pt.Y > (float)m_Game.m_GameStats.SCREEN_HEIGHT_HALF)
+					if (m_EnemyScoreDisplay[i].pt.Y > m_Game.m_GameStats.SCREEN_HEIGHT_HALF)
 					{
 						m_EnemyScoreDisplay[i].Direction = -1;
 					}
@@ -1918,18 +1901,18 @@ namespace Damaged
 
 		public void UpdateEnemyScoreDisplay()
 		{
-			for (int i = 0; i < 10; i++)
+			for (int i = 0; i < ENEMYSCOREDISPLAY_NUM; i++)
 			{
 				if (m_EnemyScoreDisplay[i].fTime > 0f)
 				{
-					m_EnemyScoreDisplay[i].fTime -= 1f / 30f;
+					m_EnemyScoreDisplay[i].fTime -= GlobalDefines.FIXEDFRAME_TIME;
 					// Alpha stays 1 until 0.9 s remain, then fades, and still shows 0.1 at the
 					// final tick.
-					float value = MathHelper.Clamp(m_EnemyScoreDisplay[i].fTime + 0.1f, 0f, 1f);
-					Color color = new Color(0.8235294f, 1f, 0.1254902f, value);
-					string s = string.Concat(m_EnemyScoreDisplay[i].score);
-					m_Game.m_SpriteBatch.DrawString(m_FontEnemyScore, s, m_EnemyScoreDisplay[i].pt, color);
-					m_EnemyScoreDisplay[i].pt.Y += 2.6666667f * (float)m_EnemyScoreDisplay[i].Direction;
+					float fAlpha = MathHelper.Clamp(m_EnemyScoreDisplay[i].fTime + 0.1f, 0f, 1f);
+					Color color = new Color(0.8235294f, 1f, 0.1254902f, fAlpha);
+					string szScore = string.Concat(m_EnemyScoreDisplay[i].score);
+					m_Game.m_SpriteBatch.DrawString(m_FontEnemyScore, szScore, m_EnemyScoreDisplay[i].pt, color);
+					m_EnemyScoreDisplay[i].pt.Y += 2.6666667f * m_EnemyScoreDisplay[i].Direction;
 				}
 			}
 		}
@@ -1944,28 +1927,27 @@ namespace Damaged
 
 		public void HandleMultiKill(float fTimeDecrement)
 		{
-			float num = 1.25f;
+			float fBannerTime = 1.25f;
 			if (m_Game.m_GameStats.m_fMultiKillTime > 0f)
 			{
 				// The banner lasts 1.25 s of decrement. Over the first 0.3 s it fades and slides
 				// in from the top; over the last 0.2 s, time * 5 fades and raises it. Its Y is 30%
 				// of screen height times that factor.
-				float num2 = m_Game.m_GameStats.m_fMultiKillTime * 5f;
-				if (num2 > 1f)
+				float fShown = m_Game.m_GameStats.m_fMultiKillTime * 5f;
+				if (fShown > 1f)
 				{
-					num2 = 1f;
+					fShown = 1f;
 				}
-				int length = m_MultiKillString.Length;
-				float num3 = 0.3f;
-				if (num - num3 < m_Game.m_GameStats.m_fMultiKillTime)
+				float fSlideInTime = 0.3f;
+				if (fBannerTime - fSlideInTime < m_Game.m_GameStats.m_fMultiKillTime)
 				{
-					num2 = (num - m_Game.m_GameStats.m_fMultiKillTime) / num3;
+					fShown = (fBannerTime - m_Game.m_GameStats.m_fMultiKillTime) / fSlideInTime;
 				}
-				Vector2 vector = m_FontHudBig.MeasureString(m_MultiKillString);
-				Vector2 position = new Vector2((int)((float)m_Game.m_GameStats.SCREEN_WIDTH_HALF - vector.X * 0.5f), (int)((float)m_Game.m_GameStats.SCREEN_HEIGHT * 0.3f * num2));
-				Rectangle destinationRectangle = new Rectangle((int)position.X - 10, (int)position.Y - 10, (int)(vector.X + 20f), (int)((float)m_FontHudBig.LineSpacing + 20f));
-				m_Game.m_SpriteBatch.Draw(m_Game.m_TextureEffects, destinationRectangle, m_MultiKillSpriteSrc, new Color(1f, 1f, 1f, num2));
-				m_Game.m_SpriteBatch.DrawString(m_FontHudBig, m_MultiKillString, position, new Color(1f, 1f, 1f, num2));
+				Vector2 textSize = m_FontHudBig.MeasureString(m_MultiKillString);
+				Vector2 position = new Vector2((int)(m_Game.m_GameStats.SCREEN_WIDTH_HALF - textSize.X * 0.5f), (int)(m_Game.m_GameStats.SCREEN_HEIGHT * 0.3f * fShown));
+				Rectangle destinationRectangle = new Rectangle((int)position.X - 10, (int)position.Y - 10, (int)(textSize.X + 20f), (int)(m_FontHudBig.LineSpacing + 20f));
+				m_Game.m_SpriteBatch.Draw(m_Game.m_TextureEffects, destinationRectangle, m_MultiKillSpriteSrc, new Color(1f, 1f, 1f, fShown));
+				m_Game.m_SpriteBatch.DrawString(m_FontHudBig, m_MultiKillString, position, new Color(1f, 1f, 1f, fShown));
 				m_Game.m_GameStats.m_fMultiKillTime -= fTimeDecrement;
 			}
 			else
@@ -1974,7 +1956,7 @@ namespace Damaged
 				// shows, so kills during a banner are counted toward the next one.
 				if (m_Game.m_GameStats.m_MultiKillTempCount > 1)
 				{
-					m_Game.m_GameStats.m_fMultiKillTime = num;
+					m_Game.m_GameStats.m_fMultiKillTime = fBannerTime;
 					m_MultiKillString = AppResources.MULTIKILL + "X" + m_Game.m_GameStats.m_MultiKillTempCount;
 					m_Game.m_GameStats.m_MultiKillTotal++;
 				}
@@ -1990,9 +1972,9 @@ namespace Damaged
 			}
 			// The two queues are filled together and trimmed together, so index 0 of each belongs
 			// to the same challenge.
-			string text = m_pDisplayChallengeArray.ElementAt(0);
-			string text2 = m_pDisplayChallengeWpnArray.ElementAt(0);
-			if (text == null || text2 == null)
+			string szChallenge = m_pDisplayChallengeArray.ElementAt(0);
+			string szWeapon = m_pDisplayChallengeWpnArray.ElementAt(0);
+			if (szChallenge == null || szWeapon == null)
 			{
 				return;
 			}
@@ -2010,7 +1992,7 @@ namespace Damaged
 					}
 					break;
 				case 1:
-					m_fChallengeTimer += 1f / 30f;
+					m_fChallengeTimer += GlobalDefines.FIXEDFRAME_TIME;
 					if (m_fChallengeTimer > 2f)
 					{
 						m_CurChallengeState++;
@@ -2031,12 +2013,12 @@ namespace Damaged
 				}
 			}
 			// The alpha rises with the slide, fully opaque from 10 px down.
-			float value = MathHelper.Clamp(m_fChallengeY * 0.1f, 0f, 1f);
-			Vector2 position = new Vector2(20f, (float)m_RectPause.Height * 2f + m_fChallengeY);
-			Color color = new Color(0.8392157f, 1f, 0.14509805f, value);
-			m_Game.m_SpriteBatch.DrawString(m_FontHudBig, text, position, color);
-			position.Y += (float)m_FontHudBig.LineSpacing + 16f * value;
-			m_Game.m_SpriteBatch.DrawString(m_FontHudBig, text2, position, color);
+			float fAlpha = MathHelper.Clamp(m_fChallengeY * 0.1f, 0f, 1f);
+			Vector2 position = new Vector2(20f, m_RectPause.Height * 2f + m_fChallengeY);
+			Color color = new Color(0.8392157f, 1f, 0.14509805f, fAlpha);
+			m_Game.m_SpriteBatch.DrawString(m_FontHudBig, szChallenge, position, color);
+			position.Y += m_FontHudBig.LineSpacing + 16f * fAlpha;
+			m_Game.m_SpriteBatch.DrawString(m_FontHudBig, szWeapon, position, color);
 		}
 
 		public void QueueShowChallengeComplete(string szChallenge, string szWeapon)
