@@ -118,13 +118,13 @@ namespace Damaged
 
             // Update both draws and simulates. Drawing happens before the pause check so the boss
             // stays visible while paused.
-            Vector2 origin = new Vector2(0.5f * m_BossSpriteSrcRects[0].Width, 0.5f * m_BossSpriteSrcRects[0].Height);
+            Vector2 origin = new Vector2(0.5f * m_BossSpriteSrcRects[BOSS_WALL_FRAME].Width, 0.5f * m_BossSpriteSrcRects[BOSS_WALL_FRAME].Height);
             // The 94x310 size is drawn rotated by 270 degrees, so on screen the wall spans 310
             // wide by 94 tall, matching WallRect in CollisionCheck.
             Rectangle BossRect = new Rectangle((int)m_WallCoord.X, (int)m_WallCoord.Y, (int)(m_Game.m_Robot.m_fScale * 94), (int)(m_Game.m_Robot.m_fScale * 310));
             Color DiffCol = new Color(1.0f, 1.0f, 1.0f, m_Alpha);
 
-            m_Game.m_SpriteBatch.Draw(m_Game.m_TextureEffects, BossRect, m_BossSpriteSrcRects[0], DiffCol, MathHelper.ToRadians(270), origin, SpriteEffects.None, 0.0f);
+            m_Game.m_SpriteBatch.Draw(m_Game.m_TextureEffects, BossRect, m_BossSpriteSrcRects[BOSS_WALL_FRAME], DiffCol, MathHelper.ToRadians(270), origin, SpriteEffects.None, 0.0f);
 
             if (m_BossHit > 0)
             {
@@ -135,7 +135,7 @@ namespace Damaged
                 {
                     m_Game.m_SpriteBatch.End();
                     m_Game.m_SpriteBatch.Begin(SpriteSortMode.Deferred, BlendState.Additive);
-                    m_Game.m_SpriteBatch.Draw(m_Game.m_TextureEffects, BossRect, m_BossSpriteSrcRects[0], DiffCol, MathHelper.ToRadians(270), origin, SpriteEffects.None, 0.0f);
+                    m_Game.m_SpriteBatch.Draw(m_Game.m_TextureEffects, BossRect, m_BossSpriteSrcRects[BOSS_WALL_FRAME], DiffCol, MathHelper.ToRadians(270), origin, SpriteEffects.None, 0.0f);
                     m_Game.m_SpriteBatch.End();
                     m_Game.m_SpriteBatch.Begin(SpriteSortMode.Deferred, BlendState.NonPremultiplied);
                 }

@@ -317,10 +317,10 @@ namespace Damaged
 
                         // Several explosions per frame, spread across the hover's width and the
                         // middle half of its height. They stop once more than 18 are active.
-                        int num = 4 + m_Game.RandomNumber(6);
+                        int nExplosions = 4 + m_Game.RandomNumber(6);
                         float xPos = m_Hover.m_Coord.X;
                         float yPos = m_Hover.m_Coord.Y + (m_HoverSize.Y * 0.25f);
-                        for (int i = 0; i < num; i++)
+                        for (int i = 0; i < nExplosions; i++)
                         {
                             if (m_Game.m_ExplosionManager.m_NumActiveExplosions > 18)
                             {
@@ -391,7 +391,7 @@ namespace Damaged
                     Color col = new Color(1f, 1f, 1f, m_HoverFade[i].m_EffectAlpha);
                     Rectangle destRect = new Rectangle((int)m_HoverFade[i].m_Coord.X, (int)m_HoverFade[i].m_Coord.Y, (int)m_HoverSize.X, (int)m_HoverSize.Y);
                     
-                    m_Game.m_SpriteBatch.Draw(m_Game.m_TextureEffects, destRect, m_BossSpriteSrcRects[2],
+                    m_Game.m_SpriteBatch.Draw(m_Game.m_TextureEffects, destRect, m_BossSpriteSrcRects[BOSS_HOVER_FRAME],
                                               col, m_HoverFade[i].m_fRotation, new Vector2(0f, 0f), SpriteEffects.None, 1f);
                     if (!m_Game.m_GameStats.m_bPaused)
                     {
@@ -544,7 +544,7 @@ namespace Damaged
             Color col = new Color(1f, 1f, 1f, pHover.m_StandardAlpha);
             Rectangle destRect = new Rectangle((int)pHover.m_Coord.X, (int)pHover.m_Coord.Y, (int)m_HoverSize.X, (int)m_HoverSize.Y);
 
-            m_Game.m_SpriteBatch.Draw(m_Game.m_TextureEffects, destRect, m_BossSpriteSrcRects[2],
+            m_Game.m_SpriteBatch.Draw(m_Game.m_TextureEffects, destRect, m_BossSpriteSrcRects[BOSS_HOVER_FRAME],
                                       col, pHover.m_fRotation, new Vector2(0f, 0f), SpriteEffects.None, 1f);
 
             if (m_BossHit > 0)
@@ -557,7 +557,7 @@ namespace Damaged
 
                     m_Game.m_SpriteBatch.Begin(SpriteSortMode.Deferred, BlendState.Additive);
 
-                    m_Game.m_SpriteBatch.Draw(m_Game.m_TextureEffects, destRect, m_BossSpriteSrcRects[2],
+                    m_Game.m_SpriteBatch.Draw(m_Game.m_TextureEffects, destRect, m_BossSpriteSrcRects[BOSS_HOVER_FRAME],
                                       col, pHover.m_fRotation, new Vector2(0f, 0f), SpriteEffects.None, 1f);
 
                     m_Game.m_SpriteBatch.End();

@@ -149,9 +149,9 @@ namespace Damaged
 
             Color draw_color = new Color(1.0f, 1.0f, 1.0f, m_Alpha);
             m_Game.m_SpriteBatch.Draw(m_Game.m_TextureEffects, BossRect,
-                        (Rectangle?)m_BossSpriteSrcRects[3], draw_color);
+                        m_BossSpriteSrcRects[BOSS_TOP1_FRAME], draw_color);
             m_Game.m_SpriteBatch.Draw(m_Game.m_TextureEffects, CannonRect,
-                        (Rectangle?)m_BossSpriteSrcRects[4], draw_color);
+                        m_BossSpriteSrcRects[BOSS_TOP2_FRAME], draw_color);
             
             if (m_BossHit > 0)
             {
@@ -165,9 +165,9 @@ namespace Damaged
                     m_Game.m_SpriteBatch.Begin(SpriteSortMode.Immediate,
                                                 BlendState.Additive);
                     m_Game.m_SpriteBatch.Draw(m_Game.m_TextureEffects, BossRect,
-                                (Rectangle?)m_BossSpriteSrcRects[3], draw_color);
+                                m_BossSpriteSrcRects[BOSS_TOP1_FRAME], draw_color);
                     m_Game.m_SpriteBatch.Draw(m_Game.m_TextureEffects, CannonRect,
-                                (Rectangle?)m_BossSpriteSrcRects[4], draw_color);
+                                m_BossSpriteSrcRects[BOSS_TOP2_FRAME], draw_color);
                     m_Game.m_SpriteBatch.End();
                     m_Game.m_SpriteBatch.Begin(SpriteSortMode.Immediate,
                                                 BlendState.NonPremultiplied);
@@ -203,7 +203,7 @@ namespace Damaged
                                 (int)(m_fScale * 63), (int)(m_fScale * 28));
 
                     m_Game.m_SpriteBatch.Draw(m_Game.m_TextureEffects, CannonRect,
-                                (Rectangle?)m_BossSpriteSrcRects[7], draw_color);
+                                m_BossSpriteSrcRects[BOSS_BOMBDROPPER_FRAME], draw_color);
 
                     bAllCannonsDestroyed = false;
                     // Timers advance only for cannons that still have energy, and not while paused.

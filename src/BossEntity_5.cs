@@ -87,7 +87,7 @@ namespace Damaged
                         r.Height = m_Game.m_GameStats.SCREEN_HEIGHT - (int)r.Y;
 
                         Color col = new Color(1.0f, 1.0f, 1.0f, fPow);
-                        m_Game.m_SpriteBatch.Draw(m_Game.m_TextureEffects, r, m_BossSpriteSrcRects[10], col);
+                        m_Game.m_SpriteBatch.Draw(m_Game.m_TextureEffects, r, m_BossSpriteSrcRects[BOSS_BLOCK_LASER_FRAME], col);
 
                         r.X += (int)(fPow * 5);
                         r.Width -= (int)(fPow * 10);
@@ -101,7 +101,7 @@ namespace Damaged
                         // hull and any later draws expect that state.
                         m_Game.m_SpriteBatch.End();
                         m_Game.m_SpriteBatch.Begin(SpriteSortMode.Deferred, BlendState.Additive);
-                        m_Game.m_SpriteBatch.Draw(m_Game.m_TextureEffects, r, m_BossSpriteSrcRects[10], col);
+                        m_Game.m_SpriteBatch.Draw(m_Game.m_TextureEffects, r, m_BossSpriteSrcRects[BOSS_BLOCK_LASER_FRAME], col);
                         m_Game.m_SpriteBatch.End();
                         m_Game.m_SpriteBatch.Begin(SpriteSortMode.Deferred, BlendState.NonPremultiplied);
                     }
@@ -144,14 +144,14 @@ namespace Damaged
             }
 
             Color colorF = new Color(1.0f, 1.0f, 1.0f, m_Alpha);
-            m_Game.m_SpriteBatch.Draw(m_Game.m_TextureEffects, rectCollected, m_BossSpriteSrcRects[5], colorF);
+            m_Game.m_SpriteBatch.Draw(m_Game.m_TextureEffects, rectCollected, m_BossSpriteSrcRects[BOSS_BLOCK_FRAME], colorF);
             // The second draw on odd frames doubles the hull's brightness, which makes it flicker
             // while m_BossHit counts down.
             if (m_BossHit > 0)
             {
                 if ((m_Game.m_GameStats.m_FrameCounter % 2) == 1)
                 {
-                    m_Game.m_SpriteBatch.Draw(m_Game.m_TextureEffects, rectCollected, m_BossSpriteSrcRects[5], colorF);
+                    m_Game.m_SpriteBatch.Draw(m_Game.m_TextureEffects, rectCollected, m_BossSpriteSrcRects[BOSS_BLOCK_FRAME], colorF);
                 }
                 --m_BossHit;
             }

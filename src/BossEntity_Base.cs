@@ -137,7 +137,7 @@ namespace Damaged
 
         protected Game1 m_Game;
 
-        protected Rectangle[] m_BossSpriteSrcRects = new Rectangle[(int)BossEntity_Base.BOSS_NUM_FRAMES];
+        protected Rectangle[] m_BossSpriteSrcRects = new Rectangle[BOSS_NUM_FRAMES];
 
 
         public BossEntity_Base()
@@ -237,8 +237,8 @@ namespace Damaged
                 String strWarning = AppResources.WARNING;
                 // The phase moves 10° per frame, so |sin| repeats every 18 frames and the text
                 // pulses between gold and red.
-                int num = (int)(m_Game.m_GameStats.m_FrameCounter*10) % 360;
-                float degree = (float)System.Math.Sin(GlobalDefines.DEGREES_TO_RADIANS(num));
+                int nDegrees = (int)(m_Game.m_GameStats.m_FrameCounter*10) % 360;
+                float degree = (float)System.Math.Sin(GlobalDefines.DEGREES_TO_RADIANS(nDegrees));
                 // Centered horizontally at y = 9, measured with the same font it is drawn with.
                 Vector2 pos = new Vector2(((m_Game.m_GameStats.SCREEN_WIDTH - m_Game.m_HudManager.m_FontHudBig.MeasureString(strWarning).X)*0.5f), 9);
                 float fAbsDegree = (float)System.Math.Abs(degree);
@@ -310,22 +310,22 @@ namespace Damaged
 
             // The end cap is first placed at the left, then moved to the right edge (X + Width −
             // 1), 4 px wide.
-            Rectangle dest_rect_end1 = new Rectangle(dest_rect.X + 1, dest_rect.Y, 4, 9);   // Left end
+            Rectangle dest_rect_end1 = new Rectangle(dest_rect.X + 1, dest_rect.Y, HudManager.BTN_FRAME_HEALTH_BAR_RIGHT_WIDTH, HudManager.BTN_FRAME_HEALTH_BAR_RIGHT_HEIGHT);   // Left end
             dest_rect_end1.X = dest_rect.X + dest_rect.Width - 1;
-            dest_rect_end1.Width = 4;
+            dest_rect_end1.Width = HudManager.BTN_FRAME_HEALTH_BAR_RIGHT_WIDTH;
             
             // Render bar ending 1
             m_Game.m_SpriteBatch.Draw(
                 m_Game.m_TextureEffects,
                 dest_rect_end1,
-                m_Game.m_HudManager.m_SpriteSrcRects[29],
+                m_Game.m_HudManager.m_SpriteSrcRects[(int)BtnFrames.BTN_FRAME_HEALTH_BAR_RIGHT],
                 Color.White
             );
             // Render bar background
             m_Game.m_SpriteBatch.Draw(
                m_Game.m_TextureEffects,
                dest_rect,
-               new Rectangle?(m_Game.m_HudManager.m_SpriteSrcRects[28]),
+               m_Game.m_HudManager.m_SpriteSrcRects[(int)BtnFrames.BTN_FRAME_HEALTH_BAR],
                Color.White
             );
 
@@ -344,7 +344,7 @@ namespace Damaged
             m_Game.m_SpriteBatch.Draw(
                m_Game.m_TextureEffects,
                dest_rect,
-               new Rectangle?(m_Game.m_HudManager.m_SpriteSrcRects[28]),
+               m_Game.m_HudManager.m_SpriteSrcRects[(int)BtnFrames.BTN_FRAME_HEALTH_BAR],
                color
             );
  
@@ -511,7 +511,7 @@ namespace Damaged
 
             Rectangle rocketRect = new Rectangle((int)m_BossCoord.X, (int)m_BossCoord.Y, SPRITE_BOSS_ROCKET_WIDTH, SPRITE_BOSS_ROCKET_HEIGHT);
             Color color = new Color(1, 1, 1, m_Alpha);
-            m_Game.m_SpriteBatch.Draw(m_Game.m_TextureEffects, rocketRect, new Rectangle?(m_BossSpriteSrcRects[BOSS_ROCKET_FRAME]), color);
+            m_Game.m_SpriteBatch.Draw(m_Game.m_TextureEffects, rocketRect, m_BossSpriteSrcRects[BOSS_ROCKET_FRAME], color);
             if (m_BossHit > 0)
             {
                 // The hit flash draws an additive copy on odd frames only, so a hit blinks. The
@@ -521,7 +521,7 @@ namespace Damaged
                 {
                     m_Game.m_SpriteBatch.End();
                     m_Game.m_SpriteBatch.Begin(SpriteSortMode.Deferred, BlendState.Additive);
-                    m_Game.m_SpriteBatch.Draw(m_Game.m_TextureEffects, rocketRect, new Rectangle?(m_BossSpriteSrcRects[BOSS_ROCKET_FRAME]), color);
+                    m_Game.m_SpriteBatch.Draw(m_Game.m_TextureEffects, rocketRect, m_BossSpriteSrcRects[BOSS_ROCKET_FRAME], color);
                     m_Game.m_SpriteBatch.End();
                     m_Game.m_SpriteBatch.Begin(SpriteSortMode.Deferred, BlendState.NonPremultiplied);
                 }

@@ -239,14 +239,14 @@ namespace Damaged
 		public void RenderHalfDebrisParticles(bool bFirstHalf)
 		{
 			int i = 0;
-			int num = MAX_DEBRISPARTICLES;
+			int nEnd = MAX_DEBRISPARTICLES;
 			if (bFirstHalf)
 			{
-				num = num >> 1;
+				nEnd = nEnd >> 1;
 			}
 			else
-				i = num >> 1;
-			for (; i < num; i++)
+				i = nEnd >> 1;
+			for (; i < nEnd; i++)
 			{
 				if (m_DebrisParticles[i].bActive)
 					RenderDebris(i);
@@ -336,14 +336,14 @@ namespace Damaged
 		{
 			int count = 7 + m_Game.RandomNumber(5);
 			int i = 0;
-			int num = MAX_DEBRISPARTICLES;
+			int nEnd = MAX_DEBRISPARTICLES;
 			if (rct.Y < m_Game.m_Robot.m_PosSize.Y + m_Game.m_Robot.m_PosSize.W)
 			{
-				num = num >> 1;
+				nEnd = nEnd >> 1;
 			}
 			else
-				i = num >> 1;
-			for (; i < num; i++)
+				i = nEnd >> 1;
+			for (; i < nEnd; i++)
 			{
 				DebrisParticle dp = m_DebrisParticles[i];
 				if (!dp.bActive)

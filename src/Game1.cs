@@ -377,8 +377,8 @@ namespace Damaged
             // The robot is placed so that 135 layout units of its height sit above the bottom edge
             // of the screen.
             m_Robot = new MainPlayerEntity(this, new Vector2(0, (m_GameStats.SCREEN_HEIGHT) - (135.0f * fScale)), fScale);
-            m_Robot.AddState(4u);
-            m_Robot.AddState(8u);
+            m_Robot.AddState(MainPlayerEntity.State_WalkRight);
+            m_Robot.AddState(MainPlayerEntity.State_Halt);
             // This replaces the HudManager made in Initialize with one built at the robot scale.
             m_HudManager = new HudManager(this, fScale);
             m_EnemyShotsManager = new EnemyShotsManager(this);

@@ -233,7 +233,7 @@ namespace Damaged
             {
                 m_FadeOutAlpha += 0.075f;
                 Rectangle FadeOutRect = new Rectangle(0, 0, m_Game.m_GameStats.SCREEN_WIDTH, m_Game.m_GameStats.SCREEN_HEIGHT);
-                m_Game.m_SpriteBatch.Draw(m_Game.m_TextureEffects, FadeOutRect, m_Game.m_HudManager.m_SpriteSrcRects[28], new Color(0f, 0f, 0f, m_FadeOutAlpha));
+                m_Game.m_SpriteBatch.Draw(m_Game.m_TextureEffects, FadeOutRect, m_Game.m_HudManager.m_SpriteSrcRects[(int)BtnFrames.BTN_FRAME_HEALTH_BAR], new Color(0f, 0f, 0f, m_FadeOutAlpha));
                 if (m_fGridAlpha < 1f)
                 {
                     m_fGridAlpha += 0.15f;
@@ -403,7 +403,7 @@ namespace Damaged
                 {
                     m_FadeOutAlpha += 0.075f;
                     Rectangle FadeOutRect = new Rectangle(0, 0, m_Game.m_GameStats.SCREEN_WIDTH, m_Game.m_GameStats.SCREEN_HEIGHT);
-                    m_Game.m_SpriteBatch.Draw(m_Game.m_TextureEffects, FadeOutRect, m_Game.m_HudManager.m_SpriteSrcRects[28], new Color(0f, 0f, 0f, m_FadeOutAlpha));
+                    m_Game.m_SpriteBatch.Draw(m_Game.m_TextureEffects, FadeOutRect, m_Game.m_HudManager.m_SpriteSrcRects[(int)BtnFrames.BTN_FRAME_HEALTH_BAR], new Color(0f, 0f, 0f, m_FadeOutAlpha));
                     if (m_fGridAlpha < 1f)
                     {
                         m_fGridAlpha += 0.15f;
@@ -417,7 +417,7 @@ namespace Damaged
                 {
                     m_FadeOutAlpha += 0.075f;
                     Rectangle FadeOutRect = new Rectangle(0, 0, m_Game.m_GameStats.SCREEN_WIDTH, m_Game.m_GameStats.SCREEN_HEIGHT);
-                    m_Game.m_SpriteBatch.Draw(m_Game.m_TextureEffects, FadeOutRect, m_Game.m_HudManager.m_SpriteSrcRects[28], new Color(0f, 0f, 0f, m_FadeOutAlpha));
+                    m_Game.m_SpriteBatch.Draw(m_Game.m_TextureEffects, FadeOutRect, m_Game.m_HudManager.m_SpriteSrcRects[(int)BtnFrames.BTN_FRAME_HEALTH_BAR], new Color(0f, 0f, 0f, m_FadeOutAlpha));
                     if (m_fGridAlpha < 1f)
                     {
                         m_fGridAlpha += 0.15f;
@@ -585,7 +585,7 @@ namespace Damaged
                 {
                     m_FadeOutAlpha += 0.075f;
                     Rectangle FadeOutRect = new Rectangle(0, 0, m_Game.m_GameStats.SCREEN_WIDTH, m_Game.m_GameStats.SCREEN_HEIGHT);
-                    m_Game.m_SpriteBatch.Draw(m_Game.m_TextureEffects, FadeOutRect, m_Game.m_HudManager.m_SpriteSrcRects[28], new Color(0f, 0f, 0f, m_FadeOutAlpha));
+                    m_Game.m_SpriteBatch.Draw(m_Game.m_TextureEffects, FadeOutRect, m_Game.m_HudManager.m_SpriteSrcRects[(int)BtnFrames.BTN_FRAME_HEALTH_BAR], new Color(0f, 0f, 0f, m_FadeOutAlpha));
                     if (m_fGridAlpha < 1f)
                     {
                         m_fGridAlpha += 0.15f;
@@ -638,7 +638,7 @@ namespace Damaged
             for (int y = 0; y < m_Game.m_GameStats.SCREEN_HEIGHT; y += 3)
             {
                 Rectangle rect = new Rectangle(0, y, m_Game.m_GameStats.SCREEN_WIDTH, 2);
-                m_Game.m_SpriteBatch.Draw(m_Game.m_TextureEffects, rect, m_Game.m_HudManager.m_SpriteSrcRects[28], clr);
+                m_Game.m_SpriteBatch.Draw(m_Game.m_TextureEffects, rect, m_Game.m_HudManager.m_SpriteSrcRects[(int)BtnFrames.BTN_FRAME_HEALTH_BAR], clr);
             }
 
             // The stripe backdrop fades in to about 0.5 alpha. The fade-out branches then push it

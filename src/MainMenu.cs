@@ -338,7 +338,7 @@ namespace Damaged
             for (int y = 0; y < m_Game.m_GameStats.SCREEN_HEIGHT; y += 3)
             {
                 Rectangle   rct = new Rectangle(0, y, m_Game.m_GameStats.SCREEN_WIDTH, 2);
-                m_Game.m_SpriteBatch.Draw(m_Game.m_TextureEffects, rct, m_Game.m_HudManager.m_SpriteSrcRects[28], new Color(0, 0, 0, .4f));
+                m_Game.m_SpriteBatch.Draw(m_Game.m_TextureEffects, rct, m_Game.m_HudManager.m_SpriteSrcRects[(int)BtnFrames.BTN_FRAME_HEALTH_BAR], new Color(0, 0, 0, .4f));
             }
 
             // btn

@@ -450,9 +450,9 @@ namespace Damaged
             uint state      = Robot.m_State;
             // The map rolls only when scrolling is allowed and the game is not paused.
             bool bRollMap   = m_Game.m_GameStats.bCanScroll == true && m_Game.m_GameStats.m_bPaused == false ? true : false;
-            // Bit 4 of the robot state is taken here as the flag that makes the scroll speed up;
+            // The robot's walk-right state is taken here as the flag that makes the scroll speed up;
             // without it the speed slows down.
-            bool accelLeft  = bRollMap == true && (state & 4u) != 0;
+            bool accelLeft  = bRollMap == true && (state & MainPlayerEntity.State_WalkRight) != 0;
             
             Viewport vp                         = Game1.Graphics.GraphicsDevice.Viewport;
             // This is the X at which the robot is centred in the title-safe area; once he is past
