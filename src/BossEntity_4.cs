@@ -223,12 +223,12 @@ namespace Damaged
                         int iNumSmallShots = 10;
                         // The base shot damage reuses the dying alpha step value. Easy scales it
                         // by 0.4 and Medium by 0.7, and any other difficulty leaves it unchanged.
-                        float fDamageITDoes = BOSS_DYING_ALPHA_STEP;
+                        float fDamageItDoes = BOSS_DYING_ALPHA_STEP;
 
                         WeaponSetup ws = new WeaponSetup();
                         ws.fShootingAngle = MathHelper.ToRadians(90);
                         ws.fSpeed = 4.0f;
-                        ws.fDamageItDoes = fDamageITDoes;
+                        ws.fDamageItDoes = fDamageItDoes;
 
                         switch (m_Game.m_GameStats.m_Difficulty)
                         {

@@ -1003,8 +1003,8 @@ namespace Damaged
                         // tables and the stored kill slots.
                         for (int j = 0; j < (uint)CollisionTag.kNumCollisionWeaponTypes; j++)
                         {
-                            uint kills2 = m_StoredWpnKills.kills[j];
-                            if (kills2 >= g_WeaponKillsChallenge[j, CHALLENGE_WPNKILLS_NUMSTAGES - 1])
+                            uint wpnKills = m_StoredWpnKills.kills[j];
+                            if (wpnKills >= g_WeaponKillsChallenge[j, CHALLENGE_WPNKILLS_NUMSTAGES - 1])
                             {
                                 ++nTotalCompleted;
                                 if (nTotalCompleted >= (int)CollisionTag.kNumCollisionWeaponTypes)

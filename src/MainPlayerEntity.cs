@@ -556,7 +556,7 @@ namespace Damaged
 		/// </summary>
 		public	void	StartAirStrike()
 		{
-			if( m_Game.m_HudManager.m_fGetReadyTime < 9 )
+			if( m_Game.m_HudManager.m_fGetReadyTime < HudManager.GETREADY_TIME )
 				return;
 			
 			if( m_bAirStrikeActive == false && m_Game.m_GameStats.DecrementAmmo( 2 ) )
@@ -1009,7 +1009,7 @@ namespace Damaged
 			// Reset to full speed every frame, so leg speed scaling only applies while
 			// tilt-to-walk is active.
 			m_UPDATE_LEG_EVERY_NTH_FRAME = 1;
-			if( m_Game.m_GameStats.m_bUsingTiltToWalk && m_Game.m_HudManager.m_fGetReadyTime >= 9 && m_Game.m_GameStats._CurrentState == GameState.kState_GameRunning)
+			if( m_Game.m_GameStats.m_bUsingTiltToWalk && m_Game.m_HudManager.m_fGetReadyTime >= HudManager.GETREADY_TIME && m_Game.m_GameStats._CurrentState == GameState.kState_GameRunning)
 			{
 				const float ACCELA_GAP_CONST = 25;
 				float fExtraGap	= m_Game.m_GameStats.m_ACCELERATION_MULTIPLIER * ACCELA_GAP_CONST;
@@ -1197,14 +1197,8 @@ namespace Damaged
 		
 		public	void RenderCursor()
 		{
-			if(m_Game.m_HudManager.m_fGetReadyTime>9.0f)
+			if(m_Game.m_HudManager.m_fGetReadyTime>HudManager.GETREADY_TIME)
 			{
-				if (!m_Game.m_GameStats.m_bUsingManualCursor)
-				{
-					float TempAcceleroMetering_X = (float)m_Game.m_GameStats.GetAcceleroMeterValueCalibrated(1);
-					float TempAcceleroMetering_Y = (float)m_Game.m_GameStats.GetAcceleroMeterValueCalibrated(0);
-				}
-
 				Rectangle	srcRect0 = new Rectangle	( (Int32)m_RenderRectCursor.X, (Int32)m_RenderRectCursor.Y, 
 														(Int32)( m_RenderRectCursor.Z*m_fCursorScale ), (Int32)( m_RenderRectCursor.W*m_fCursorScale ) );
 				
@@ -1872,7 +1866,7 @@ namespace Damaged
 		public	void	StartHammerOfFuck()
 		{
 			// Ammo slot 3 is charged only once the get-ready countdown has ended.
-			if( m_HammerOfFuckState > 0 || m_Game.m_HudManager.m_fGetReadyTime < 9 || !m_Game.m_GameStats.DecrementAmmo(3) )	//Invalid click
+			if( m_HammerOfFuckState > 0 || m_Game.m_HudManager.m_fGetReadyTime < HudManager.GETREADY_TIME || !m_Game.m_GameStats.DecrementAmmo(3) )	//Invalid click
 				return;
 			
 			if(m_Game.m_HudManager.m_InstructionBtn[2].uState>=(uint)EVisibility.kControl_Flash0)
@@ -2295,8 +2289,8 @@ namespace Damaged
 			ammount *= m_fShieldDeductionScale;
 			m_fDoShieldHit		= 1.0f;
 			int	iAmmoSelection	= m_Game.m_GameStats.GetAmmoSelection(8);
-			float	amtMox	=	1.5f - (0.35f*iAmmoSelection);
-			m_Game.m_GameStats.m_fShield	-= ammount*amtMox;
+			float	fUpgradeScale	=	1.5f - (0.35f*iAmmoSelection);
+			m_Game.m_GameStats.m_fShield	-= ammount*fUpgradeScale;
 			m_Game.m_GameStats.IncrementWpnKills(8);
 			// When the shield is exhausted it switches off. Draw then fades it out before clearing
 			// State_Shield.

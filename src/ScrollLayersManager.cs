@@ -469,10 +469,10 @@ namespace Damaged
             if( m_FastLayerState != FASTLAYERSTATE_DONE ) {
 
                 // --
-                if( m_Game.m_HudManager.m_fGetReadyTime > 8.0f ) {
+                if( m_Game.m_HudManager.m_fGetReadyTime > HudManager.GETREADY_TIMEINTRO ) {
 
                     // --
-                    float lerpAmount            = (m_Game.m_HudManager.m_fGetReadyTime - 8.0f )/1.0f;
+                    float lerpAmount            = (m_Game.m_HudManager.m_fGetReadyTime - HudManager.GETREADY_TIMEINTRO )/1.0f;
                     // The ramp runs over one second of get-ready time, from 8 to 9 seconds. At 8.5
                     // seconds the speed is 0.5 × 12 = 6 per frame.
                     lerpAmount                  = MathHelper.Clamp( lerpAmount, 0.0f, 1.0f );

@@ -76,7 +76,7 @@ namespace Damaged
 			
 			// The sequence clock runs only once the get-ready time has passed 9, but weather words
 			// run even before that. Nothing else runs or advances until then.
-			if ( m_Game.m_HudManager.m_fGetReadyTime > 9 || ( SequenceManager.DATAMASK_WEATHER & executeInstruction ) != 0 )
+			if ( m_Game.m_HudManager.m_fGetReadyTime > HudManager.GETREADY_TIME || ( SequenceManager.DATAMASK_WEATHER & executeInstruction ) != 0 )
             {
                 // Each call adds one frame at 30 frames per second. Spawn times are in
                 // milliseconds, so 0x1F4 (500 ms) becomes due after 15 calls.
@@ -378,25 +378,25 @@ namespace Damaged
 			return ( ( type & 255 ) << 16 );
 		}
 		
-		public static uint MAP_POS_X( uint _a_ )
+		public static uint MAP_POS_X( uint data )
 		{
-			return( _a_ & SequenceManager.DATAMASK_POS_X );
+			return( data & SequenceManager.DATAMASK_POS_X );
 		}
 		
-		public static uint MAP_POS_Y( uint _a_ )
+		public static uint MAP_POS_Y( uint data )
 		{
 			// For 0x0003A191, Y is 0x3A = 58 and X is 0x191 = 401.
-			return( ( _a_ & SequenceManager.DATAMASK_POS_Y ) >> 12 );
+			return( ( data & SequenceManager.DATAMASK_POS_Y ) >> 12 );
 		}
 		
-		public static uint ENEMY_POS_X( uint _a_ )
+		public static uint ENEMY_POS_X( uint data )
 		{
-			return( _a_ & SequenceManager.DATAMASK_POS_X );
+			return( data & SequenceManager.DATAMASK_POS_X );
 		}
 		
-		public static uint ENEMY_POS_Y( uint _a_ )
+		public static uint ENEMY_POS_Y( uint data )
 		{
-			return( ( _a_ & SequenceManager.DATAMASK_POS_X ) << 12 );
+			return( ( data & SequenceManager.DATAMASK_POS_X ) << 12 );
 		}
 		
 		
