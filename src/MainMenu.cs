@@ -179,7 +179,7 @@ namespace Damaged
             m_Game = game;
 
             m_MenuRobot             = new MainPlayerEntity(m_Game, new Vector2(30, 55), 2.7f);
-            m_MenuRobot.m_AlphaState = 2;
+            m_MenuRobot.m_AlphaState = GameEntity.ALPHA_STATE_FADE_IN;
 
             m_GenericBtnSrcRects[0] = new Rectangle(438, 538, 5, 17);
             m_GenericBtnSrcRects[1] = new Rectangle(443, 538, 5, 17);

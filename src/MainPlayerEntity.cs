@@ -516,7 +516,7 @@ namespace Damaged
 			
 			m_bShieldOn = false;
 			m_CurrentAlpha = 0;
-			m_AlphaState = 1;
+			m_AlphaState = ALPHA_STATE_FADE_OUT;
 			m_fDoHitColor = 0.0f;
 			m_fDoShieldHit		= 0.0f;
 			m_fShieldDeductionScale	= 2.25f;
@@ -559,7 +559,7 @@ namespace Damaged
 			if( m_Game.m_HudManager.m_fGetReadyTime < HudManager.GETREADY_TIME )
 				return;
 			
-			if( m_bAirStrikeActive == false && m_Game.m_GameStats.DecrementAmmo( 2 ) )
+			if( m_bAirStrikeActive == false && m_Game.m_GameStats.DecrementAmmo( GameStats.WEAPON_INDEX_AIRSTRIKE ) )
 			{
 				m_Game.m_SoundManager.SetAirStrikePan(-1f);
 				m_Game.m_SoundManager.PlayAirstrike();	//	Toggles Airstrike sound
@@ -1475,7 +1475,7 @@ namespace Damaged
 					break;
 				}
 			}
-			if ((index != -1) && (m_Game.m_GameStats.DecrementAmmo(0)))
+			if ((index != -1) && (m_Game.m_GameStats.DecrementAmmo(GameStats.WEAPON_INDEX_MISSILE)))
 			{
 				if(m_Game.m_HudManager.m_InstructionBtn[0].uState>=(uint)EVisibility.kControl_Flash0)
 					m_Game.m_HudManager.m_InstructionBtn[0].uState=(ushort)EVisibility.kControl_FadeIn;
@@ -1607,10 +1607,10 @@ namespace Damaged
 			if (m_TimeSinceLastLaser > SIMPLELASER_FREQUENCY)
 			{
 				int TotalBarrels = 2;
-				if( !m_Game.m_GameStats.DecrementAmmo(4) )
+				if( !m_Game.m_GameStats.DecrementAmmo(GameStats.WEAPON_INDEX_DOUBLELASER) )
 				{
 					TotalBarrels	=	0;
-					if( m_Game.m_GameStats.DecrementAmmo(1) )
+					if( m_Game.m_GameStats.DecrementAmmo(GameStats.WEAPON_INDEX_SIMPLELASER) )
 					{
 						TotalBarrels	 =	1;
 					}
@@ -1769,7 +1769,7 @@ namespace Damaged
 				}
 				// Ammo slot 6 is charged only once a free slot is found, so with all three shells
 				// live no shot is fired and none is charged.
-				if( index == -1 || !m_Game.m_GameStats.DecrementAmmo(6))
+				if( index == -1 || !m_Game.m_GameStats.DecrementAmmo(GameStats.WEAPON_INDEX_BIGROUNDS))
 					return;
 				if (index > -1)
 				{
@@ -1866,7 +1866,7 @@ namespace Damaged
 		public	void	StartHammerOfFuck()
 		{
 			// Ammo slot 3 is charged only once the get-ready countdown has ended.
-			if( m_HammerOfFuckState > 0 || m_Game.m_HudManager.m_fGetReadyTime < HudManager.GETREADY_TIME || !m_Game.m_GameStats.DecrementAmmo(3) )	//Invalid click
+			if( m_HammerOfFuckState > 0 || m_Game.m_HudManager.m_fGetReadyTime < HudManager.GETREADY_TIME || !m_Game.m_GameStats.DecrementAmmo(GameStats.WEAPON_INDEX_HAMMEROFFUCK) )	//Invalid click
 				return;
 			
 			if(m_Game.m_HudManager.m_InstructionBtn[2].uState>=(uint)EVisibility.kControl_Flash0)
@@ -2226,7 +2226,7 @@ namespace Damaged
 			if (m_TimeSinceLastFlame < MISSILE_SMOKE_PARTICLE_FREQUENCY)
 				return;
 
-			if( !m_Game.m_GameStats.DecrementAmmo(5))
+			if( !m_Game.m_GameStats.DecrementAmmo(GameStats.WEAPON_INDEX_FLAMETHROWER))
 				return;
 
 			for (int i = 0; i < MAX_FLAMES; i++)
@@ -2291,7 +2291,7 @@ namespace Damaged
 			int	iAmmoSelection	= m_Game.m_GameStats.GetAmmoSelection(8);
 			float	fUpgradeScale	=	1.5f - (0.35f*iAmmoSelection);
 			m_Game.m_GameStats.m_fShield	-= ammount*fUpgradeScale;
-			m_Game.m_GameStats.IncrementWpnKills(8);
+			m_Game.m_GameStats.IncrementWpnKills(GlobalDefines.COLLISIONTYPE_SHIELD);
 			// When the shield is exhausted it switches off. Draw then fades it out before clearing
 			// State_Shield.
 			if(m_Game.m_GameStats.m_fShield <= 0.0f)

@@ -224,27 +224,27 @@ namespace Damaged
                 case 2097152L:
                     m_PowerUp[idx].sz = Damaged.AppResources.WPN_NAME_LASER;
                     // Call is (amount, weapon slot, cap); every cap is three times its amount.
-                    m_Game.m_GameStats.IncrementAmmo(20, 1, 60);
+                    m_Game.m_GameStats.IncrementAmmo(GameStats.INCREMENT_AMMO_LASER, GameStats.WEAPON_INDEX_SIMPLELASER, GameStats.MAX_AMMO_LASER);
                     break;
 
                 case 3145728L:
                     m_PowerUp[idx].sz = Damaged.AppResources.WPN_NAME_MISSILE;
-                    m_Game.m_GameStats.IncrementAmmo(6, 0, 18);
+                    m_Game.m_GameStats.IncrementAmmo(GameStats.INCREMENT_AMMO_MISSILE, GameStats.WEAPON_INDEX_MISSILE, GameStats.MAX_AMMO_MISSILE);
                     break;
 
                 case 4194304L:
                     m_PowerUp[idx].sz = Damaged.AppResources.WPN_NAME_AIRSTRIKE;
-                    m_Game.m_GameStats.IncrementAmmo(2, 2, 6);
+                    m_Game.m_GameStats.IncrementAmmo(GameStats.INCREMENT_AMMO_AIRSTRIKE, GameStats.WEAPON_INDEX_AIRSTRIKE, GameStats.MAX_AMMO_AIRSTRIKE);
                     break;
 
                 case 5242880L:
                     m_PowerUp[idx].sz = Damaged.AppResources.WPN_NAME_IONSTORM;
-                    m_Game.m_GameStats.IncrementAmmo(2, 3, 6);
+                    m_Game.m_GameStats.IncrementAmmo(GameStats.INCREMENT_AMMO_HAMMER, GameStats.WEAPON_INDEX_HAMMEROFFUCK, GameStats.MAX_AMMO_HAMMER);
                     break;
 
                 case 6291456L:
                     m_PowerUp[idx].sz = Damaged.AppResources.WPN_NAME_2XLASER;
-                    m_Game.m_GameStats.IncrementAmmo(16, 4, 48);
+                    m_Game.m_GameStats.IncrementAmmo(GameStats.INCREMENT_AMMO_DOUBLELASER, GameStats.WEAPON_INDEX_DOUBLELASER, GameStats.MAX_AMMO_DOUBLELASER);
                     break;
 
                 case 7340032L:
@@ -262,12 +262,12 @@ namespace Damaged
 
                 case 9437184L:
                     m_PowerUp[idx].sz = Damaged.AppResources.WPN_NAME_FLAMETHROWER;
-                    m_Game.m_GameStats.IncrementAmmo(600, 5, 1800);
+                    m_Game.m_GameStats.IncrementAmmo(GameStats.INCREMENT_AMMO_FLAMETHROWER, GameStats.WEAPON_INDEX_FLAMETHROWER, GameStats.MAX_AMMO_FLAMETHROWER);
                     break;
 
                 case 10485760L:
                     m_PowerUp[idx].sz = Damaged.AppResources.WPN_NAME_BIGROUNDS;
-                    m_Game.m_GameStats.IncrementAmmo(15, 6, 45);
+                    m_Game.m_GameStats.IncrementAmmo(GameStats.INCREMENT_AMMO_BIGROUNDS, GameStats.WEAPON_INDEX_BIGROUNDS, GameStats.MAX_AMMO_BIGROUNDS);
                     break;
 
                 case 11534336L:
