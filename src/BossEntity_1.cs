@@ -258,7 +258,7 @@ namespace Damaged
                             float fSize = 55 + m_Game.RandomNumber(25);
                             Vector4 ex = new Vector4(exX + m_Game.RandomNumber((int)(310 * m_Game.m_Robot.m_fScale)), exY - m_Game.RandomNumber((int)(WALL_TARGET_Y * m_Game.m_Robot.m_fScale)),
                                                      fSize, fSize);
-                            m_Game.m_ExplosionManager.ActivateExplosion(ex, 4, false);
+                            m_Game.m_ExplosionManager.ActivateExplosion(ex, ExplosionManager.EXPLOSION_TYPE_5, false);
 
                         }
                         // Fading starts only after the wall has risen above this height.
@@ -361,8 +361,8 @@ namespace Damaged
                     // Square explosion box sized by the cannon height, centred on the cannon.
                     CannonRect.Width = CannonRect.Height;
                     Vector4 ExplosionRect = new Vector4(CannonRect.X, CannonRect.Y, CannonRect.Width, CannonRect.Height);
-                    m_Game.m_ExplosionManager.ActivateExplosion(ExplosionRect, 5, false);
-                    m_Game.m_ExplosionManager.ActivateExplosion(ExplosionRect, 5, true);
+                    m_Game.m_ExplosionManager.ActivateExplosion(ExplosionRect, ExplosionManager.EXPLOSION_TYPE_6, false);
+                    m_Game.m_ExplosionManager.ActivateExplosion(ExplosionRect, ExplosionManager.EXPLOSION_TYPE_6, true);
 
                     int score = 10 * (1 + m_Game.m_GameStats.m_Difficulty);
                     m_Game.m_GameStats.AddScore(score);
@@ -496,7 +496,7 @@ namespace Damaged
                             {
                                 int rnd = m_Game.RandomNumber(5);
                                 Vector4 ExplosionRect = new Vector4(pCollision.pos.X, pCollision.pos.Y, 50 + rnd, 50 + rnd);
-                                m_Game.m_ExplosionManager.ActivateExplosion(ExplosionRect, 5, false);
+                                m_Game.m_ExplosionManager.ActivateExplosion(ExplosionRect, ExplosionManager.EXPLOSION_TYPE_6, false);
                             }
                         }
                     }

@@ -330,7 +330,7 @@ namespace Damaged
                             float rad = 30 + m_Game.RandomNumber(10);
 
                             Vector4 pos = new Vector4(xPos + m_Game.RandomNumber((int)m_HoverSize.X), yPos + m_Game.RandomNumber((int)(m_HoverSize.Y * 0.5f)), rad, rad);
-                            m_Game.m_ExplosionManager.ActivateExplosion(pos, 4, false);
+                            m_Game.m_ExplosionManager.ActivateExplosion(pos, ExplosionManager.EXPLOSION_TYPE_5, false);
                         }
 
                         // After BOSS_DYING_TIME the body fades, and OnBossDead runs when standard
@@ -490,7 +490,7 @@ namespace Damaged
                             Vector4 pos = new Vector4(pCollision.pos.X, pCollision.pos.Y, 50 + m_Game.RandomNumber(5), 50 + m_Game.RandomNumber(5));
                             if (bAlpha && m_BossHit == 2)
                             {
-                                m_Game.m_ExplosionManager.ActivateExplosion(pos, 5, false);
+                                m_Game.m_ExplosionManager.ActivateExplosion(pos, ExplosionManager.EXPLOSION_TYPE_6, false);
                             }
                         }
                         else

@@ -359,7 +359,7 @@ namespace Damaged
                                 exp_size,
                                 exp_size);
 
-                            m_Game.m_ExplosionManager.ActivateExplosion(r, 4, false);
+                            m_Game.m_ExplosionManager.ActivateExplosion(r, ExplosionManager.EXPLOSION_TYPE_5, false);
                         }
 
                         // Explosions keep appearing for BOSS_DYING_TIME, and after that the boss
@@ -499,7 +499,7 @@ namespace Damaged
                                     bool bBigExp = (e == 1) ? true : false;
 
                                     m_Game.m_ExplosionManager.ActivateExplosion(
-                                        vExplosionRect, 5, bBigExp);
+                                        vExplosionRect, ExplosionManager.EXPLOSION_TYPE_6, bBigExp);
                                 }
 
                                 // Drop bonus
@@ -635,7 +635,7 @@ namespace Damaged
                                             50 + m_Game.RandomNumber (5), 50 + m_Game.RandomNumber(5));
 
                                         m_Game.m_ExplosionManager.ActivateExplosion(
-                                            vExplosionRect, 5, false);
+                                            vExplosionRect, ExplosionManager.EXPLOSION_TYPE_6, false);
                                     }
                                 }
                                 else

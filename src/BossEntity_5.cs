@@ -137,7 +137,7 @@ namespace Damaged
                                                         fY + m_Game.RandomNumber(rectCollected.Height),
                                                         fSize, fSize);
 
-                            m_Game.m_ExplosionManager.ActivateExplosion(vDest, 4, false);
+                            m_Game.m_ExplosionManager.ActivateExplosion(vDest, ExplosionManager.EXPLOSION_TYPE_5, false);
                         }
                     }
                     break;
@@ -227,7 +227,7 @@ namespace Damaged
                         if (bExplose && m_BossHit == 2)
                         {
                             Vector4 vDest = new Vector4(pCollision.pos.X, pCollision.pos.Y, 50 + m_Game.RandomNumber(5), 50 + m_Game.RandomNumber(5));
-                            m_Game.m_ExplosionManager.ActivateExplosion(vDest, 5, false);
+                            m_Game.m_ExplosionManager.ActivateExplosion(vDest, ExplosionManager.EXPLOSION_TYPE_6, false);
                         }
                     }
                     else

@@ -717,7 +717,7 @@ namespace Damaged
                                                     xTarget + m_Game.RandomNumber(52),
                                                     yTarget + m_Game.RandomNumber(SPRITE_BOSS_ROCKET_HEIGHT),
                                                     rad, rad);
-                            m_Game.m_ExplosionManager.ActivateExplosion(position, 4, false);
+                            m_Game.m_ExplosionManager.ActivateExplosion(position, ExplosionManager.EXPLOSION_TYPE_5, false);
                         }
                     }
      
@@ -859,7 +859,7 @@ namespace Damaged
                             {
                                 int rand = m_Game.RandomNumber(5);
                                 Vector4 position = new Vector4(pCollision.pos.X, pCollision.pos.Y, 50 + rand, 50 + rand);
-                                m_Game.m_ExplosionManager.ActivateExplosion(position, 5, false);
+                                m_Game.m_ExplosionManager.ActivateExplosion(position, ExplosionManager.EXPLOSION_TYPE_6, false);
                             }
                         }
                         else if (m_State != BOSS_STATE_INTRO)

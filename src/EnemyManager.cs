@@ -728,7 +728,7 @@ namespace Damaged
                 // once and frees the slot.
                 rectPosSizeDetonate.Z = 75.0f;
                 rectPosSizeDetonate.W = 75.0f;
-                m_Game.m_ExplosionManager.ActivateExplosion(rectPosSizeDetonate, 5, false);
+                m_Game.m_ExplosionManager.ActivateExplosion(rectPosSizeDetonate, ExplosionManager.EXPLOSION_TYPE_6, false);
                 m_Game.m_Robot.DeductHealth(m_EnemyMine[idx].fDamageItDoes);
                 m_EnemyMine[idx].bActive = false;
             }

@@ -516,7 +516,7 @@ namespace Damaged
                                     m_EnemyShot[i].posSize.Z = size;
                                     m_EnemyShot[i].posSize.W = size;
                                     m_EnemyShot[i].posSize.Y += 0.25f * size;
-                                    m_Game.m_ExplosionManager.ActivateExplosion(m_EnemyShot[i].posSize, 4);
+                                    m_Game.m_ExplosionManager.ActivateExplosion(m_EnemyShot[i].posSize, ExplosionManager.EXPLOSION_TYPE_5);
                                     continue;
                                 }
                                 Vector2 robotPos = new Vector2(m_Game.m_Robot.m_PosSize.X, m_Game.m_Robot.m_PosSize.Y);
@@ -528,7 +528,7 @@ namespace Damaged
                                 {
                                     m_EnemyShot[i].bActive = false;
                                     m_EnemyShot[i].posSize.Z = m_EnemyShot[i].posSize.W = 50;
-                                    m_Game.m_ExplosionManager.ActivateExplosion(m_EnemyShot[i].posSize, 4);
+                                    m_Game.m_ExplosionManager.ActivateExplosion(m_EnemyShot[i].posSize, ExplosionManager.EXPLOSION_TYPE_5);
                                     m_Game.m_Robot.DeductHealth(m_EnemyShot[i].fDamageItDoes);
                                     continue;
                                 }
