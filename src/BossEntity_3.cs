@@ -514,23 +514,23 @@ namespace Damaged
         /// </summary>
         private void HandleEffectState(Hover pHover)
         {
-            if (pHover.m_EffectState == 1)
+            if (pHover.m_EffectState == BOSS3_EFFECT_STATE_GOING_ON)
             {
                 pHover.m_EffectAlpha = MathHelper.Clamp(pHover.m_EffectAlpha + ALPHA_STEP, 0f, 1f);
                 pHover.m_StandardAlpha = MathHelper.Clamp(pHover.m_StandardAlpha - ALPHA_STEP, 0.2f, 1f);
                 if (pHover.m_StandardAlpha == 0.2f)
                 {
-                    pHover.m_EffectState = 2;
+                    pHover.m_EffectState = BOSS3_EFFECT_STATE_ON;
                     return;
                 }
             }
-            else if (pHover.m_EffectState == 3)
+            else if (pHover.m_EffectState == BOSS3_EFFECT_STATE_GOING_OFF)
             {
                 pHover.m_EffectAlpha = MathHelper.Clamp(pHover.m_EffectAlpha - ALPHA_STEP, 0f, 1f);
                 pHover.m_StandardAlpha = MathHelper.Clamp(pHover.m_StandardAlpha + ALPHA_STEP, 0f, 1f);
                 if (pHover.m_StandardAlpha == 1f)
                 {
-                    pHover.m_EffectState = 0;
+                    pHover.m_EffectState = BOSS3_EFFECT_STATE_OFF;
                 }
             }
         }

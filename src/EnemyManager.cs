@@ -250,9 +250,9 @@ namespace Damaged
 
                     t.Render();
 
-                    // State 32 marks a finished enemy. The boss is notified before removal, and s
+                    // ENEMY_STATE_DEAD marks a finished enemy. The boss is notified before removal, and s
                     // is not advanced because RemoveAt shifts the next enemy into slot s.
-                    if (t.m_State == 32)
+                    if (t.m_State == TankAEntity.ENEMY_STATE_DEAD)
                     {
                         EnemyHasDied(t.m_ID);
                         t = null; // Not needed?
