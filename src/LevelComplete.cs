@@ -208,9 +208,9 @@ namespace Damaged
                     int result = GlobalDefines.CheckBtnPress(ref m_ContinueBtnState, prevPoint, curPoint, touch.State, ContinueButton);
 
                     // if we've just made the transitions to active, play sound. 
-                    if (1 == m_ContinueBtnState)
+                    if (GlobalDefines.BTN_STATE_RELEASED == m_ContinueBtnState)
                     {
-                        if (nOldState == 0)
+                        if (nOldState == GlobalDefines.BTN_STATE_NOACTION)
                         {
                             m_Game.m_SoundManager.PlayButtonBeep();
                         }
@@ -220,7 +220,7 @@ namespace Damaged
                     }
 
 
-                    if (1 == result)
+                    if (GlobalDefines.BTN_STATE_RELEASED == result)
                     {
                         m_Game.m_SoundManager.PlayMenuSelect();
 
@@ -360,9 +360,9 @@ namespace Damaged
                         int result = GlobalDefines.CheckBtnPress(ref m_ContinueBtnState, prevPoint, curPoint, touch.State, ContinueButton);
 
                         // if we've just made the transitions to active, play sound. 
-                        if (1 == m_ContinueBtnState)
+                        if (GlobalDefines.BTN_STATE_RELEASED == m_ContinueBtnState)
                         {
-                            if (oldState == 0)
+                            if (oldState == GlobalDefines.BTN_STATE_NOACTION)
                             {
                                 m_Game.m_SoundManager.PlayButtonBeep();
                             }
@@ -370,7 +370,7 @@ namespace Damaged
                         }
 
 
-                        if (1 == result)
+                        if (GlobalDefines.BTN_STATE_RELEASED == result)
                         {
                             m_Game.m_SoundManager.PlayMenuSelect();
                             m_State = 1;
@@ -381,9 +381,9 @@ namespace Damaged
                         result = GlobalDefines.CheckBtnPress(ref m_BackBtnState, prevPoint, curPoint, touch.State, BackButton);
 
                         // if we've just made the transitions to active, play sound. 
-                        if (1 == m_BackBtnState)
+                        if (GlobalDefines.BTN_STATE_RELEASED == m_BackBtnState)
                         {
-                            if (oldState == 0)
+                            if (oldState == GlobalDefines.BTN_STATE_NOACTION)
                             {
                                 m_Game.m_SoundManager.PlayButtonBeep();
                             }
@@ -391,7 +391,7 @@ namespace Damaged
                         }
 
 
-                        if (1 == result)
+                        if (GlobalDefines.BTN_STATE_RELEASED == result)
                         {
                             m_Game.m_SoundManager.PlayMenuSelect();
                             m_State = 2;
@@ -548,9 +548,9 @@ namespace Damaged
                         int result = GlobalDefines.CheckBtnPress(ref m_ContinueBtnState, prevPoint, curPoint, touch.State, ContinueButton);
 
                         // if we've just made the transitions to active, play sound. 
-                        if (1 == m_ContinueBtnState)
+                        if (GlobalDefines.BTN_STATE_RELEASED == m_ContinueBtnState)
                         {
-                            if (nOldState == 0)
+                            if (nOldState == GlobalDefines.BTN_STATE_NOACTION)
                             {
                                 m_Game.m_SoundManager.PlayButtonBeep();
                             }
@@ -558,7 +558,7 @@ namespace Damaged
                         }
 
 
-                        if (1 == result)
+                        if (GlobalDefines.BTN_STATE_RELEASED == result)
                         {
                             m_Game.m_SoundManager.PlayMenuSelect();
 

@@ -402,9 +402,9 @@ namespace Damaged
                             int nState = m_MainBtnStates[j];
                             // m_MainBtnStates is updated by reference. The earlier value is kept
                             // in nState so the 0 to 1 transition can trigger the press beep below.
-                            if (GlobalDefines.CheckBtnPress(ref m_MainBtnStates[j], cp, p, tl.State, m_MainBtnDestRects[j]) == 1)
+                            if (GlobalDefines.CheckBtnPress(ref m_MainBtnStates[j], cp, p, tl.State, m_MainBtnDestRects[j]) == GlobalDefines.BTN_STATE_RELEASED)
                             {
-                                m_MainBtnStates[j] = 1;
+                                m_MainBtnStates[j] = GlobalDefines.BTN_STATE_RELEASED;
                                 m_Game.m_SoundManager.PlayMenuSelect();
                                 if (j == 0)
                                 {
@@ -431,7 +431,7 @@ namespace Damaged
                             // playing button beep on transistion 0 to 1 (pressed), waited until menu was moved out to apply
                             else 
                             {
-                                if (0 == nState && 1 == m_MainBtnStates[j])
+                                if (GlobalDefines.BTN_STATE_NOACTION == nState && GlobalDefines.BTN_STATE_RELEASED == m_MainBtnStates[j])
                                 {
                                     m_Game.m_SoundManager.PlayButtonBeep();
                                 }
@@ -1363,16 +1363,16 @@ namespace Damaged
                         }
 
                         int nState = GlobalDefines.CheckBtnPress(ref m_WeaponArmoryBuySellBtnStates[WEAPON_ARMORY_BTN_IDX_ADD], cP, p, tl.State, m_WeaponArmoryBtnDestRects[WEAPON_ARMORY_BTN_IDX_ADD]);
-                        // A return of 2 only beeps; the purchase happens on a return of 1. Either
+                        // A press only beeps; the purchase happens on a release. Either
                         // result ends the touch scan for this frame.
-                        if (2 == nState)
+                        if (GlobalDefines.BTN_STATE_PRESSED == nState)
                         {
                             m_Game.m_SoundManager.PlayButtonBeep();
                             break;
                         }
                         else
                         {
-                            if (1 == nState)
+                            if (GlobalDefines.BTN_STATE_RELEASED == nState)
                             {
                                 m_Game.m_SoundManager.PlayButtonBeep();
                                 // Points are deducted with the cost read at the top of this call,
@@ -1387,14 +1387,14 @@ namespace Damaged
                         }
 
                         nState = GlobalDefines.CheckBtnPress(ref m_WeaponArmoryBuySellBtnStates[WEAPON_ARMORY_BTN_IDX_REMOVE], cP, p, tl.State, m_WeaponArmoryBtnDestRects[WEAPON_ARMORY_BTN_IDX_REMOVE]);
-                        if (2 == nState)
+                        if (GlobalDefines.BTN_STATE_PRESSED == nState)
                         {
                             m_Game.m_SoundManager.PlayButtonBeep();
                             break;
                         }
                         else
                         {
-                            if (1 == nState)
+                            if (GlobalDefines.BTN_STATE_RELEASED == nState)
                             {
                                 m_Game.m_SoundManager.PlayButtonBeep();
                                 // The refund is the price paid for the level being sold, one entry
