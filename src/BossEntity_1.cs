@@ -199,7 +199,7 @@ namespace Damaged
                     {
                         // Above the top edge, Y is negative, so this adds 10% of Y each frame and
                         // accelerates the exit. The -2000 limit stops the movement.
-                        m_WallCoord.Y += (((float)m_WallCoord.Y) * 0.1f);
+                        m_WallCoord.Y += (m_WallCoord.Y * 0.1f);
                     }
                 }
             }
@@ -310,7 +310,7 @@ namespace Damaged
                     case CollisionTest.ECollisionTest.COLLIDE_TYPE_MACHINE_GUN:
                         {
                             CannonEnergy[i] -= BOSS1_XSPEED_STEP + 0.08f * (m_Game.m_GameStats.GetAmmoSelection(0) * 1.33f);
-                            CannonHit[i] = (ushort)2;
+                            CannonHit[i] = 2;
                             bRet = true;
                             m_Game.m_Robot.AddRicochet(pCollision.pos);
                             m_Game.m_Robot.DeactivateMachineGun(pCollision.param);
@@ -319,7 +319,7 @@ namespace Damaged
                         {
                             // Scatter removes 1.0, so it destroys a full-energy cannon in one hit.
                             CannonEnergy[i] -= 1.0f;
-                            CannonHit[i] = (ushort)2;
+                            CannonHit[i] = 2;
                         }break;
                     case CollisionTest.ECollisionTest.COLLIDE_TYPE_SIMPLE_LASER:
                     case CollisionTest.ECollisionTest.COLLIDE_TYPE_BIG_LASER:
@@ -327,25 +327,25 @@ namespace Damaged
                             m_Game.m_Robot.DeactivateSimpleLaser(pCollision.param);
                             bRet = true;
                             CannonEnergy[i] -= 0.4f;
-                            CannonHit[i] = (ushort)2;
+                            CannonHit[i] = 2;
                         }break;
                     case CollisionTest.ECollisionTest.COLLIDE_TYPE_BIG_ROUND:
                         {
                             m_Game.m_Robot.DeactivateBigRound(pCollision.param);
                             bRet = true;
                             CannonEnergy[i] -= 0.4f;
-                            CannonHit[i] = (ushort)2;
+                            CannonHit[i] = 2;
                         }break;
                     case CollisionTest.ECollisionTest.COLLIDE_TYPE_FRIENDLY_BOMB:
                         {
                             CannonEnergy[i] -= 0.001f;
-                            CannonHit[i] = (ushort)2;
+                            CannonHit[i] = 2;
                         }break;
                     case CollisionTest.ECollisionTest.COLLIDE_TYPE_NONE: break;
                     default:
                         {
                             CannonEnergy[i] -= BOSS_DYING_ALPHA_STEP;
-                            CannonHit[i] = (ushort)2;
+                            CannonHit[i] = 2;
                             bRet = true;
                         }
                         break;
@@ -564,7 +564,7 @@ namespace Damaged
                 float angle = CannonRotation[idx] + MathHelper.ToRadians(180);
                 float ux = (float)Math.Cos(angle);
                 float uy = (float)Math.Sin(angle);
-                Vector2 rayStart = new Vector2((float)CannonXCoord[idx], m_WallCoord.Y + CannonYOffset[idx]);
+                Vector2 rayStart = new Vector2(CannonXCoord[idx], m_WallCoord.Y + CannonYOffset[idx]);
                 Vector2 rayEnd = rayStart;
                 Vector2 boatCenter = new Vector2(m_Game.m_Robot.m_PosSize.X, m_Game.m_Robot.m_PosSize.Y);
                 boatCenter.X = boatCenter.X + m_Game.m_Robot.m_PosSize.Z * 0.5f;//we need to test agains the middle of the boat
@@ -582,12 +582,12 @@ namespace Damaged
                         shotRect.X += (int)(ux * 40);
                         shotRect.Y += (int)(uy * 40);
 
-                        int shotType = (int)EnemyShotsManager.GREENLASER_ENTITY_FRAME;
+                        int shotType = EnemyShotsManager.GREENLASER_ENTITY_FRAME;
                         float shotDmg = BOSS_DYING_ALPHA_STEP;
                         // Cannons 0-1 fire the heavier bullet type with 0.075 damage.
                         if (idx < 2)
                         {
-                            shotType = (int)EnemyShotsManager.BLUELASER_ENTITY_FRAME;
+                            shotType = EnemyShotsManager.BLUELASER_ENTITY_FRAME;
                             shotDmg = 0.075f;
                         }
 

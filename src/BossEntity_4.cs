@@ -144,7 +144,7 @@ namespace Damaged
 
             // The strip begins one pixel inside the body's right edge so the two sprites overlap
             // and no gap shows between them.
-            Rectangle CannonRect = new Rectangle((int)(BossRect.X + BossRect.Width - 1), (int)(BossRect.Y + 2),
+            Rectangle CannonRect = new Rectangle(BossRect.X + BossRect.Width - 1, BossRect.Y + 2,
                                 (int)(m_fScale * 206), (int)(m_fScale * 62));
 
             Color draw_color = new Color(1.0f, 1.0f, 1.0f, m_Alpha);
@@ -493,8 +493,8 @@ namespace Damaged
                                 for (int e = 0; e < 3; e++)
                                 {
                                     CannonRect.X += (int)(CannonRect.Width * 0.5f);
-                                    Vector4 vExplosionRect = new Vector4((float)CannonRect.X, (float)CannonRect.Y, 
-                                        (float)CannonRect.Width, (float)CannonRect.Height);
+                                    Vector4 vExplosionRect = new Vector4(CannonRect.X, CannonRect.Y,
+                                        CannonRect.Width, CannonRect.Height);
 
                                     bool bBigExp = (e == 1) ? true : false;
 
@@ -528,7 +528,7 @@ namespace Damaged
                                 uiPowerup &= POWERUP_TYPE_FLAGS;
                                 uiPowerup -= POWERUP_TYPE_OFFSET;
                                 uiPowerup /= POWERUP_TYPE_OFFSET;
-                                m_Game.m_PowerUpManager.SpawnPowerup((uint)(uiPowerup), 
+                                m_Game.m_PowerUpManager.SpawnPowerup(uiPowerup, 
                                         new Vector2(CannonRect.X, CannonRect.Y));
                             }
 

@@ -75,7 +75,7 @@ namespace Damaged
                         // Beam strength ramps from 0.3 to 1 over the first 0.9 seconds of the
                         // firing state and then holds at 1. For example, at m_fTime 0.45 fPow is
                         // 0.5.
-                        float fPow = MathHelper.Clamp((float)m_fTime / 0.9f, 0.3f, 1);
+                        float fPow = MathHelper.Clamp(m_fTime / 0.9f, 0.3f, 1);
 
                         Rectangle r = rectCollected;
                         r.X += (int)(32 + fPow * 3);
@@ -84,7 +84,7 @@ namespace Damaged
                         // As fPow grows the beam narrows and shifts right. At fPow 1 it starts 35
                         // pixels in and is 23 wide, so it stays centred near the same column.
                         r.Width = (int)(29 - fPow * 6);
-                        r.Height = m_Game.m_GameStats.SCREEN_HEIGHT - (int)r.Y;
+                        r.Height = m_Game.m_GameStats.SCREEN_HEIGHT - r.Y;
 
                         Color col = new Color(1.0f, 1.0f, 1.0f, fPow);
                         m_Game.m_SpriteBatch.Draw(m_Game.m_TextureEffects, r, m_BossSpriteSrcRects[BOSS_BLOCK_LASER_FRAME], col);

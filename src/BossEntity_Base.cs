@@ -428,15 +428,15 @@ namespace Damaged
                         // Easy, 4 s on Normal and 2 s on Hard.
                         if ((GameStats.DIFFICULTY_EASY == m_Game.m_GameStats.m_Difficulty))
                         {
-                            m_fSpawnTimer = 8f + ((float)m_Game.RandomNumber(10)) * 0.1f;
+                            m_fSpawnTimer = 8f + m_Game.RandomNumber(10) * 0.1f;
                         }
                         else if ((GameStats.DIFFICULTY_MEDIUM == m_Game.m_GameStats.m_Difficulty))
                         {
-                            m_fSpawnTimer = 4f + ((float)m_Game.RandomNumber(10)) * 0.1f;
+                            m_fSpawnTimer = 4f + m_Game.RandomNumber(10) * 0.1f;
                         }
                         else if ((GameStats.DIFFICULTY_HARD == m_Game.m_GameStats.m_Difficulty))
                         {
-                            m_fSpawnTimer = 2f + ((float)m_Game.RandomNumber(10)) * 0.1f;
+                            m_fSpawnTimer = 2f + m_Game.RandomNumber(10) * 0.1f;
                         }
 
                         return;
@@ -498,7 +498,7 @@ namespace Damaged
             m_MaxActiveEnemies = BOSS2_SPAWN_MAX;
 
             // The first spawn goes into a random slot.
-            m_CurSpawnIdx = m_Game.RandomNumber((int)m_MaxActiveEnemies);
+            m_CurSpawnIdx = m_Game.RandomNumber(m_MaxActiveEnemies);
         }
 
         public override bool Update()
@@ -663,15 +663,15 @@ namespace Damaged
                         // Set spawner
                         if (GameStats.DIFFICULTY_EASY == m_Game.m_GameStats.m_Difficulty)
                         {
-                            m_fTime = 8f + ((float)m_Game.RandomNumber(10))*0.1f;
+                            m_fTime = 8f + m_Game.RandomNumber(10) * 0.1f;
                         }
                         else if (GameStats.DIFFICULTY_MEDIUM == m_Game.m_GameStats.m_Difficulty)
                         {
-                            m_fTime = 4f + ((float)m_Game.RandomNumber(10))*0.1f;
+                            m_fTime = 4f + m_Game.RandomNumber(10) * 0.1f;
                         }
                         else if (GameStats.DIFFICULTY_HARD == m_Game.m_GameStats.m_Difficulty)
                         {
-                            m_fTime = 2f + ((float)m_Game.RandomNumber(10))*0.1f;
+                            m_fTime = 2f + m_Game.RandomNumber(10) * 0.1f;
                         }
                     }
 
@@ -867,7 +867,7 @@ namespace Damaged
                             // Start the agony
                             m_State = BOSS_STATE_DYING;
                             m_fTime = 0;
-                            m_Game.m_GameStats.IncrementWpnKills((uint)pCollision.type);
+                            m_Game.m_GameStats.IncrementWpnKills(pCollision.type);
                         }
                     }
 

@@ -534,7 +534,7 @@ namespace Damaged
 						{
 							float WW = m_Game.RandomNumber((int)(m_Explosions[index].posSize.Z * 0.5f)) - m_Explosions[index].posSize.Z * 0.25f;
 							float WH = m_Game.RandomNumber((int)(m_Explosions[index].posSize.W * 0.5f)) - m_Explosions[index].posSize.W * 0.25f;
-							rct = new Rectangle((int)(m_Explosions[index].posSize.X + WW), (int)(m_Explosions[index].posSize.Y + WH), (int)((float)i * 0.5f) + 5, (int)((float)i * 0.5f) + 5);
+							rct = new Rectangle((int)(m_Explosions[index].posSize.X + WW), (int)(m_Explosions[index].posSize.Y + WH), (int)(i * 0.5f) + 5, (int)(i * 0.5f) + 5);
 							m_Game.m_SpriteBatch.Draw(m_Game.m_TextureEffects, rct, m_Explosion6SrcRects[0], new Color(1, 1, 1, alpha * 0.8f),
 								                          m_Explosions[index].fRotation, new Vector2(m_Explosion6SrcRects[0].Width * 0.5f, m_Explosion6SrcRects[0].Height * 0.5f), SpriteEffects.None, 0);
 						}
@@ -591,7 +591,7 @@ namespace Damaged
 							// Type 3 becomes type 4 half the time, so callers get either look.
 							if (m_Game.RandomNumber(100) >= 50) m_Explosions[i].type = EXPLOSION_TYPE_4;
 							// A random scale from 0.8 to 1.2.
-							float size = (float)(800 + m_Game.RandomNumber(400)) * 0.001f;
+							float size = (800 + m_Game.RandomNumber(400)) * 0.001f;
 							m_Explosions[i].posSize.Z *= size;
 							m_Explosions[i].posSize.W *= size;
 							// fRotation is used as radians when drawn, so this value gives an
@@ -599,14 +599,14 @@ namespace Damaged
 							m_Explosions[i].fRotation = m_Game.RandomNumber(360);
 							break;
 						case EXPLOSION_TYPE_4:
-							float size2 = (float)(800 + m_Game.RandomNumber(400)) * 0.001f;
+							float size2 = (800 + m_Game.RandomNumber(400)) * 0.001f;
 							m_Explosions[i].posSize.Z *= size2;
 							m_Explosions[i].posSize.W *= size2;
 							m_Explosions[i].fRotation = m_Game.RandomNumber(360);
 							break;
 						case EXPLOSION_TYPE_5:
 						case EXPLOSION_TYPE_6:
-							float size3 = (float)(800 + m_Game.RandomNumber(200)) * 0.001f;
+							float size3 = (800 + m_Game.RandomNumber(200)) * 0.001f;
 							m_Explosions[i].posSize.Z *= size3;
 							m_Explosions[i].posSize.W *= size3;
 							m_Explosions[i].fRotation = m_Game.RandomNumber(300);

@@ -72,14 +72,14 @@ namespace Damaged
         {
             // Maps a coordinate authored for an 800-wide layout onto the current viewport width;
             // at 800 pixels wide, 400 stays 400.
-            return (xin / 800.0f * (float)getWidth());
+            return (xin / 800.0f * getWidth());
         }
 
         public float relativeY(float yin)
         {
             // Same as relativeX for height, against a 480-high layout; at 480 pixels high, 240
             // stays 240.
-            return (yin / 480.0f * (float)getHeight());
+            return (yin / 480.0f * getHeight());
         }
         System.Random m_Random;
         bool m_bUpdatingSequenceManager = true;

@@ -320,7 +320,7 @@ namespace Damaged
                 if (m_Game.m_EnemyManager.m_pBoss != null)
                 {
                     // set color to yellow 
-                    m_Game.m_EnemyManager.m_pBoss.SetState((int)(BossEntity_Base.BOSS_STATE_DYING | BossEntity_Base.BOSS_STATE_GAMEOVER));
+                    m_Game.m_EnemyManager.m_pBoss.SetState(BossEntity_Base.BOSS_STATE_DYING | BossEntity_Base.BOSS_STATE_GAMEOVER);
                 }
             }
         }
@@ -610,41 +610,41 @@ namespace Damaged
             m_bWalkOnLeft = m_UserSettings.GetValueOrDefault(szSettingUseAccelForMovement, true);
             m_bUsingTiltToWalk = m_UserSettings.GetValueOrDefault(szSettingUseTiltToWalk, false);
             m_bUsingManualCursor = m_UserSettings.GetValueOrDefault(szSettingUseManualCursor, true);
-            m_bMute = (bool)m_UserSettings.GetValueOrDefault<bool>(szSettingSoundMuted, false);
+            m_bMute = m_UserSettings.GetValueOrDefault<bool>(szSettingSoundMuted, false);
             // The multiplier is the tilt slider's position from 0 to 1 (HudManager's options
             // slider draws and sets it so); 0.5 is the middle.
             m_ACCELERATION_MULTIPLIER = (float)m_UserSettings.GetValueOrDefault<float>(szSettingUseAccelForMovementMult, 0.5f);
-            m_bShowInstrOnCollect = (bool)m_UserSettings.GetValueOrDefault<bool>(szSettingShowInstrOnCollect, true);
-            m_szUsername = (string)m_UserSettings.GetValueOrDefault<string>(szSettingUsername, AppResources.PLAYER);
+            m_bShowInstrOnCollect = m_UserSettings.GetValueOrDefault<bool>(szSettingShowInstrOnCollect, true);
+            m_szUsername = m_UserSettings.GetValueOrDefault<string>(szSettingUsername, AppResources.PLAYER);
             // Both values default to 0, which is DIFFICULTY_EASY and no unlocked levels.
-            m_LevelUnlocked = (int)m_UserSettings.GetValueOrDefault<int>(szSettingNumLevelsUnlocked, 0);
-            m_Difficulty = (int)m_UserSettings.GetValueOrDefault<int>(szSettingDifficulty, 0);
-            m_MultiKillTotal = (int)m_UserSettings.GetValueOrDefault<int>(szSettingMultiKillTotal, 0);
+            m_LevelUnlocked = m_UserSettings.GetValueOrDefault<int>(szSettingNumLevelsUnlocked, 0);
+            m_Difficulty = m_UserSettings.GetValueOrDefault<int>(szSettingDifficulty, 0);
+            m_MultiKillTotal = m_UserSettings.GetValueOrDefault<int>(szSettingMultiKillTotal, 0);
             // The value is read back as uint and written as uint. The stored type must match or
             // the typed read cannot return it.
-            m_uGamesPlayed = (uint)m_UserSettings.GetValueOrDefault<uint>(szSettingGamesPlayed, 0);
+            m_uGamesPlayed = m_UserSettings.GetValueOrDefault<uint>(szSettingGamesPlayed, 0);
             m_VolumeSFX = m_UserSettings.GetValueOrDefault<float>(szSettingVolumeSFX, 1.0f);
             m_VolumeMusic = m_UserSettings.GetValueOrDefault<float>(szSettingVolumeMusic, 1.0f);
 
             // get stars stats
-            m_StarProgress[0] = (int)m_UserSettings.GetValueOrDefault<int>(szSettingLevel1Stars, 0);
-            m_StarProgress[1] = (int)m_UserSettings.GetValueOrDefault<int>(szSettingLevel2Stars, 0);
-            m_StarProgress[2] = (int)m_UserSettings.GetValueOrDefault<int>(szSettingLevel3Stars, 0);
-            m_StarProgress[3] = (int)m_UserSettings.GetValueOrDefault<int>(szSettingLevel4Stars, 0);
-            m_StarProgress[4] = (int)m_UserSettings.GetValueOrDefault<int>(szSettingLevel5Stars, 0);
-            m_StarProgress[5] = (int)m_UserSettings.GetValueOrDefault<int>(szSettingLevel6Stars, 0);
+            m_StarProgress[0] = m_UserSettings.GetValueOrDefault<int>(szSettingLevel1Stars, 0);
+            m_StarProgress[1] = m_UserSettings.GetValueOrDefault<int>(szSettingLevel2Stars, 0);
+            m_StarProgress[2] = m_UserSettings.GetValueOrDefault<int>(szSettingLevel3Stars, 0);
+            m_StarProgress[3] = m_UserSettings.GetValueOrDefault<int>(szSettingLevel4Stars, 0);
+            m_StarProgress[4] = m_UserSettings.GetValueOrDefault<int>(szSettingLevel5Stars, 0);
+            m_StarProgress[5] = m_UserSettings.GetValueOrDefault<int>(szSettingLevel6Stars, 0);
 
             // get ammo selection
-            m_nAmmoSelection[0] = (int)m_UserSettings.GetValueOrDefault<int>(szSettingAmmoSelection0, 0);
-            m_nAmmoSelection[1] = (int)m_UserSettings.GetValueOrDefault<int>(szSettingAmmoSelection1, 0);
-            m_nAmmoSelection[2] = (int)m_UserSettings.GetValueOrDefault<int>(szSettingAmmoSelection2, 0);
-            m_nAmmoSelection[3] = (int)m_UserSettings.GetValueOrDefault<int>(szSettingAmmoSelection3, 0);
-            m_nAmmoSelection[4] = (int)m_UserSettings.GetValueOrDefault<int>(szSettingAmmoSelection4, 0);
-            m_nAmmoSelection[5] = (int)m_UserSettings.GetValueOrDefault<int>(szSettingAmmoSelection5, 0);
-            m_nAmmoSelection[6] = (int)m_UserSettings.GetValueOrDefault<int>(szSettingAmmoSelection6, 0);
-            m_nAmmoSelection[7] = (int)m_UserSettings.GetValueOrDefault<int>(szSettingAmmoSelection7, 0);
-            m_nAmmoSelection[8] = (int)m_UserSettings.GetValueOrDefault<int>(szSettingAmmoSelection8, 0);
-            m_nAmmoSelection[9] = (int)m_UserSettings.GetValueOrDefault<int>(szSettingAmmoSelection9, 0);
+            m_nAmmoSelection[0] = m_UserSettings.GetValueOrDefault<int>(szSettingAmmoSelection0, 0);
+            m_nAmmoSelection[1] = m_UserSettings.GetValueOrDefault<int>(szSettingAmmoSelection1, 0);
+            m_nAmmoSelection[2] = m_UserSettings.GetValueOrDefault<int>(szSettingAmmoSelection2, 0);
+            m_nAmmoSelection[3] = m_UserSettings.GetValueOrDefault<int>(szSettingAmmoSelection3, 0);
+            m_nAmmoSelection[4] = m_UserSettings.GetValueOrDefault<int>(szSettingAmmoSelection4, 0);
+            m_nAmmoSelection[5] = m_UserSettings.GetValueOrDefault<int>(szSettingAmmoSelection5, 0);
+            m_nAmmoSelection[6] = m_UserSettings.GetValueOrDefault<int>(szSettingAmmoSelection6, 0);
+            m_nAmmoSelection[7] = m_UserSettings.GetValueOrDefault<int>(szSettingAmmoSelection7, 0);
+            m_nAmmoSelection[8] = m_UserSettings.GetValueOrDefault<int>(szSettingAmmoSelection8, 0);
+            m_nAmmoSelection[9] = m_UserSettings.GetValueOrDefault<int>(szSettingAmmoSelection9, 0);
         }
         public void SavePreferences()
         {
@@ -658,7 +658,7 @@ namespace Damaged
             m_UserSettings.AddOrUpdateValue(szSettingDifficulty, m_Difficulty);
             // The cast keeps the stored type as int, which matches the int read in
             // LoadPreferences.
-            m_UserSettings.AddOrUpdateValue(szSettingMultiKillTotal, (int)m_MultiKillTotal);
+            m_UserSettings.AddOrUpdateValue(szSettingMultiKillTotal, m_MultiKillTotal);
             m_UserSettings.AddOrUpdateValue(szSettingGamesPlayed, m_uGamesPlayed);
             m_UserSettings.AddOrUpdateValue(szSettingShowInstrOnCollect, m_bShowInstrOnCollect);
             m_UserSettings.AddOrUpdateValue(szSettingVolumeMusic, m_VolumeMusic);
@@ -834,7 +834,7 @@ namespace Damaged
         /// </summary>
         public float GetAmmoNormal(uint weaponIdx, uint maxAmmo) 
         { 
-            return MathHelper.Clamp((float)m_Ammo[weaponIdx] / (float)maxAmmo, 0, 1); 
+            return MathHelper.Clamp(m_Ammo[weaponIdx] / (float)maxAmmo, 0, 1); 
         }
         /// <summary>
         /// Builds the text for the next challenge stage and its reward. It returns the all-done

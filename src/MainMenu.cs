@@ -1313,7 +1313,7 @@ namespace Damaged
                         string szSellBtnText = AppResources.SELL;
                         float fSellBtnWidth = m_Game.m_FontGeneralText.MeasureString(szSellBtnText).X;
 
-                        Rectangle sellBtnRect = new Rectangle((int)fUpgradeOffset, (int)(rct.Y + 12), (int)(PAUSE_NEXTPAGE_WIDTH * m_fSellBtnScale), (int)(PAUSE_NEXTPAGE_HEIGHT * m_fSellBtnScale));
+                        Rectangle sellBtnRect = new Rectangle((int)fUpgradeOffset, rct.Y + 12, (int)(PAUSE_NEXTPAGE_WIDTH * m_fSellBtnScale), (int)(PAUSE_NEXTPAGE_HEIGHT * m_fSellBtnScale));
                         m_WeaponArmoryBtnDestRects[WEAPON_ARMORY_BTN_IDX_REMOVE] = sellBtnRect;
 
                         sellBtnRect.Width = m_GenericBtnSrcRects[0].Width;

@@ -598,7 +598,7 @@ namespace Damaged
 						Rectangle	dstCpy = new Rectangle( (Int32)m_AirStrikeBombs[i].posSize.X, (Int32)m_AirStrikeBombs[i].posSize.Y, (Int32)m_AirStrikeBombs[i].posSize.Z, (Int32)m_AirStrikeBombs[i].posSize.W );
 
 						m_AirStrikeBombs[i].fRotation += (float)GlobalDefines.DEGREES_TO_RADIANS((2));
-						m_Game.m_SpriteBatch.Draw(m_Game.m_TextureWalker, dstCpy, m_BomberSrcRects[1], Color.White, (float)m_AirStrikeBombs[i].fRotation, new Vector2(AIRSTRIKE_BOMB_WIDTH * 0.5f, AIRSTRIKE_BOMB_HEIGHT * 0.5f), 0, 0);
+						m_Game.m_SpriteBatch.Draw(m_Game.m_TextureWalker, dstCpy, m_BomberSrcRects[1], Color.White, m_AirStrikeBombs[i].fRotation, new Vector2(AIRSTRIKE_BOMB_WIDTH * 0.5f, AIRSTRIKE_BOMB_HEIGHT * 0.5f), 0, 0);
 						// The fall speed grows by 0.5 each frame, so vertical motion accelerates.
 						m_AirStrikeBombs[i].time += 0.5f;
 						
@@ -1159,7 +1159,7 @@ namespace Damaged
 			// The stripe walks down the leg cell 6 px per frame and wraps at 130, starting 6 px in
 			// (130/21 = 6).
 			int		EffectHeightPos	= (int)(m_Game.m_GameStats.m_FrameCounter*6 % WALKER_LEG_FRAME_WIDTH) + WALKER_LEG_FRAME_WIDTH/21;
-			Rectangle	srcRect0	= new Rectangle	( UV_X , UV_Y + EffectHeightPos, (Int32)WALKER_LEG_FRAME_WIDTH, 4 );
+			Rectangle	srcRect0	= new Rectangle	( UV_X , UV_Y + EffectHeightPos, WALKER_LEG_FRAME_WIDTH, 4 );
 			
 			
 			Rectangle	dstRect0 = new Rectangle( (int)m_PosSize.X, (int)(m_PosSize.Y + ( (EffectHeightPos-4)*m_fScale)),
@@ -1183,7 +1183,7 @@ namespace Damaged
 		
 			// The head stripe moves 5 px per frame, wrapping at 88.
 			EffectHeightPos		= (int)(m_Game.m_GameStats.m_FrameCounter*5 % WALKER_HEAD_FRAME_WIDTH) + 5;
-			Rectangle	srcRect1	= new Rectangle	( UV_X , UV_Y + EffectHeightPos, (Int32)WALKER_HEAD_FRAME_WIDTH, 3 );
+			Rectangle	srcRect1	= new Rectangle	( UV_X , UV_Y + EffectHeightPos, WALKER_HEAD_FRAME_WIDTH, 3 );
 			Rectangle	dstRect1 = new Rectangle( (int)(m_RenderRectHead.X), 
 												(int)(m_RenderRectHead.Y + ((EffectHeightPos-3)*m_fScale)),
 												(int)(srcRect1.Width*m_fScale), 
@@ -1235,7 +1235,7 @@ namespace Damaged
 				for (int i = 0; i < TotalTargets; i++)
 				{
 					// The cast assumes every entry in the enemy array is a TankAEntity.
-					TankAEntity pTarget = (TankAEntity)m_Game.m_EnemyManager.m_pEnemyArray[i];
+					TankAEntity pTarget = m_Game.m_EnemyManager.m_pEnemyArray[i];
 					if (pTarget !=null)
 					{
 						float fTargetX	= pTarget.m_PosSize.X + pTarget.m_PosSize.Z*0.5f;						
@@ -1404,7 +1404,7 @@ namespace Damaged
 
 		public void RenderSmokeParticle(int index)
 		{
-			m_MissileSmokeParticle[index].fRotation -= (float)MathHelper.ToRadians(5 + index);
+			m_MissileSmokeParticle[index].fRotation -= MathHelper.ToRadians(5 + index);
 						
 			float TimeToUpdate = MISSILE_SMOKE_PARTICLE_FREQUENCY;
 			// After frame 2, smoke frames hold twice as long.
@@ -1433,7 +1433,7 @@ namespace Damaged
 			dstRect.Width	+= (Int32)( 2*scaleRatio * dstRect.Width);
 			dstRect.Height	+= (Int32)( 2*scaleRatio * dstRect.Height);
 
-			m_Game.m_SpriteBatch.Draw(m_Game.m_TextureWalker, dstRect, m_MissileSmokeSrcRects[(int)m_MissileSmokeParticle[index].frame], new Color(1, 1, 1, 1), m_MissileSmokeParticle[index].fRotation, new Vector2(m_MissileSmokeSrcRects[0].Width * 0.5f, m_MissileSmokeSrcRects[0].Height * 0.5f), 0, 0);
+			m_Game.m_SpriteBatch.Draw(m_Game.m_TextureWalker, dstRect, m_MissileSmokeSrcRects[m_MissileSmokeParticle[index].frame], new Color(1, 1, 1, 1), m_MissileSmokeParticle[index].fRotation, new Vector2(m_MissileSmokeSrcRects[0].Width * 0.5f, m_MissileSmokeSrcRects[0].Height * 0.5f), 0, 0);
 
 			m_MissileSmokeParticle[index].posSize.Y += m_MissileSmokeParticle[index].frame * 0.3f * (float)Math.Sin(MathHelper.ToRadians(m_MissileSmokeParticle[index].posSize.X * 10));
 
@@ -1507,7 +1507,7 @@ namespace Damaged
 			{
 				if ( m_Smoke2Particle[i].bActive	)
 				{
-					int frame = (int)MathHelper.Clamp(m_Smoke2Particle[i].frame, 0, SMOKE_2_NUM_FRAMES - 1);
+					int frame = MathHelper.Clamp(m_Smoke2Particle[i].frame, 0, SMOKE_2_NUM_FRAMES - 1);
 					Rectangle	srcRect0 = new Rectangle	( (Int32)m_Smoke2Particle[i].posSize.X, (Int32)m_Smoke2Particle[i].posSize.Y, (Int32)m_Smoke2Particle[i].posSize.Z, (Int32)m_Smoke2Particle[i].posSize.W );
 					// For smoke2 particles fRotation holds the alpha, from 1 down to 0. The angle
 					// is derived from it with a per-index multiplier so puffs spin differently.
@@ -1526,7 +1526,7 @@ namespace Damaged
 						}
 						else
 						{
-							m_Smoke2Particle[i].fRotation = MathHelper.Clamp(1f - ((float)m_Smoke2Particle[i].frame / (float)SMOKE_2_NUM_FRAMES), 0, 1);
+							m_Smoke2Particle[i].fRotation = MathHelper.Clamp(1f - (m_Smoke2Particle[i].frame / (float)SMOKE_2_NUM_FRAMES), 0, 1);
 							m_Smoke2Particle[i].posSize.Z *= 1.15f;
 							m_Smoke2Particle[i].posSize.W *= 1.1f;
 							m_Smoke2Particle[i].time = 0;
@@ -2086,7 +2086,7 @@ namespace Damaged
 			// Cooldown = 0.12 + 0.07 * (3 - selection): 0.12 s at selection 3 and 0.33 s at
 			// selection 0.
 			int	iAmmoSelection	= 3 - m_Game.m_GameStats.GetAmmoSelection(0);
-			if( m_TimeSinceLastMachinegun >= 0.12f + 0.07f*(float)iAmmoSelection )
+			if( m_TimeSinceLastMachinegun >= 0.12f + 0.07f* iAmmoSelection)
 			{
 				for (int i = 0; i < MAX_MACHINEGUNBULLETTS; i++)
 				{

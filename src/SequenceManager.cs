@@ -133,7 +133,7 @@ namespace Damaged
 	
 					m_Game.m_EnemyManager.SpawnEnemy( EnemyType, Weapon, EnemyPosition );
 					
-					m_CurrentInstruction += (uint) SequenceManager.NUM_INTEGERS_PER_ENEMY_INSTRUCTION;
+					m_CurrentInstruction += NUM_INTEGERS_PER_ENEMY_INSTRUCTION;
 					AdjustInstructionWithJumpOffset();
 				}
 				
@@ -161,7 +161,7 @@ namespace Damaged
 					
 					m_Game.m_EnemyManager.ActivateMine( MineType, xy );
 					
-					m_CurrentInstruction += (uint) SequenceManager.NUM_INTEGERS_PER_ENEMY_INSTRUCTION;
+					m_CurrentInstruction += NUM_INTEGERS_PER_ENEMY_INSTRUCTION;
 					AdjustInstructionWithJumpOffset();
 					
 					// The recursive call lets a run of mines that are due at the same time all
@@ -183,7 +183,7 @@ namespace Damaged
 				if ( m_Game.m_ScrollLayersManager.m_FastLayerState == 10 )
 				{
 					m_fPixelsScrolled += m_Game.m_ScrollLayersManager.m_fCurrentSpeed;
-					float pixelsToScroll = (float)( executeInstruction & SequenceManager.DATAMASK_NEW_SCROLLPART_PARAM_MASK );
+					float pixelsToScroll = executeInstruction & SequenceManager.DATAMASK_NEW_SCROLLPART_PARAM_MASK;
 					if ( m_fPixelsScrolled >= pixelsToScroll )
 					{
 						m_fPixelsScrolled = 0;
@@ -244,14 +244,14 @@ namespace Damaged
 					else
 					{
 					// An unsigned subtract: a jump larger than the current index wraps the index.
-					m_CurrentInstruction -= JumpLength * (uint) SequenceManager.NUM_INTEGERS_PER_ENEMY_INSTRUCTION;
+					m_CurrentInstruction -= JumpLength * NUM_INTEGERS_PER_ENEMY_INSTRUCTION;
 					}
 				}
 				else
 				{
 					m_bGotoRepeat = true;
 					m_GotoRepeatNum = (int)( m_pINSTRUCTION_DATA[m_CurrentInstruction] & SequenceManager.DATAMASK_ALL );	
-					m_CurrentInstruction -= JumpLength * (uint) SequenceManager.NUM_INTEGERS_PER_ENEMY_INSTRUCTION;
+					m_CurrentInstruction -= JumpLength * NUM_INTEGERS_PER_ENEMY_INSTRUCTION;
 				}
 				break;
 				
@@ -280,7 +280,7 @@ namespace Damaged
 				// with offset 3.
 				for ( int i = 0; i < TotalElements; ++i )
 				{
-					uint newSize = (uint) GetInstructionSize( m_pINSTRUCTION_DATA[IncrementPtr] );
+					uint newSize = GetInstructionSize(m_pINSTRUCTION_DATA[IncrementPtr]);
 					IncrementPtr += newSize;
 					// The chosen element itself adds to neither sum.
 					if ( i > randomElement )

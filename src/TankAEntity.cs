@@ -204,7 +204,7 @@ namespace Damaged
                     // Turn duration in seconds covers the park frames plus two. For example,
                     // frames 1..4 give (4-1+2)/6 ≈ 0.83 s, so at 1/30 per update the half circle
                     // takes 25 updates.
-                    float nFrames = (float)(m_ParkFrameEnd - m_ParkFrameStart + 2) * TIME_PER_FRAME;
+                    float nFrames = (m_ParkFrameEnd - m_ParkFrameStart + 2) * TIME_PER_FRAME;
                     m_TempFloat += 1.0f / 30.0f;
                     float fRatio = m_TempFloat / nFrames;
                     // The angle runs from 90 to 270 degrees. At 90 the unit sits exactly where it
@@ -295,7 +295,7 @@ namespace Damaged
         {
             // 0 at the bottom of the screen and 1 at the floor line. It scales the climb rate and
             // shrinks the sprite up to 30% as it rises.
-            float fHeightRatio = ((float)m_Game.m_GameStats.SCREEN_HEIGHT - m_PosSize.Y) / ((float)m_Game.m_GameStats.SCREEN_HEIGHT - m_Game.m_ScrollLayersManager.m_VISUAL_FLOOR_HEIGHT);
+            float fHeightRatio = (m_Game.m_GameStats.SCREEN_HEIGHT - m_PosSize.Y) / (m_Game.m_GameStats.SCREEN_HEIGHT - m_Game.m_ScrollLayersManager.m_VISUAL_FLOOR_HEIGHT);
 
             if ((m_State & ENEMY_STATE_DRIVEIN) != 0)
             {
@@ -334,7 +334,7 @@ namespace Damaged
         {
             // This ratio is 0 at the top and 1 at the bottom of the screen, the reverse of
             // BehaviorHelicopter's. The tilt reaches 30 degrees.
-            float fHeightRatio = 1.0f - ((float)m_Game.m_GameStats.SCREEN_HEIGHT - m_PosSize.Y) / ((float)m_Game.m_GameStats.SCREEN_HEIGHT);
+            float fHeightRatio = 1.0f - (m_Game.m_GameStats.SCREEN_HEIGHT - m_PosSize.Y) / m_Game.m_GameStats.SCREEN_HEIGHT;
 
             if ((m_State & ENEMY_STATE_DRIVEIN) != 0)
             {
@@ -708,7 +708,7 @@ namespace Damaged
 
             if (m_bUseCircleToTurn)
             {
-                float nFrames = (float)(m_ParkFrameEnd - m_ParkFrameStart + 2) * TIME_PER_FRAME;
+                float nFrames = (m_ParkFrameEnd - m_ParkFrameStart + 2) * TIME_PER_FRAME;
                 m_TempFloat += 1.0f / 30.0f;
                 float fRatio = m_TempFloat / nFrames;
                 // Same path as the drive turn, but the sweep is m_fParkAngle degrees instead of a
@@ -896,7 +896,7 @@ namespace Damaged
             }
             else
             {
-                m_sPowerUp = (short)-1;
+                m_sPowerUp = -1;
             }
 
 	        m_fDriveFrameChangeAfterThisDistance = 4;
@@ -926,7 +926,7 @@ namespace Damaged
             // Park X is authored for a 480-wide layout and stretched to the real width. For
             // example, with an 800 screen a code X of 0 becomes 800/5*4 = 640, is clamped to 460,
             // and then becomes 460/480*800 ≈ 766.
-            m_ParkXCoord = (uint)(((float)m_ParkXCoord / 480.0f) * m_Game.m_GameStats.SCREEN_WIDTH);
+            m_ParkXCoord = (uint)((m_ParkXCoord / 480.0f) * m_Game.m_GameStats.SCREEN_WIDTH);
 
 	        bool bPosInitted = true;
 
@@ -2032,7 +2032,7 @@ namespace Damaged
                 m_fDriveSpeed = 0;
                 // Barriers, drones and type 80 start past the right edge by the park X value, not
                 // at the edge itself.
-                m_PosSize.X = m_Game.m_GameStats.SCREEN_WIDTH + (uint)m_ParkXCoord;
+                m_PosSize.X = m_Game.m_GameStats.SCREEN_WIDTH + m_ParkXCoord;
                 m_fScale = 2.25f;
                 // Barriers sit 10 px below the robot's bottom; the top-edge conversion at the end
                 // then lifts them by their own height.
@@ -2058,7 +2058,7 @@ namespace Damaged
                 m_ParkFrameEnd		= m_DriveFrameEnd;
 
                 m_fDriveSpeed = 1.0f;
-                m_PosSize.X = m_Game.m_GameStats.SCREEN_WIDTH + (uint)m_ParkXCoord;
+                m_PosSize.X = m_Game.m_GameStats.SCREEN_WIDTH + m_ParkXCoord;
 
                 m_fMaxYOffset = 5.0f;
                 m_ExplosionType = ExplosionManager.HELICOPTER_A;
@@ -2077,7 +2077,7 @@ namespace Damaged
                 m_ParkFrameEnd		= m_DriveFrameEnd;
 
                 m_fDriveSpeed = 2.0f;
-                m_PosSize.X = m_Game.m_GameStats.SCREEN_WIDTH + (uint)m_ParkXCoord;
+                m_PosSize.X = m_Game.m_GameStats.SCREEN_WIDTH + m_ParkXCoord;
 
                 m_fMaxYOffset = 3.0f;
                 m_ExplosionType = ExplosionManager.HELICOPTER_A;
@@ -2096,7 +2096,7 @@ namespace Damaged
                 m_ParkFrameEnd		= m_DriveFrameEnd;
 
                 m_fDriveSpeed = 3.0f;
-                m_PosSize.X = m_Game.m_GameStats.SCREEN_WIDTH + (uint)m_ParkXCoord;
+                m_PosSize.X = m_Game.m_GameStats.SCREEN_WIDTH + m_ParkXCoord;
 
                 m_fMaxYOffset = 7.0f;
                 m_ExplosionType = ExplosionManager.HELICOPTER_A;
@@ -2117,7 +2117,7 @@ namespace Damaged
                 m_ParkFrameStart	= m_DriveFrameStart;
                 m_ParkFrameEnd		= m_DriveFrameStart;
                 m_fDriveSpeed = 0.0f;
-                m_PosSize.X = m_Game.m_GameStats.SCREEN_WIDTH + (uint)m_ParkXCoord;
+                m_PosSize.X = m_Game.m_GameStats.SCREEN_WIDTH + m_ParkXCoord;
                 m_PosSize.Y = m_Game.m_Robot.m_PosSize.Y + m_Game.m_Robot.m_PosSize.W;
                 bPosInitted = false;
                 m_ScoreItGives = 20;
@@ -2260,7 +2260,7 @@ namespace Damaged
                     EnemySize.Y += 15*m_fScale;
 
                     m_Game.m_ExplosionManager.ActivateExplosion(EnemySize, (ushort)(m_ExplosionType + 1), false);
-                    m_Game.m_ExplosionManager.ActivateExplosion(EnemySize, (ushort)m_ExplosionType);
+                    m_Game.m_ExplosionManager.ActivateExplosion(EnemySize, m_ExplosionType);
                 }
                 else
                 {
