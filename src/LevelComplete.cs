@@ -124,8 +124,7 @@ namespace Damaged
             RenderStripes(clr);
 
             string szTitle = AppResources.GAME_COMPLETE;
-            float fTitleX = 0.5f * (m_Game.m_GameStats.SCREEN_WIDTH - ((float)m_Game.m_FontMainMenu.MeasureString(szTitle).X) * m_fTitleScale);
-            Vector2 szTitleSize = m_Game.m_FontMainMenu.MeasureString(szTitle);
+            float fTitleX = 0.5f * (m_Game.m_GameStats.SCREEN_WIDTH - m_Game.m_FontMainMenu.MeasureString(szTitle).X * m_fTitleScale);
 
             m_Game.m_SpriteBatch.DrawString(m_Game.m_FontMainMenu, szTitle, new Vector2(fTitleX + 2 * m_fTitleScale, m_fDlgYPos + 2 * m_fTitleScale), Color.Black, 0f, new Vector2(0f, 0f), m_fTitleScale, SpriteEffects.None, 0f);
             Color clrTitle = Color.Lerp(Color.DarkGoldenrod, Color.Gold, m_fTitleColorLerp);
@@ -184,7 +183,7 @@ namespace Damaged
             // edge.
             m_fSelectOffsetX = MathHelper.Clamp(m_fSelectOffsetX - 0.1f * m_fSelectOffsetX - 0.05f, 0, 100);
             Viewport viewport = m_Game.GraphicsDevice.Viewport;
-            Rectangle ContinueButton = new Rectangle((int)(viewport.Width - 45 + m_fSelectOffsetX - 10), m_Game.GraphicsDevice.Viewport.Height - (int)((float)m_SelectBtnSrcRect.Height * 1.25f) - 5, m_SelectBtnSrcRect.Width, m_SelectBtnSrcRect.Height);
+            Rectangle ContinueButton = new Rectangle((int)(viewport.Width - 45 + m_fSelectOffsetX - 10), m_Game.GraphicsDevice.Viewport.Height - (int)(m_SelectBtnSrcRect.Height * 1.25f) - 5, m_SelectBtnSrcRect.Width, m_SelectBtnSrcRect.Height);
             m_Game.m_SpriteBatch.Draw(m_Game.m_TextureMainMenu, new Vector2(ContinueButton.X + m_SelectBtnSrcRect.Width / 2, ContinueButton.Y + m_SelectBtnSrcRect.Height / 2), m_SelectBtnSrcRect, Color.White, 0, new Vector2(m_SelectBtnSrcRect.Width / 2, m_SelectBtnSrcRect.Height / 2), m_fSelectBtnScale , SpriteEffects.None, 0);
             m_fSelectBtnScale = MathHelper.Clamp(m_fSelectBtnScale + 0.075f, 0.7f, 1f);
 
@@ -255,8 +254,7 @@ namespace Damaged
             RenderStripes(clr);
 
             string szTitle = AppResources.GAME_OVER;
-            float fTitleX = 0.5f * (m_Game.m_GameStats.SCREEN_WIDTH - ((float)m_Game.m_FontMainMenu.MeasureString(szTitle).X) * m_fTitleScale);
-            Vector2 szTitleSize = m_Game.m_FontMainMenu.MeasureString(szTitle);
+            float fTitleX = 0.5f * (m_Game.m_GameStats.SCREEN_WIDTH - m_Game.m_FontMainMenu.MeasureString(szTitle).X * m_fTitleScale);
 
             m_Game.m_SpriteBatch.DrawString(m_Game.m_FontMainMenu, szTitle, new Vector2(fTitleX + 2 * m_fTitleScale, m_fDlgYPos + 2 * m_fTitleScale), Color.Black, 0f, new Vector2(0f, 0f), m_fTitleScale, SpriteEffects.None, 0f);
             Color clrTitle = Color.Lerp(Color.DarkRed, Color.OrangeRed, m_fTitleColorLerp);
@@ -320,11 +318,11 @@ namespace Damaged
 
                 m_fSelectOffsetX = MathHelper.Clamp(m_fSelectOffsetX - 0.1f * m_fSelectOffsetX - 0.05f, 0, 100);
                 Viewport viewport = m_Game.GraphicsDevice.Viewport;
-                Rectangle ContinueButton = new Rectangle((int)(viewport.Width - 45 + m_fSelectOffsetX - 10), m_Game.GraphicsDevice.Viewport.Height - (int)((float)m_SelectBtnSrcRect.Height * 1.25f) - 5, m_SelectBtnSrcRect.Width, m_SelectBtnSrcRect.Height);
+                Rectangle ContinueButton = new Rectangle((int)(viewport.Width - 45 + m_fSelectOffsetX - 10), m_Game.GraphicsDevice.Viewport.Height - (int)(m_SelectBtnSrcRect.Height * 1.25f) - 5, m_SelectBtnSrcRect.Width, m_SelectBtnSrcRect.Height);
                 m_Game.m_SpriteBatch.Draw(m_Game.m_TextureMainMenu, new Vector2(ContinueButton.X + m_SelectBtnSrcRect.Width / 2, ContinueButton.Y + m_SelectBtnSrcRect.Height / 2), m_SelectBtnSrcRect, Color.White, 0, new Vector2(m_SelectBtnSrcRect.Width / 2, m_SelectBtnSrcRect.Height / 2), m_fSelectBtnScale, SpriteEffects.None, 0);
                 m_fSelectBtnScale = MathHelper.Clamp(m_fSelectBtnScale + 0.075f, 0.7f, 1f);
 
-                Rectangle BackButton = new Rectangle((int)(-m_fSelectOffsetX + 10), m_Game.GraphicsDevice.Viewport.Height - (int)((float)m_SelectBtnSrcRect.Height * 1.25f) - 5, m_SelectBtnSrcRect.Width, m_SelectBtnSrcRect.Height);
+                Rectangle BackButton = new Rectangle((int)(-m_fSelectOffsetX + 10), m_Game.GraphicsDevice.Viewport.Height - (int)(m_SelectBtnSrcRect.Height * 1.25f) - 5, m_SelectBtnSrcRect.Width, m_SelectBtnSrcRect.Height);
                 m_Game.m_SpriteBatch.Draw(m_Game.m_TextureMainMenu, new Vector2(BackButton.X + m_SelectBtnSrcRect.Width / 2, BackButton.Y + m_SelectBtnSrcRect.Height / 2), m_BackBtnSrcRect, Color.Red, 0, new Vector2(m_SelectBtnSrcRect.Width / 2, m_SelectBtnSrcRect.Height / 2), m_fBackBtnScale, SpriteEffects.None, 0);
                 m_fBackBtnScale = MathHelper.Clamp(m_fBackBtnScale + 0.075f, 0.7f, 1f);
 
@@ -451,8 +449,7 @@ namespace Damaged
                 szTitle = AppResources.TRIAL_COMPLETE;
             }
 
-            float fTitleX = 0.5f * (m_Game.m_GameStats.SCREEN_WIDTH - ((float)m_Game.m_FontMainMenu.MeasureString(szTitle).X) * m_fTitleScale);
-            Vector2 szTitleSize = m_Game.m_FontMainMenu.MeasureString(szTitle);
+            float fTitleX = 0.5f * (m_Game.m_GameStats.SCREEN_WIDTH - m_Game.m_FontMainMenu.MeasureString(szTitle).X * m_fTitleScale);
 
             m_Game.m_SpriteBatch.DrawString(m_Game.m_FontMainMenu, szTitle, new Vector2(fTitleX + 2 * m_fTitleScale, m_fDlgYPos + 2 * m_fTitleScale), Color.Black, 0f, new Vector2(0f, 0f), m_fTitleScale, SpriteEffects.None, 0f);
             Color clrTitle = Color.Lerp(Color.DarkGoldenrod, Color.Gold, m_fTitleColorLerp);
@@ -520,7 +517,7 @@ namespace Damaged
 
                 m_fSelectOffsetX = MathHelper.Clamp(m_fSelectOffsetX - 0.1f * m_fSelectOffsetX - 0.05f, 0, 100);
                 Viewport viewport = m_Game.GraphicsDevice.Viewport;
-                Rectangle ContinueButton = new Rectangle((int)(viewport.Width - 45 + m_fSelectOffsetX - 10), m_Game.GraphicsDevice.Viewport.Height - (int) ((float) m_SelectBtnSrcRect.Height * 1.25f) -5, m_SelectBtnSrcRect.Width, m_SelectBtnSrcRect.Height);
+                Rectangle ContinueButton = new Rectangle((int)(viewport.Width - 45 + m_fSelectOffsetX - 10), m_Game.GraphicsDevice.Viewport.Height - (int) (m_SelectBtnSrcRect.Height * 1.25f) -5, m_SelectBtnSrcRect.Width, m_SelectBtnSrcRect.Height);
                 m_Game.m_SpriteBatch.Draw(m_Game.m_TextureMainMenu, new Vector2(ContinueButton.X + m_SelectBtnSrcRect.Width / 2, ContinueButton.Y + m_SelectBtnSrcRect.Height / 2), m_SelectBtnSrcRect, Color.White, 0, new Vector2(m_SelectBtnSrcRect.Width / 2, m_SelectBtnSrcRect.Height / 2), m_fSelectBtnScale, SpriteEffects.None, 0);
                 m_fSelectBtnScale = MathHelper.Clamp(m_fSelectBtnScale + 0.075f, 0.7f, 1f);
 

@@ -174,7 +174,7 @@ namespace Damaged
 
             // --Setup source rectangles, set them all up with maximum sizes (so we don't always have to
             // generate new ones later
-            spriteBackgroundRectSrc = new Rectangle((int)m_MAIN_BG_FURTHEST_X+1, (int)m_MAIN_BG_FURTHEST_Y, (int)m_MAIN_BG_FURTHEST_WIDTH-2, (int)m_MAIN_BG_FURTHEST_HEIGHT);
+            spriteBackgroundRectSrc = new Rectangle((int)m_MAIN_BG_FURTHEST_X+1, (int)m_MAIN_BG_FURTHEST_Y, (int)m_MAIN_BG_FURTHEST_WIDTH-2, m_MAIN_BG_FURTHEST_HEIGHT);
             spriteFloorRectSrc      = new Rectangle(m_MAIN_BG_FLOOR_X, m_MAIN_BG_FLOOR_Y, m_MAIN_BG_FLOOR_WIDTH, m_MAIN_BG_FLOOR_HEIGHT);
 
             // --
@@ -184,7 +184,7 @@ namespace Damaged
             // 1024, so tile 2 starts at X 0 on the next row, 244 pixels down.
             for( uint i=0;i< m_MAIN_BG_TILE_NUMFRAMES;i++) {
 
-                spriteForeGroundRectSrc[i] = new Rectangle(cumalitiveWith, cumalitiveRows, (int)m_pTileWidth[i], (int)m_MAIN_BG_TILE_HEIGHT);
+                spriteForeGroundRectSrc[i] = new Rectangle(cumalitiveWith, cumalitiveRows, (int)m_pTileWidth[i], m_MAIN_BG_TILE_HEIGHT);
 
                 cumalitiveWith += (int)m_pTileWidth[i];
 
@@ -197,8 +197,8 @@ namespace Damaged
 
            
             // --Floor tile is the width of the screen
-            m_fFloor_X                = (float)0;
-            m_fFurthestBG_X           = (float)0; 
+            m_fFloor_X                = 0;
+            m_fFurthestBG_X           = 0; 
 
             int cumalitive = 0;
 
@@ -212,7 +212,7 @@ namespace Damaged
                 uint w                          = m_pTileWidth[m_CurrentSpriteMainBGIndex[i]];
                 // Tiles are drawn at 1.5 times their texture width. For example, tile 0 of level 1
                 // at 201 pixels takes up 301.5 on screen.
-                m_fCurrentSpriteMainBGWidths[i] = (float)w * 1.5f;
+                m_fCurrentSpriteMainBGWidths[i] = w * 1.5f;
 
                 // --
                 cumalitive                     += (int)m_fCurrentSpriteMainBGWidths[i];
@@ -457,13 +457,10 @@ namespace Damaged
             Viewport vp                         = Game1.Graphics.GraphicsDevice.Viewport;
             // This is the X at which the robot is centred in the title-safe area; once he is past
             // it, the world scrolls instead of him moving further right.
-            float offSet                        = (float)vp.TitleSafeArea.Width*0.5f - (float)Robot.m_PosSize.Z*0.5f;        //Robot pos is his position as he moves foward
+            float offSet                        = vp.TitleSafeArea.Width * 0.5f - Robot.m_PosSize.Z * 0.5f;        //Robot pos is his position as he moves foward
                                                                                                                             //via scroll layers manager
 
             bool bRobotGoingTillTargetX         = Robot.m_PosSize.X > offSet ? true : false;
-
-            // --
-            float scrollSpeed                   =  0.0f;
 
             // --
             if( m_FastLayerState != FASTLAYERSTATE_DONE ) {
@@ -527,7 +524,7 @@ namespace Damaged
             for( int i=0;i<MAIN_BG_NUM_FURTHEST_AT_ONCE;i++) {
 
                 // --Do uniform scale, to keep true perportions of background image
-                Rectangle posSrc                = new Rectangle((int)(m_fFurthestBG_X + (i * m_VISUAL_FURTHEST_WIDTH)), (int)(0), (int)(m_VISUAL_FURTHEST_WIDTH), (int)(m_VISUAL_FURTHEST_HEIGHT_VISIBLE)); 
+                Rectangle posSrc                = new Rectangle((int)(m_fFurthestBG_X + (i * m_VISUAL_FURTHEST_WIDTH)), 0, (int)(m_VISUAL_FURTHEST_WIDTH), (int)(m_VISUAL_FURTHEST_HEIGHT_VISIBLE)); 
 
                 Rectangle posSrc2               = new Rectangle();
                 // This copies the full source rectangle each time, because the clipping below
@@ -538,7 +535,7 @@ namespace Damaged
                 // will seems a bit odd, but worked pretty well in practice on iphone
                 if( posSrc.X < 0 ) {
 
-                    float clipSize = (float)-posSrc.X;
+                    float clipSize = -posSrc.X;
 
                     posSrc.X = 0;
                     posSrc.Width -= (int)clipSize;
@@ -572,7 +569,7 @@ namespace Damaged
                 // will seems a bit odd, but worked pretty well in practice on iphone
                 if( posSrc.X < 0 ) {
 
-                    float clipSize = (float)-posSrc.X;
+                    float clipSize = -posSrc.X;
 
                     posSrc.X = 0;
                     posSrc.Width -= (int)clipSize;
@@ -601,7 +598,7 @@ namespace Damaged
                 if( m_fMainBG_X[i] < Game1.Graphics.GraphicsDevice.Viewport.Width ) {
 
                     int width                   = (int)m_fCurrentSpriteMainBGWidths[i];
-                    Rectangle posSrc            = new Rectangle((int)(m_fMainBG_X[i]), (int)(0), (int)(width), (int)(m_VISUAL_TILE_HEIGHT)); 
+                    Rectangle posSrc            = new Rectangle((int)(m_fMainBG_X[i]), 0, width, (int)(m_VISUAL_TILE_HEIGHT)); 
 
                     Rectangle posSrc2           = new Rectangle();
                     posSrc2                     = spriteForeGroundRectSrc[m_CurrentSpriteMainBGIndex[i]];
@@ -612,7 +609,7 @@ namespace Damaged
                     // and partly the next, will appear to disolve as we see the next part of their texture
                     if( posSrc.X < 0 ) {
 
-                        float clipSize          = (float)-posSrc.X;
+                        float clipSize          = -posSrc.X;
                         posSrc.X                = 0;
                         posSrc.Width            -= (int)clipSize;                        
                         posSrc2.X               += (int)(clipSize/m_Game.m_GameStats.m_fYScaleFromIphone);
