@@ -217,60 +217,60 @@ namespace Damaged
         {
             m_Game.m_SoundManager.PlaySound(SoundEnum.kSound_PowerupCollect);
 
-            // Type 0 maps to 2097152, and each higher type adds 1048576, so type 9 is 11534336;
+            // Type 0 maps to 0x200000, and each higher type adds 0x100000, so type 9 is 0xB00000;
             // any other value matches no case.
-            switch (((m_PowerUp[idx].type) + 2) * (1024L * 1024L))
+            switch ((m_PowerUp[idx].type + 2) * PowerupType.POWERUP_TYPE_MASK_OFFSET)
             {
-                case 2097152L:
+                case 0x200000L:
                     m_PowerUp[idx].sz = Damaged.AppResources.WPN_NAME_LASER;
                     // Call is (amount, weapon slot, cap); every cap is three times its amount.
                     m_Game.m_GameStats.IncrementAmmo(GameStats.INCREMENT_AMMO_LASER, GameStats.WEAPON_INDEX_SIMPLELASER, GameStats.MAX_AMMO_LASER);
                     break;
 
-                case 3145728L:
+                case 0x300000L:
                     m_PowerUp[idx].sz = Damaged.AppResources.WPN_NAME_MISSILE;
                     m_Game.m_GameStats.IncrementAmmo(GameStats.INCREMENT_AMMO_MISSILE, GameStats.WEAPON_INDEX_MISSILE, GameStats.MAX_AMMO_MISSILE);
                     break;
 
-                case 4194304L:
+                case 0x400000L:
                     m_PowerUp[idx].sz = Damaged.AppResources.WPN_NAME_AIRSTRIKE;
                     m_Game.m_GameStats.IncrementAmmo(GameStats.INCREMENT_AMMO_AIRSTRIKE, GameStats.WEAPON_INDEX_AIRSTRIKE, GameStats.MAX_AMMO_AIRSTRIKE);
                     break;
 
-                case 5242880L:
+                case 0x500000L:
                     m_PowerUp[idx].sz = Damaged.AppResources.WPN_NAME_IONSTORM;
                     m_Game.m_GameStats.IncrementAmmo(GameStats.INCREMENT_AMMO_HAMMER, GameStats.WEAPON_INDEX_HAMMEROFFUCK, GameStats.MAX_AMMO_HAMMER);
                     break;
 
-                case 6291456L:
+                case 0x600000L:
                     m_PowerUp[idx].sz = Damaged.AppResources.WPN_NAME_2XLASER;
                     m_Game.m_GameStats.IncrementAmmo(GameStats.INCREMENT_AMMO_DOUBLELASER, GameStats.WEAPON_INDEX_DOUBLELASER, GameStats.MAX_AMMO_DOUBLELASER);
                     break;
 
-                case 7340032L:
+                case 0x700000L:
                     m_PowerUp[idx].sz = Damaged.AppResources.HEALTH;
                     // Health and shield are clamped to 1, so collecting one at full does nothing.
                     m_Game.m_Robot.m_Health++;
                     m_Game.m_Robot.m_Health = MathHelper.Clamp(m_Game.m_Robot.m_Health, 0, 1);
                     break;
 
-                case 8388608L:
+                case 0x800000L:
                     m_PowerUp[idx].sz = Damaged.AppResources.WPN_NAME_SHIELD;
                     m_Game.m_GameStats.m_fShield++;
                     m_Game.m_GameStats.m_fShield = MathHelper.Clamp(m_Game.m_GameStats.m_fShield, 0, 1);
                     break;
 
-                case 9437184L:
+                case 0x900000L:
                     m_PowerUp[idx].sz = Damaged.AppResources.WPN_NAME_FLAMETHROWER;
                     m_Game.m_GameStats.IncrementAmmo(GameStats.INCREMENT_AMMO_FLAMETHROWER, GameStats.WEAPON_INDEX_FLAMETHROWER, GameStats.MAX_AMMO_FLAMETHROWER);
                     break;
 
-                case 10485760L:
+                case 0xA00000L:
                     m_PowerUp[idx].sz = Damaged.AppResources.WPN_NAME_BIGROUNDS;
                     m_Game.m_GameStats.IncrementAmmo(GameStats.INCREMENT_AMMO_BIGROUNDS, GameStats.WEAPON_INDEX_BIGROUNDS, GameStats.MAX_AMMO_BIGROUNDS);
                     break;
 
-                case 11534336L:
+                case 0xB00000L:
                     m_PowerUp[idx].sz = Damaged.AppResources.DOLLARS;
                     // Grants NUM_DIFFERENT_POWERUPS points, which is 10.
                     m_Game.m_GameStats.IncrementPointsToSpend(NUM_DIFFERENT_POWERUPS * 1, true);
