@@ -289,7 +289,7 @@ namespace Damaged
                     case BOSS_STATE_DYING:
 
                         // m_fTime is reused as the dying timer, at 1/30 per frame.
-                        m_fTime += 0.033333335f;
+                        m_fTime += GlobalDefines.CT_INV;
                       
 
                         // Set straight to OFF. HandleEffectState does nothing in OFF, so both
@@ -599,7 +599,7 @@ namespace Damaged
                 m_fTime = 6f;
             }
 
-            m_fTime += 0.033333335f;
+            m_fTime += GlobalDefines.CT_INV;
 
             if (m_fTime > HOVER_FLY_OFF_TIME)
             {

@@ -14,7 +14,7 @@ namespace Damaged
         {
             InitBoss(game);
             m_BossCoord.X = m_Game.m_GameStats.SCREEN_WIDTH;
-            m_BossCoord.Y = m_Game.m_GameStats.SCREEN_HEIGHT - 40 - 107;
+            m_BossCoord.Y = m_Game.m_GameStats.SCREEN_HEIGHT - 40 - SPRITE_BOSS_BLOCK_HEIGHT;
             // This mirrors the modifier around 1. For example, a base value of 0.8 becomes 1.2 and
             // 1.2 becomes 0.8.
             m_EnergyDifficultyModifier = 1.0f + (1.0f - m_EnergyDifficultyModifier);
@@ -31,13 +31,13 @@ namespace Damaged
         {
             if (!base.Update()) return false;
 
-            Rectangle rectCollected = new Rectangle((int)m_BossCoord.X, (int)m_BossCoord.Y, 94, 107);
+            Rectangle rectCollected = new Rectangle((int)m_BossCoord.X, (int)m_BossCoord.Y, SPRITE_BOSS_BLOCK_WIDTH, SPRITE_BOSS_BLOCK_HEIGHT);
             switch (m_State)
             {
-                case 0:
+                case BOSS_STATE_INTRO:
                     // The boss slides left 2 pixels per unpaused frame until its full 94-pixel
                     // width is on screen. It then goes straight to firing.
-                    if (m_BossCoord.X > m_Game.m_GameStats.SCREEN_WIDTH - 94)
+                    if (m_BossCoord.X > m_Game.m_GameStats.SCREEN_WIDTH - SPRITE_BOSS_BLOCK_WIDTH)
                     {
                         if (!m_Game.m_GameStats.m_bPaused) m_BossCoord.X -= 2.0f;
                     }
@@ -52,7 +52,7 @@ namespace Damaged
                     {
                         // Each step adds a fixed 1/30 second per frame, so these timers assume a
                         // 30 fps update and stop while the game is paused.
-                        if (!m_Game.m_GameStats.m_bPaused) m_fTime += 0.033333335f;
+                        if (!m_Game.m_GameStats.m_bPaused) m_fTime += GlobalDefines.CT_INV;
                         if (m_fTime > 3.0f + m_fRand)
                         {
                             m_fTime = 0.0f;
@@ -62,7 +62,7 @@ namespace Damaged
                     break;
                 case 2:
                     {
-                        if (!m_Game.m_GameStats.m_bPaused) m_fTime += 0.033333335f;
+                        if (!m_Game.m_GameStats.m_bPaused) m_fTime += GlobalDefines.CT_INV;
                         // Firing lasts 1.5 seconds. The pause length is rerolled here, so each
                         // cycle waits 3 to 3 plus m_fRand seconds.
                         if (m_fTime > 1.5f)
@@ -83,7 +83,7 @@ namespace Damaged
 
                         // As fPow grows the beam narrows and shifts right. At fPow 1 it starts 35
                         // pixels in and is 23 wide, so it stays centred near the same column.
-                        r.Width = (int)(29 - fPow * 6);
+                        r.Width = (int)(SPRITE_BOSS_BLOCKLASER_WIDTH - fPow * 6);
                         r.Height = m_Game.m_GameStats.SCREEN_HEIGHT - r.Y;
 
                         Color col = new Color(1.0f, 1.0f, 1.0f, fPow);
@@ -107,12 +107,10 @@ namespace Damaged
                     }
                     break;
 
-                // 16777200 is compared with m_State directly; line 205 sets the state to
-                // BOSS_STATE_DYING, so this case only runs if that constant has the same value.
-                case 16777200:
+                case BOSS_STATE_DYING:
                     if (!m_Game.m_GameStats.m_bPaused)
                     {
-                        m_fTime += 0.033333335f;
+                        m_fTime += GlobalDefines.CT_INV;
                         if (m_fTime > BOSS_DYING_TIME)
                         {
                             m_Alpha -= BOSS_DYING_ALPHA_STEP;
@@ -163,12 +161,12 @@ namespace Damaged
         {
             bool bPlaySound = false;
 
-            // Type 5 hits are ignored, and so is everything once energy is gone, so a dying boss
+            // Area hits are ignored, and so is everything once energy is gone, so a dying boss
             // can't be killed twice.
-            if (pCollision.type == 5) return bPlaySound;
+            if (pCollision.type == CollisionTest.ECollisionTest.COLLIDE_TYPE_AREA) return bPlaySound;
             if (m_Energy <= 0) return bPlaySound;
 
-            Rectangle rectCollected = new Rectangle((int)m_BossCoord.X, (int)m_BossCoord.Y, 94, 107);
+            Rectangle rectCollected = new Rectangle((int)m_BossCoord.X, (int)m_BossCoord.Y, SPRITE_BOSS_BLOCK_WIDTH, SPRITE_BOSS_BLOCK_HEIGHT);
 
             bool bCollision = false;
             if (rectCollected.Contains(new Point((int)pCollision.pos.X, (int)pCollision.pos.Y))) bCollision = true;
@@ -178,7 +176,7 @@ namespace Damaged
                 bool bExplose = true;
                 switch (pCollision.type)
                 {
-                    case 0:
+                    case CollisionTest.ECollisionTest.COLLIDE_TYPE_MACHINE_GUN:
                         // Damage scales with the ammo selection. At selection 0 the base is 0.025
                         // times the modifier.
                         m_Energy -= (0.025f + 0.005f * (m_Game.m_GameStats.GetAmmoSelection(0) * 1.33f)) * m_EnergyDifficultyModifier;
@@ -190,26 +188,26 @@ namespace Damaged
 		                m_Game.m_Robot.AddRicochet(pCollision.pos);
                         m_Game.m_Robot.DeactivateMachineGun(pCollision.param);
                         break;
-                    case 1:
+                    case CollisionTest.ECollisionTest.COLLIDE_TYPE_SCATTER:
                         m_Energy -= 0.3f * m_EnergyDifficultyModifier; m_BossHit = 2;		
                         break;
-                    case 2:
-                    case 3:
+                    case CollisionTest.ECollisionTest.COLLIDE_TYPE_SIMPLE_LASER:
+                    case CollisionTest.ECollisionTest.COLLIDE_TYPE_BIG_LASER:
                         m_Game.m_Robot.DeactivateSimpleLaser(pCollision.param);
                         bPlaySound = true;
                         m_Energy -= BOSS_DYING_ALPHA_STEP * m_EnergyDifficultyModifier; m_BossHit = 2;
                         break;
-                    case 7:
+                    case CollisionTest.ECollisionTest.COLLIDE_TYPE_BIG_ROUND:
                         m_Game.m_Robot.DeactivateBigRound(pCollision.param);
                         bPlaySound = true;
                         m_Energy -= 0.1f * m_EnergyDifficultyModifier; m_BossHit = 2;
                         break;
-                    case 6:
+                    case CollisionTest.ECollisionTest.COLLIDE_TYPE_FRIENDLY_BOMB:
                         m_Energy -= 0.001f * m_EnergyDifficultyModifier;
                         if (m_BossHit < 1) m_BossHit = 2;
                         bExplose = false;
                         break;
-                    case 4:
+                    case CollisionTest.ECollisionTest.COLLIDE_TYPE_NONE:
                         break;
                     default:
                         m_Energy -= 0.01f * m_EnergyDifficultyModifier; 
@@ -223,7 +221,7 @@ namespace Damaged
                     if (m_Energy > 0)
                     {
                         // Only a fresh hit, where m_BossHit is 2 and bExplose is still set, spawns
-                        // an impact explosion. Types 0 and 6 never do.
+                        // an impact explosion. Machine gun and flamethrower hits never do.
                         if (bExplose && m_BossHit == 2)
                         {
                             Vector4 vDest = new Vector4(pCollision.pos.X, pCollision.pos.Y, 50 + m_Game.RandomNumber(5), 50 + m_Game.RandomNumber(5));
