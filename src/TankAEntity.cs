@@ -1043,7 +1043,7 @@ namespace Damaged
 
                     m_WeaponSetup.fDamageItDoes = 0.2f;
                     m_RecoilAmmount = 1; //it has a wider barrel
-                    m_WeaponSetup.ShotType	= 262146;
+                    m_WeaponSetup.ShotType	= EnemyShotsManager.ENEMYSHOT_VARIATION_5 | (uint)ShotTypeEnum.ENEMYSHOTTYPE_STRAIGHT;
                     m_WeaponSetup.speed.X = -8.0f;
                     m_WeaponSetup.speed.Y = -1.6f;
                     m_WeaponSetup.offset.X = 0;
@@ -1065,7 +1065,7 @@ namespace Damaged
                     m_ParkFrameEnd		= SPRITE_ENEMY_5_PARK_END;		
 
                     m_WeaponSetup.fDamageItDoes = ALPHA_FREQUENCY;
-                    m_WeaponSetup.ShotType	= 393217;
+                    m_WeaponSetup.ShotType	= EnemyShotsManager.ENEMYSHOT_VARIATION_7 | (uint)ShotTypeEnum.ENEMYSHOTTYPE_STRAIGHTSMOKE;
                     m_WeaponSetup.offset.X = 5.0f; //rotation backup
                     m_WeaponSetup.offset.Y = 0.0f;
                     m_WeaponSetup.fShootingAngle = MathHelper.ToRadians(-155.0f);
@@ -1086,7 +1086,7 @@ namespace Damaged
                     m_ParkFrameEnd		= SPRITE_ENEMY_6_PARK_END;		
 
                     m_WeaponSetup.fDamageItDoes = ALPHA_FREQUENCY;
-                    m_WeaponSetup.ShotType	= 393217;
+                    m_WeaponSetup.ShotType	= EnemyShotsManager.ENEMYSHOT_VARIATION_7 | (uint)ShotTypeEnum.ENEMYSHOTTYPE_STRAIGHTSMOKE;
                     m_WeaponSetup.offset.X = 10.0f; //rotation backup
                     m_WeaponSetup.offset.Y = -5.0f;
                     m_WeaponSetup.fShootingAngle = MathHelper.ToRadians(-155.0f);
@@ -1114,7 +1114,7 @@ namespace Damaged
                     m_WeaponSetup.speed.X		= -8;
                     m_WeaponSetup.speed.Y		= -1.5f;
                     m_WeaponSetup.fShootingAngle	= MathHelper.ToRadians(-165.0f);
-                    m_WeaponSetup.ShotType		= 327682;
+                    m_WeaponSetup.ShotType		= EnemyShotsManager.ENEMYSHOT_VARIATION_6 | (uint)ShotTypeEnum.ENEMYSHOTTYPE_STRAIGHT;
                     m_WeaponSetup.ExplosionType = ExplosionManager.SMALLER;
                     m_WeaponSetup.fExplosionSize= 24;// spawn a smaller explosion
                     m_ScoreItGives = 35;
@@ -1141,7 +1141,7 @@ namespace Damaged
                     m_WeaponSetup.offset.Y		= 1;	
                     m_WeaponSetup.speed.X		= -8;
                     m_WeaponSetup.speed.Y		= -1.8f;
-                    m_WeaponSetup.ShotType		= 327682;
+                    m_WeaponSetup.ShotType		= EnemyShotsManager.ENEMYSHOT_VARIATION_6 | (uint)ShotTypeEnum.ENEMYSHOTTYPE_STRAIGHT;
                     m_WeaponSetup.ExplosionType = ExplosionManager.SMALLER;
                     m_WeaponSetup.fExplosionSize= 24;// spawn a smaller explosion
                     m_ScoreItGives = 35;
@@ -1190,7 +1190,7 @@ namespace Damaged
                     m_WeaponSetup.offset.Y = 2;
                     m_WeaponSetup.SpeedChange.X = 0.06f;
                     m_WeaponSetup.SpeedChange.Y = ALPHA_FREQUENCY;
-                    m_WeaponSetup.ShotType	= 327680;  
+                    m_WeaponSetup.ShotType	= EnemyShotsManager.ENEMYSHOT_VARIATION_6 | (uint)ShotTypeEnum.ENEMYSHOTTYPE_SIMPLETRAJECTORY;  
                     m_RecoilAmmount = 0.5f;
                     m_ScoreItGives = 30;
                     m_Health = 81.0f;
@@ -1215,7 +1215,7 @@ namespace Damaged
                     m_WeaponSetup.offset.Y = -2;
                     m_WeaponSetup.SpeedChange.X = 0.06f;
                     m_WeaponSetup.SpeedChange.Y = ALPHA_FREQUENCY;
-                    m_WeaponSetup.ShotType	= 327680;
+                    m_WeaponSetup.ShotType	= EnemyShotsManager.ENEMYSHOT_VARIATION_6 | (uint)ShotTypeEnum.ENEMYSHOTTYPE_SIMPLETRAJECTORY;
                     m_RecoilAmmount = 0.5f;
                     m_ScoreItGives = 30;
                     m_Health = 81.0f;
@@ -1241,7 +1241,7 @@ namespace Damaged
                     m_WeaponSetup.offset.Y = 4;
                     m_WeaponSetup.SpeedChange.X = 0.06f;
                     m_WeaponSetup.SpeedChange.Y = ALPHA_FREQUENCY;
-                    m_WeaponSetup.ShotType	= 327680;   
+                    m_WeaponSetup.ShotType	= EnemyShotsManager.ENEMYSHOT_VARIATION_6 | (uint)ShotTypeEnum.ENEMYSHOTTYPE_SIMPLETRAJECTORY;   
                     m_RecoilAmmount = 0.5f;
                     m_ScoreItGives = 30;
                     m_Health = 81.0f;
@@ -1275,7 +1275,7 @@ namespace Damaged
                     m_ParkFrameEnd		= SPRITE_ENEMY_14_PARK_END;		
 
                     m_WeaponSetup.fDamageItDoes	= 0.2f;
-                    m_WeaponSetup.ShotType	= 393217;
+                    m_WeaponSetup.ShotType	= EnemyShotsManager.ENEMYSHOT_VARIATION_7 | (uint)ShotTypeEnum.ENEMYSHOTTYPE_STRAIGHTSMOKE;
                     m_WeaponSetup.offset.X = 10.0f;
                     m_WeaponSetup.offset.Y = 5.0f;
                     m_WeaponSetup.fShootingAngle = MathHelper.ToRadians(-155.0f);
@@ -1298,7 +1298,7 @@ namespace Damaged
                     m_WeaponSetup.fDamageItDoes	= 0.2f;
                     // The damage is assigned twice with the same value.
                     m_WeaponSetup.fDamageItDoes = 0.2f;
-                    m_WeaponSetup.ShotType	= 393217;
+                    m_WeaponSetup.ShotType	= EnemyShotsManager.ENEMYSHOT_VARIATION_7 | (uint)ShotTypeEnum.ENEMYSHOTTYPE_STRAIGHTSMOKE;
                     m_WeaponSetup.offset.X = 10.0f;
                     m_WeaponSetup.offset.Y = 5.0f;
                     m_WeaponSetup.fShootingAngle = MathHelper.ToRadians(-155.0f);
@@ -1325,7 +1325,7 @@ namespace Damaged
                     m_WeaponSetup.offset.Y			= 0.25f;	
                     m_WeaponSetup.speed.X			= -8;
                     m_WeaponSetup.speed.Y			= 1;
-                    m_WeaponSetup.ShotType			= 327682;
+                    m_WeaponSetup.ShotType			= EnemyShotsManager.ENEMYSHOT_VARIATION_6 | (uint)ShotTypeEnum.ENEMYSHOTTYPE_STRAIGHT;
                     m_ScoreItGives = 40;
                     m_RecoilAmmount = 1.5f;
                     m_Health = 115;
@@ -1352,7 +1352,7 @@ namespace Damaged
                     m_WeaponSetup.offset.Y			= 4;
                     m_WeaponSetup.SpeedChange.X		= 0.03f;
                     m_WeaponSetup.SpeedChange.Y		= 0.05f;
-                    m_WeaponSetup.ShotType			= 262144;
+                    m_WeaponSetup.ShotType			= EnemyShotsManager.ENEMYSHOT_VARIATION_5 | (uint)ShotTypeEnum.ENEMYSHOTTYPE_SIMPLETRAJECTORY;
                     m_RecoilAmmount = 0.5f;
                     m_ScoreItGives = 35;
                     m_Health = 115;
@@ -1378,7 +1378,7 @@ namespace Damaged
                     m_WeaponSetup.offset.Y			= 4;
                     m_WeaponSetup.SpeedChange.X		= 0.03f;
                     m_WeaponSetup.SpeedChange.Y		= 0.05f;
-                    m_WeaponSetup.ShotType			= 262144;
+                    m_WeaponSetup.ShotType			= EnemyShotsManager.ENEMYSHOT_VARIATION_5 | (uint)ShotTypeEnum.ENEMYSHOTTYPE_SIMPLETRAJECTORY;
                     m_RecoilAmmount = 0.5f;
                     m_ScoreItGives = 35;
                     m_Health = 115;
@@ -1569,7 +1569,7 @@ namespace Damaged
 
                 case ENEMYTYPE_BIG_CIRCLE_WITH_GUNS:
                 {
-                    m_WeaponSetup.ShotType = 3;
+                    m_WeaponSetup.ShotType = (uint)ShotTypeEnum.ENEMYSHOTTYPE_ROCKETVEHICLE;
                     m_PosSize.Z			= SPRITE_ENEMY_30_WIDTH;
                     m_PosSize.W			= SPRITE_ENEMY_30_HEIGHT;	
                     m_DriveFrameStart	= SPRITE_ENEMY_30_DRIVE_START;
